@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BombCollider : MonoBehaviour {
+
+    void OnTriggerEnter(Collider other)
+    {
+        transform.parent.GetComponent<BombMovement>().bombHitObject(other.gameObject);
+    }
+}

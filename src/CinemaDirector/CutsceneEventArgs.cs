@@ -1,0 +1,4 @@
+namespace CinemaDirector
+{
+	public delegate void CutsceneHandler(object sender, CutsceneEventArgs e);
+}

@@ -1,0 +1,14 @@
+namespace CinemaDirector.Helpers
+{
+  /// <summary>
+  /// Bakeable interface.
+  /// </summary>
+  internal interface IBakeable
+    {
+        #region Methods
+
+        void Bake();
+
+        #endregion Methods
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using System.Collections;
+
+public static class CoroutineUtil{
+	public static IEnumerator WaitForRealSeconds(float time) {
+		float start = Time.realtimeSinceStartup;
+		while (Time.realtimeSinceStartup < start + time) {
+			yield return null;
+		}
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public static class CurrentBundleVersion
+{	
+	public static readonly string version = "1.0.6";
+}

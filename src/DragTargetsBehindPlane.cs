@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DragTargetsBehindPlane : MonoBehaviour 
+{
+
+	void Start()
+	{
+
+	}
+
+}

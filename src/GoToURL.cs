@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class GoToURL : MonoBehaviour {
+
+	public void OpenURLPage(string URLToOpen) {
+		Application.OpenURL(URLToOpen);
+	}
+}

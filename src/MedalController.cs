@@ -1,0 +1,127 @@
+/*
+ * Runs medal checks after each mission and turns unclaimed medal rewards into notifications shown
+ * one at a time. A single instance survives scene loads; later copies call StartChecking on it and
+ * destroy themselves. lastMedalChecked and lastRankChecked form a cursor. CheckForMedalUnlocks
+ * claims the first available reward, shows its notification and returns, and the notification
+ * buttons call ContinueChecking to resume until every medal has been passed.
+ */
+using UnityEngine;
+
+public class MedalController : MonoBehaviour {
+	static MedalController instance=null;
+	public MedalBase[] medals;
+	public MedalProgressDisplayController display;
+	public GameObject medalInfoDisplay;
+	public string[] notificationIconNames;
+	
+	LanguageUITextLoader languageLoader;
+	
+	private int lastMedalChecked=0;
+	private int lastRankChecked=0;
+
+	// Use this for initialization
+	void Start () {
+		if(instance==null){
+			instance=this;
+			DontDestroyOnLoad(gameObject);
+			languageLoader=FindObjectOfType<LanguageUITextLoader>();
+		    for(int i=0;i<medals.Length;i++){
+				medals[i].LoadFromPrefs();
+			}
+			StartChecking();
+			FindObjectOfType<MedalDisplay>().UpdateMedalDisplay();
+		}else{
+			instance.StartChecking();
+			Destroy(gameObject);
+		}
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+	
+	public void StartChecking(){
+		for(int i=0;i<medals.Length;i++){
+			// Reloading first picks up ranks saved since the last scan, such as one granted by
+			// BossMedal.UnlockLevel.
+			medals[i].LoadFromPrefs();
+		}
+		lastMedalChecked=0;
+		lastRankChecked=0;
+		CheckForMedalUnlocks();
+	}
+	
+	public void ContinueChecking(){
+		UserNotifications.HideNotification();
+		// Once past the last medal, the cursor resets and the medal display refreshes.
+		if(lastMedalChecked<medals.Length){
+			CheckForMedalUnlocks();
+		}else{
+			lastMedalChecked=0;
+			FindObjectOfType<MedalDisplay>().UpdateMedalDisplay();
+		}
+	}
+	
+	private void CheckForMedalUnlocks(){
+		for(int i=lastMedalChecked;i<medals.Length;i++){
+			lastMedalChecked=i;
+			// Resuming at the same rank is safe because ClaimReward has already cleared that flag.
+			for(int j=lastRankChecked;j<medals[i].rankRewards.Length;j++){
+				lastRankChecked=j;
+				if(medals[i].IsRewardAvailable(j)){
+					medals[i].ClaimReward(j);
+					
+					string neededLevel;
+					switch(j){
+					case 0:
+						neededLevel="Bronze";
+						break;
+					case 1:
+						neededLevel="Silver";
+						break;
+					default:
+						neededLevel="Gold";
+						break;
+					}
+					string title=languageLoader.getTranslation("Medal Unlocked");
+					string medalNeeded=languageLoader.getTranslation(medals[i].displayName);
+					string medalLanguage=languageLoader.getTranslation("medal");
+					string desc;
+					string needed1=languageLoader.getTranslation("You have unlocked the");
+					string needed2=languageLoader.getTranslation("You have been awarded");
+					// Only English adds the translated word for medal after the medal name.
+					if(languageLoader.appManagerGame.language =="EN"){
+						desc=needed1+" "+languageLoader.getTranslation(neededLevel)+" "+medalNeeded+" "+medalLanguage+"! "+needed2+" "+medals[i].rankRewards[j]+" "+languageLoader.getTranslation("Coins")+"!";
+					}else{
+						desc=needed1+" "+languageLoader.getTranslation(neededLevel)+" "+medalNeeded+"! "+needed2+" "+medals[i].rankRewards[j]+" "+languageLoader.getTranslation("Coins")+"!";
+					}
+					
+					UserNotifications.AddNewNotification(title,desc,notificationIconNames[j],false);
+					UserNotifications.AddButton("Go To Medals",GoToMedalView,true);
+					UserNotifications.AddButton("Ok",ContinueChecking,true);
+					UserNotifications.ShowNotification();
+					// Returning leaves the cursor here; ContinueChecking picks up from this medal
+					// and rank.
+					return;
+				}
+			}
+			lastRankChecked=0;
+		}
+	}
+	
+	public void GoToMedalView(){
+		FindObjectOfType<BookCamera>().GoToMedalView(true);
+		ContinueChecking();
+	}
+	
+	//Runs progress checks for all medals
+	public void CheckProgress(PlaneMovement _movement, MissionInfo _info){
+		// GetDescription reads the didProgress flag that this medal's CheckProgress just set.
+		for(int i=0;i<medals.Length;i++){
+			if(medals[i].CheckProgress(_movement,_info)){
+				display.Display(medals[i].displayName,medals[i].GetDescription());
+			}
+		}
+	}
+}

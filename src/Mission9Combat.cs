@@ -1,0 +1,136 @@
+using UnityEngine;
+
+//This is the Mission9Combat scene
+public class Mission9Combat : MonoBehaviour 
+{
+	private PlaneManager planeManager; //Used to talk to the PlaneManager in the scene
+	private GameObject player, planeObject; //Objects of the plane
+	private int waveCount; //How many waves we've had in this scene
+	private string missionNum = "9"; //Which mission number we are on in the game
+	
+	//Amount of AI this scene uses
+	Vector3[] CPUSpawnPositions = new Vector3[3];
+	Vector3[] allySpawnPositions = new Vector3[2];
+	
+	
+	//Starts first and only does this once
+	void GetAISpawnLocations()
+	{
+		CPUSpawnPositions[0] = new Vector3(-4560f, 400f, -1500f); //Defintaly different from previuos 3 level
+		CPUSpawnPositions[1] = new Vector3(-4560f, 350f, -1500f);
+		CPUSpawnPositions[2] = new Vector3(-4300f, 250f, -1800f);
+		
+		allySpawnPositions[0] = new Vector3(-4460f, 350f, -1700f);
+		allySpawnPositions[1] = new Vector3(4660f, 400f, -1700f);
+	}
+	
+	//Happens after simiar to START, but works better with moving over scenes
+	void OnLevelWasLoaded()
+	{
+		//Change in the book, cause it doesnt need a manager, it can kill itself
+		if(Application.loadedLevelName == "Book")
+		{
+			Destroy(this);
+		}
+		else
+		{
+		//Get the players's manager so we can hand off AI planes to it
+		planeManager = GameObject.Find("PlaneManager").GetComponent<PlaneManager>();
+		//Find the plane
+		planeObject = Resources.Load("3DGame/plane") as GameObject;
+		
+		//Get the locations of this level
+		GetAISpawnLocations();
+		
+		//Spawn in the AI planes and give them their plane model and behavoir
+		for(int i = 0; i < 6; i++)
+		{
+		GameObject currentEnemyPlane = Instantiate(planeObject, new Vector3(GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position.x, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position.y, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position.z), GameObject.Find("Mission" + missionNum + "AISpawn"  + i).transform.rotation )as GameObject;
+			
+			currentEnemyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
+			currentEnemyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn"  + i).gameObject;
+			currentEnemyPlane.tag = "planeAI";
+			currentEnemyPlane.GetComponent<PlaneMovement>().AIDifficulty = 4; //Hard
+		}
+		
+		//Spawn in the allied AI planes
+		for(int i = 0; i < 2; i++)
+		{
+			GameObject currentAllyPlane = Instantiate(planeObject, new Vector3(GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position.x, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position.y, GameObject.Find("Mission" + missionNum + "AllySpawn"  + i).transform.position.z), GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.rotation )as GameObject;
+			currentAllyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
+			currentAllyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
+			currentAllyPlane.tag = "planeHelpAI";
+			currentAllyPlane.GetComponent<PlaneMovement>().AIDifficulty = 2;
+		}
+		
+		//Spawn in player plane
+		SpawnPlayer();
+		
+		//Reset values when the level loads
+		waveCount = 0;
+		
+		//Play the intro objects
+		GameObject.Find("Mission" + missionNum + "_Intro").SendMessage("Play");
+		
+		//Setup this scene differently
+		planeManager.SendMessage("OverwriteShadowMapNotBasedOnSkybox", "BelgiumWestSun");
+		RenderSettings.skybox = Resources.Load("Skybox/005-MidDaySunny") as Material;
+		
+		//Let the planemanager know to handle the new planes. Basically makes them show up in the HUD
+		GameObject.Find("PlaneManager").SendMessage("PopulateListOfPlanes");
+		}
+	}
+	
+	
+	//Spawns in a player, only user input planes get removed from the Plane list if they die in-game..
+	//..because they don't show up in the HUD minimap, so it conserves resources
+	public void SpawnPlayer()
+	{
+		//First, send the objective over to the text manager
+		GameObject.Find("MissionText").SendMessage("SentMissionText", "Defeat the Enemy Aircraft");
+		
+		//Spawn in and tag the player plane
+		player = Instantiate(planeObject, new Vector3(GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position.x, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position.y, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position.z), GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation )as GameObject;
+		player.tag = "planePlayer";
+		
+		//Make the GameObject&Transform name "Player" so other code can reference it. //NOTE: PlayerCamera.cs has a string to look for it
+		player.name = "Player";
+		
+		//Give the plane some behavoir, in this case, firing normal bullets
+		player.GetComponent<PlaneMovement>().shootMode = 1;
+	}
+	
+	//Called during Update when AI are all destroyed on this level
+	void Update () 
+	{
+		if(pause == false)
+		{
+			//If the current wave is cleared, go to the next one
+			//..The code avoids find() in update by tracking if the player is ""dead"" (null)
+			if(planeManager.AreThereAnyPlanesLeft(false) == false && player != null)
+			{
+			//Increment to next wave
+			waveCount++;
+			
+			//Only run if there are more waves to run
+			if(waveCount <= 1)
+			{
+				planeManager.ActivateWave(waveCount);
+				
+			//The end of the game
+			}else
+			{
+				//Runs the gameplaymanger MissionComplete()
+				GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
+			}
+			}
+		}
+	}
+	
+	//Part of the pasue game system
+	bool pause = true;
+	void isPaused(bool paused) {
+		pause = paused;
+	}
+	
+}

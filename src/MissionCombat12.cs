@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class MissionCombat12 : MonoBehaviour {
+	PlaneManager planeManager;
+	GameObject player;
+	Vector3[] CPUSpawnPositions = new Vector3[2];
+	Vector3[] allySpawnPositions = new Vector3[2];
+	bool pause = true;
+
+	void GetAISpawnLocations () {
+		CPUSpawnPositions[0] = new Vector3 (-60f, 400f, -1500f);
+		CPUSpawnPositions[1] = new Vector3 (60f, 400f, -1500f);
+		allySpawnPositions[0] = new Vector3 (-60f, 350f, -1700f);
+		allySpawnPositions[1] = new Vector3 (60f, 400f, -1700f);
+	}
+
+	void OnLevelWasLoaded () {
+		if(Application.loadedLevelName == "Book") { Destroy(this); return; }
+		planeManager = GameObject.Find("PlaneManager").GetComponent<PlaneManager>();
+		GameObject.Find("MissionText").SendMessage("SentMissionText","Defeat the Enemy Aircraft");
+		GetAISpawnLocations();
+		for(int i=0; i < 2; i++) {
+			GameObject clone = Instantiate(Resources.Load("3DGame/plane"), CPUSpawnPositions[i], Quaternion.identity) as GameObject;
+			clone.tag = "planeAI";
+			clone.GetComponent<PlaneMovement>().AIDifficulty = 0f;
+		}
+		for(int i=0; i < 2; i++) {
+			GameObject clone = Instantiate(Resources.Load("3DGame/plane"), allySpawnPositions[i], Quaternion.identity) as GameObject;
+			clone.tag = "planeHelpAI";
+			clone.GetComponent<PlaneMovement>().AIDifficulty = 0f;
+		}
+		player = Instantiate(Resources.Load("3DGame/plane"), new Vector3 (0f, 400f, -1600), Quaternion.identity) as GameObject;
+		player.tag = "planePlayer";
+		player.name = "Player";
+		player.GetComponent<PlaneMovement>().shootMode = 1;
+		GameObject.Find("PlaneManager").SendMessage("PopulateListOfPlanes");
+	}
+
+	void Update () {
+		if(!pause){
+			if(!planeManager.AreThereAnyPlanesLeft(false) && player != null){
+				GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
+			}
+		}
+	}
+
+	void isPaused(bool paused) {
+		pause = paused;
+	}
+}
