@@ -523,7 +523,7 @@ public class AppManagerGame : MonoBehaviour {
 	
 	public void addMoney( int Money) 
 	{
-		currencyMgr.ModifyCurrency(CurrencyManager.MoneyType.GOLD,Money);
+		currencyMgr.ModifyCurrency(0,Money);
 	}
 	
 	public void setDefaultGraphics()
@@ -585,13 +585,13 @@ public class AppManagerGame : MonoBehaviour {
 	
 	public int getMoney()
 	{
-		return currencyMgr.GetAmountOfCurrency(CurrencyManager.MoneyType.GOLD);
+		return currencyMgr.GetAmountOfCurrency(0);
 	}
 	
 	public bool canTheyAffordMoney(int Money)
 	{
 		// A balance exactly equal to the price counts as affordable.
-		if(currencyMgr.GetAmountOfCurrency(CurrencyManager.MoneyType.GOLD) >= Money)
+		if(currencyMgr.GetAmountOfCurrency(0) >= Money)
 		{
 			return true;
 		}
@@ -607,6 +607,6 @@ public class AppManagerGame : MonoBehaviour {
 	
 	public bool spendMoney(int Money) 
 	{
-			return currencyMgr.SpendCurrency(CurrencyManager.MoneyType.GOLD,Money);
+			return currencyMgr.SpendCurrency(0,Money);
 	}
 }

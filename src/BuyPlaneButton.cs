@@ -90,7 +90,7 @@ public class BuyPlaneButton : MonoBehaviour
 
     public void BuyPlanePremiumSkip()
     {
-        if (currencyMgr.GetAmountOfCurrency(CurrencyManager.CurrencyTypes.PREMIUM) < amountOfPlaneCostPremium)
+        if (currencyMgr.GetAmountOfCurrency(1) < amountOfPlaneCostPremium)
         {
             GameObject.Find("CanvasPremium").GetComponent<SeedStore>().ShowStore();
             return;

@@ -105,12 +105,12 @@ public class CanvasTempUpgradesDescription : MonoBehaviour {
 	}
 	
 	public void BuyAllAvaiableTempUpgrades() {
-		if(currencyMgr.GetAmountOfCurrency( ShopCurrency.PREMIUM ) < premiumCostOfBuyAllTempUpgrades) {
+		if(currencyMgr.GetAmountOfCurrency( 1 ) < premiumCostOfBuyAllTempUpgrades) {
 			GameObject.Find("CanvasPremium").GetComponent<SeedStore>().ShowStore();
 			return;
 		}
 
-		int warbondsBefore = currencyMgr.GetAmountOfCurrency( ShopCurrency.PREMIUM );
+		int warbondsBefore = currencyMgr.GetAmountOfCurrency( 1 );
 		int numBought = 0;
 
 		float i = 1.0f;

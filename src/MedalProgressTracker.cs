@@ -24,4 +24,3 @@ public interface IMedal
 	bool CheckProgress(PlaneMovement _planeController, MissionInfo _info);
 }
 
-public delegate void OnMedalProgressDisplayFinished(int _id);

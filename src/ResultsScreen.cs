@@ -504,7 +504,7 @@ public class ResultsScreen : MonoBehaviour {
     {
         // Get the last mission completed
         int lastMissionCompleted = 0;
-        int amountOfWarBonds = currencyMgr.GetAmountOfCurrency(CurrencyEnum.Premium);
+        int amountOfWarBonds = currencyMgr.GetAmountOfCurrency(1);
 
         // Finds the highest index from 35 down whose MissionComplete(i+1) flag is still 0. The
         // value stays 0 if every one of those flags is set.
@@ -649,7 +649,7 @@ public class ResultsScreen : MonoBehaviour {
         {
             currencyMgr = FindObjectOfType<CurrencyManager>();
         }
-        if (currencyMgr.GetAmountOfCurrency(CurrencyEnum.Premium) < premiumThatDoesNotHappenToBeTheOceanFrontStoreForCRyingOut)
+        if (currencyMgr.GetAmountOfCurrency(1) < premiumThatDoesNotHappenToBeTheOceanFrontStoreForCRyingOut)
         {
 			GameObject.Find("CanvasPremium").GetComponent<SeedStore>().ShowStore();
         }

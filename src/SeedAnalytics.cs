@@ -1,22 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-//interface for reporting
-public interface ISeedAnalyticsReporter
-{	
-	//methods for session management
-	void StartSession();
-	void PauseSession();
-	void ResumeSession();
-	void StopSession();
-	
-	//methods for reporting analytics
-	void ReportEvent( string _name );
-	void ReportTiming( string _name, double _duration );
-	void ReportException( string _name, string _message, bool _isFatal );
-	void ReportValue( string _name, string _parameters );
-}
-
 //class for timing an event
 public class AnalyticsTimer
 {

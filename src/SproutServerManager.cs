@@ -145,7 +145,7 @@ public class SproutServerManager : MonoBehaviour
     // Call this to synchronously send the server request (WILL FREEZE GAME UNTIL THE REQUEST RETURNS SO BE CAREFUL)
     public void SendSynchronousRequest(SproutServerRequest _request)
     {
-        if (_request.status != SproutServerRequestStatus.EMPTY) return;
+        if (_request.status != SproutServerRequestStatus.NONE) return;
 
         try
         {
@@ -199,7 +199,7 @@ public class SproutServerManager : MonoBehaviour
     // Call this to asynchronously send a server request (will handle callbacks and responses for you)
     public void SendAsyncRequest(SproutServerRequest _request)
     {
-        if (_request.status != SproutServerRequestStatus.EMPTY) return;
+        if (_request.status != SproutServerRequestStatus.NONE) return;
 
         try
         {

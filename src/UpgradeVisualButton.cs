@@ -74,7 +74,7 @@ public class UpgradeVisualButton : MonoBehaviour {
 
 	public void BuySkinColor(int message){
 		
-		if((appManager.canTheyAffordMoney(moneySpend) == false && isPremiumButton == false) || (currencyMgr.GetAmountOfCurrency(CurrencyType.Premium) < premiumPrice && isPremiumButton == true)) {
+		if((appManager.canTheyAffordMoney(moneySpend) == false && isPremiumButton == false) || (currencyMgr.GetAmountOfCurrency(1) < premiumPrice && isPremiumButton == true)) {
 			GameObject.Find("CanvasPremium").GetComponent<SeedStore>().ShowStore();
 			return;
 		}
@@ -126,7 +126,7 @@ public class UpgradeVisualButton : MonoBehaviour {
 	
 	public void BuyChrossHair(int message){
 		
-		if((appManager.canTheyAffordMoney(moneySpend) == false && isPremiumButton == false) || (currencyMgr.GetAmountOfCurrency(CurrencyType.Premium) < premiumPrice && isPremiumButton == true)) {
+		if((appManager.canTheyAffordMoney(moneySpend) == false && isPremiumButton == false) || (currencyMgr.GetAmountOfCurrency(1) < premiumPrice && isPremiumButton == true)) {
 			GameObject.Find("CanvasPremium").GetComponent<SeedStore>().ShowStore();
 			return;
 		}
