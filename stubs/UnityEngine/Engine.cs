@@ -33,6 +33,8 @@ namespace UnityEngine
 
 		public static void Reset(string persistentDataPath)
 		{
+			// the previous run's objects go as at quitting: they are disabled and destroyed
+			foreach (GameObject go in objects.ToArray()) if (go.transform.parent == null) DestroyNow(go);
 			objects.Clear(); routines.Clear(); timers.Clear(); destroyQueue.Clear(); scenes.Clear(); builders.Clear(); resources.Clear();
 			Log.Clear(); Errors.Clear();
 			pendingScene = null; pendingOperation = null; frameCount = 0;
