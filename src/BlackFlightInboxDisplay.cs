@@ -31,6 +31,7 @@ public class BlackFlightInboxDisplay : MonoBehaviour
 	{
 		subjectDisplay.text = _subject;
 		authorDisplay.text = _author;
+		dateDisplay.text = _date;
 		index = _index;
 		mgr = _mgr;
 

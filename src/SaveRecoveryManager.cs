@@ -164,7 +164,7 @@ public class SaveRecoveryManager : MonoBehaviour, SproutServerResponseHandler
 						if (medalController.medals[j].displayName.Replace(" ", string.Empty) == medalName)
 						{
 							SecurePlayerPrefs.SetInt(medalController.medals[j].prefsName, medalRank);
-							SecurePlayerPrefs.SetInt(medalController.medals[j].prefsName + "_count", medalController.medals[j].GetMinCountForRank(medalRank));							
+							SecurePlayerPrefs.SetInt(medalController.medals[j].prefsName + "_count", medalRank > 0 ? medalController.medals[j].GetMinCountForRank(medalRank - 1) : 0);							
 							
 							if (!SecurePlayerPrefs.HasKey(medalController.medals[j].prefsName + "_rewards"))
 							{
@@ -186,7 +186,7 @@ public class SaveRecoveryManager : MonoBehaviour, SproutServerResponseHandler
 			}
 		}
 
-		for (int i2 = 0; i2 <= highestMissionFound; i2++)
+		for (int i2 = 1; i2 <= highestMissionFound; i2++)
 		{
 			SecurePlayerPrefs.SetInt("MissionComplete" + i2, 1);
 

@@ -127,7 +127,7 @@ public class SproutAnalyticsReporter : MonoBehaviour, ISeedAnalyticsReporter, Sp
 				SendToServer( command );
 			}
 			else {
-				StoreCommands( currentCommands );
+				SendCurrentCommands();
 				StoreCommands( command );
 			}
 			

@@ -257,7 +257,7 @@ public class SproutServerManager : MonoBehaviour
             return;
         }
 
-        request.responseStream = request.webRequest.EndGetResponse(_ar).GetResponseStream();
+        request.responseStream = (request.webResponse = request.webRequest.EndGetResponse(_ar)).GetResponseStream();
         IAsyncResult ar = request.responseStream.BeginRead(request.readBuffer, 0, SproutServerRequest.MAX_DATA_SIZE, new AsyncCallback(ReadAsyncResponse), request);
     }
 
