@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class BombMovement : MonoBehaviour {
+
+	public PlaneMovement planeThatDropped;
+	public Vector3 velocity;
+	public float power = 10;
+
+	bool exploded;
+
+	void Start () {
+		if (GameObject.Find("AppManager").GetComponent<AppManagerGame>().biggerBombs)
+			power *= 2;
+		Destroy(gameObject, 30);
+	}
+
+	// Falls from the plane; BombCollider reports what it hits.
+	void Update () {
+		velocity += Vector3.down * 9.81f * Time.deltaTime;
+		transform.position += velocity * Time.deltaTime;
+		if (velocity != Vector3.zero)
+			transform.rotation = Quaternion.LookRotation(velocity);
+	}
+
+	public void bombHitObject(GameObject hitObject) {
+		EnemyBuilding building = hitObject.GetComponent<EnemyBuilding>();
+		if (exploded || (building == null && hitObject.tag != "terrain"))
+			return;
+		exploded = true;
+		if (building != null) {
+			if (planeThatDropped != null)
+				planeThatDropped.bombsHit++;
+			building.Hit(gameObject, power, "bomb");
+		}
+		Destroy(gameObject);
+	}
+}
