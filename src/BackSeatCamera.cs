@@ -24,8 +24,8 @@ public class BackSeatCamera : MonoBehaviour {
 			GameObject enemy = GameObject.Find("PlaneManager").GetComponent<PlaneManager>().GetClosestPlaneTarget(true, transform.root.gameObject);
 			if (enemy != null) {
 				Vector3 aim = Quaternion.LookRotation(Quaternion.Inverse(transform.parent.rotation) * (enemy.transform.position - transform.position)).eulerAngles;
-				yaw = Mathf.LerpAngle(yaw, aim.y, Time.deltaTime);
-				pitch = Mathf.LerpAngle(pitch, Mathf.DeltaAngle(0, aim.x), Time.deltaTime);
+				yaw += Mathf.DeltaAngle(yaw, aim.y) * Time.deltaTime;
+				pitch += Mathf.DeltaAngle(pitch, aim.x) * Time.deltaTime;
 			}
 		}
 		yaw = Mathf.Clamp(Mathf.Repeat(yaw, 360), 90, 270);

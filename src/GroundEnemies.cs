@@ -59,10 +59,7 @@ public class GroundEnemies : MonoBehaviour {
             }
             transform.LookAt(target);
         }
-        if (controller != null)
-            controller.Move(transform.forward * speed * Time.timeScale);
-        else
-            transform.position += transform.forward * speed * Time.timeScale;
+        transform.position += transform.forward * speed * Time.timeScale;
     }
 
     void SetMissionNum(string MissionNum)

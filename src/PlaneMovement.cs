@@ -282,7 +282,7 @@ public class PlaneMovement : MonoBehaviour {
 		if (transform.position.y > maxHeight)
 			pitch = Mathf.Min(pitch, -20);
 		transform.Rotate(-pitch * Time.deltaTime, 0, 0);
-		transform.Rotate(0, turn * Time.deltaTime, 0, Space.World);
+		transform.rotation = Quaternion.AngleAxis(turn * Time.deltaTime, Vector3.up) * transform.rotation;
 
 		// Diving speeds the plane up, climbing and braking slow it down.
 		float baseSpeed = OrgSpeedOfPlane;

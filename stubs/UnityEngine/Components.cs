@@ -73,15 +73,22 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
-			float best = maxDistance;
 			bool any = false;
+			foreach (RaycastHit hit in RaycastAll(origin, direction, maxDistance))
+				if (!any || hit.distance <= hitInfo.distance) { hitInfo = hit; any = true; }
+			return any;
+		}
+
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
+		{
+			List<RaycastHit> hits = new List<RaycastHit>();
 			foreach (Collider c in Colliders())
 			{
 				Vector3 center, half;
 				Box(c, out center, out half);
 				Quaternion inv = Quaternion.Inverse(c.transform.rotation);
 				Vector3 o = inv * (origin - c.transform.TransformPoint(center)), d = inv * direction.normalized;
-				float tmin = 0, tmax = best;
+				float tmin = 0, tmax = maxDistance;
 				int axis = -1; float sign = 0;
 				bool miss = false;
 				for (int i = 0; i < 3 && !miss; i++)
@@ -93,14 +100,12 @@ namespace UnityEngine
 					tmax = Mathf.Min(tmax, far);
 					if (tmin > tmax) miss = true;
 				}
-				if (miss || tmin > best) continue;
+				if (miss) continue;
 				Vector3 n = Vector3.zero;
 				if (axis >= 0) n[axis] = sign;
-				best = tmin;
-				any = true;
-				hitInfo = new RaycastHit { m_Collider = c, distance = tmin, point = origin + direction.normalized * tmin, normal = c.transform.rotation * n };
+				hits.Add(new RaycastHit { m_Collider = c, distance = tmin, point = origin + direction.normalized * tmin, normal = c.transform.rotation * n });
 			}
-			return any;
+			return hits.ToArray();
 		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius)
@@ -192,6 +197,7 @@ namespace UnityEngine
 		public void Play() { startedAt = Time.realtimeSinceStartup - m_Time; m_Time = 0; }
 		public void Stop() { startedAt = -1; m_Time = 0; }
 		public void Pause() { m_Time = time; startedAt = -1; }
+		public void UnPause() { if (m_Time > 0) Play(); }
 	}
 
 	public struct AnimatorStateInfo

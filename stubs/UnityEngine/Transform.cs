@@ -61,6 +61,7 @@ namespace UnityEngine
 
 		public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
 		public Transform root { get { return m_Parent == null ? this : m_Parent.root; } }
+		public bool IsChildOf(Transform parent) { return this == parent || m_Parent != null && m_Parent.IsChildOf(parent); }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
