@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // A 3DGame mission scene as the game finds it: AppManager, PlaneManager, GamePlayManager and its UI, MissionText,
-// Main Camera, the shoot button and bullet display, and the plane prefab "3DGame/plane" registered as a resource.
+// Main Camera (following the player), the shoot button and bullet display, and the plane prefab "3DGame/plane".
 public static class FlightScene
 {
 	public static PlaneManager Planes { get { return GameObject.Find("PlaneManager").GetComponent<PlaneManager>(); } }
@@ -35,7 +35,7 @@ public static class FlightScene
 		Make("MissionTextFirst", null, typeof(Text), typeof(Animator));
 		MissionText missionText = Make("MissionText", null, typeof(Text), typeof(MissionText)).GetComponent<MissionText>();
 		missionText.tempMessageText = missionText.timerOutOfBounds = string.Empty;
-		Make("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+		Make("Main Camera", null, typeof(Camera), typeof(CameraFollowPlane)).tag = "MainCamera";
 		GameObject shoot = Make("ShootButton", null, typeof(Image), typeof(Button), typeof(ShootButton));
 		shoot.GetComponent<ShootButton>().reloadingAnimationObject = Make("Reload", shoot.transform, typeof(Animator));
 		GameObject bullets = Make("BulletDisplay", null, typeof(BulletDisplayGUI));
@@ -48,7 +48,9 @@ public static class FlightScene
 	static GameObject PlanePrefab()
 	{
 		GameObject plane = Engine.Prefab("plane");
-		plane.AddComponent<BoxCollider>().isTrigger = true;
+		BoxCollider body = plane.AddComponent<BoxCollider>();
+		body.size = new Vector3(12, 4, 10);
+		body.isTrigger = true;
 		PlaneMovement movement = plane.AddComponent<PlaneMovement>();
 		plane.AddComponent<SwipeFlipPlane>();
 		GameObject poly = Make("Poly", plane.transform, typeof(LODGroup));

@@ -20,6 +20,7 @@ public class FlightTests : EngineTest
 
 		Assert.True(enemy.planeDead);
 		Assert.True(player.transform.position.z > 100);
+		Assert.True(Vector3.Distance(Camera.main.transform.position, player.cameraFollowObject.transform.position) < 10);
 		Assert.DoesNotContain(enemy.gameObject, FlightScene.Planes.EnemyPlanes);
 		Assert.False(FlightScene.Planes.AreThereAnyPlanesLeft(false));
 		Assert.Same(enemy.gameObject, FlightScene.Planes.LastEnemyPlaneKilled);
