@@ -64,7 +64,7 @@ namespace UnityEngine
 		static void CopyFields(object from, object to, Dictionary<Object, Object> map)
 		{
 			bool engine = from.GetType().Assembly == typeof(Object).Assembly;
-			for (Type t = from.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
+			for (Type t = from.GetType(); t != null && t != typeof(Transform) && t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component) && t != typeof(Object); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (f.IsInitOnly || f.IsNotSerialized) continue;
