@@ -261,7 +261,8 @@ public class AppManagerGame : MonoBehaviour {
 			// the saved page.
 			if(!enteringBookFirstTimeLocal)
 			{
-				GameObject.Find("Graphics").GetComponent<OptionsPlayerPrefsGraphics>().setGraphics(SecurePlayerPrefs.GetString("GraphicsSetting"));
+				OptionsPlayerPrefsGraphics graphics = GameObject.Find("Graphics").GetComponent<OptionsPlayerPrefsGraphics>();
+				graphics.StartCoroutine(graphics.setGraphics(SecurePlayerPrefs.GetString("GraphicsSetting")));
 				premiumMenuToTurnOnInBook.SetActive(true);
 				setBookPageFirstSet = false;
 				enteringBookFirstTimeLocal = true;
@@ -464,6 +465,7 @@ public class AppManagerGame : MonoBehaviour {
 				string dailyBonusText1 = GetComponent<LanguageUITextLoader>().getTranslation("YOU GOT ");
 				string dailyBonusText2 = GetComponent<LanguageUITextLoader>().getTranslation(" COINS FOR PLAYING TODAY");
 				UserNotifications.AddAndShowNewBasicNotification(dailyBonusText, dailyBonusText1 + dailyBonusAmount + dailyBonusText2, "SelectCoinButton",false);
+				addMoney(dailyBonusAmount);
 				dailyBonusAmount = 0;
 			}
 			
@@ -498,7 +500,7 @@ public class AppManagerGame : MonoBehaviour {
 					FindObjectOfType<StarManager>().SetPageUnlocked(newPageNumber);
 					// pageMax grows by one so that the new page can be reached.
 					GameObject.Find("SwipePageTurn").GetComponent<FlipPages>().pageMax++;
-					GameObject.Find("SwipePageTurn").SendMessage("SetPageNum", newPageNumber);
+					GameObject.Find("SwipePageTurn").SendMessage("SetPageNum", (float)newPageNumber);
 					SecurePlayerPrefs.SetInt("LastPageNumber",newPageNumber);
 					SecurePlayerPrefs.SetInt("turnToNewUnlockedPage",0);
 					

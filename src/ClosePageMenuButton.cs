@@ -11,7 +11,7 @@ public class ClosePageMenuButton : MonoBehaviour {
 
 	public void ClosePageMenu() {
 		GameObject.Find ("Scroll").gameObject.SetActive(false);
-		Camera.main.gameObject.SendMessage("GoToBookView");
+		Camera.main.gameObject.SendMessage("GoToBookView", true);
 		SwipePageTurnObject.SendMessage ("SetCanTurnPages", true);
 		this.gameObject.SetActive (false);
 	}

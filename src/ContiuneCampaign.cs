@@ -32,7 +32,7 @@ public class ContiuneCampaign : MonoBehaviour {
 
 		if(this.waitForDialog && !dialogManager.IsDialogPlaying()) { //Once we are on the page we reset.
 				flipPages.GetComponent<FlipPages>().canTurnPages = true;
-				redArrow.SendMessage("fadeToTarget", 1);
+				redArrow.SendMessage("fadeToTarget", 1f);
 		}
 	}
 

@@ -37,7 +37,7 @@ public class ToggleMenuButton : MonoBehaviour {
 
                 // Controls Analytics
                 string[] keys = new string[] { "vert_inverted", "hori_inverted", "sensitivity" };
-                string[] values = new string[] { "" + SecurePlayerPrefs.GetFloat("controlsYInvert"), "" + SecurePlayerPrefs.GetFloat("controlsXInvert"), "" + SecurePlayerPrefs.GetFloat("controlsXSensitivity") };
+                string[] values = new string[] { "" + SecurePlayerPrefs.GetInt("controlsYInvert"), "" + SecurePlayerPrefs.GetInt("controlsXInvert"), "" + SecurePlayerPrefs.GetFloat("controlsXSensitivity") };
 
                 SeedAnalytics.GetInstance().ReportValue("game_options_controls", SeedAnalytics.EncodeValueParameters(keys, values));
             }

@@ -12,6 +12,7 @@ namespace UnityEngine
 		internal byte[] m_Bytes = new byte[0];
 		public string text { get { return System.Text.Encoding.UTF8.GetString(m_Bytes).TrimStart('\uFEFF'); } }
 		public byte[] bytes { get { return m_Bytes; } }
+		public override string ToString() { return text; }
 	}
 	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 	public class Material : Object
