@@ -13,7 +13,7 @@ public abstract class ServerScene : EngineTest, IDisposable
 {
 	protected readonly SproutServer Server = new SproutServer();
 	protected readonly string Url, DeadUrl = "http://127.0.0.1:" + FreePort() + "/";
-	protected Text NoticeTitle, NoticeBody;
+	protected UserNotifications Notice;
 
 	protected ServerScene()
 	{
@@ -63,14 +63,6 @@ public abstract class ServerScene : EngineTest, IDisposable
 		Xunit.Assert.True(done(), "the game never saw the server's reply");
 	}
 
-	// the notice box's button with that label, clicked
-	protected void Press(string label)
-	{
-		foreach (Button b in NoticeTitle.transform.parent.GetComponentsInChildren<Button>())
-			if (b.GetComponent<Text>().text == label) b.onClick.Invoke();
-		Engine.Frames(2);
-	}
-
 	// the persistent object of the first scene
 	protected SproutServerManager Sprout(string url = null)
 	{
@@ -88,25 +80,20 @@ public abstract class ServerScene : EngineTest, IDisposable
 		return servers;
 	}
 
-	// the word list (empty: keys stand for themselves) and the pop-up notice box
+	// the word list (empty: keys stand for themselves) and the notice box
 	protected void Notices()
 	{
-		GameObject app = new GameObject("AppManager");
-		app.SetActive(false);
-		app.AddComponent<LanguageUITextLoader>().listOfWordsFile = new TextAsset();
-		app.SetActive(true);
-		UserNotifications box = Make<RectTransform>("Notification").gameObject.AddComponent<UserNotifications>();
-		box.notificationObject = box.gameObject;
-		box.notificationButtonPrefab = Engine.Prefab("NotificationButton");
-		box.notificationButtonPrefab.AddComponent<Button>();
-		box.notificationButtonPrefab.AddComponent<Text>();
-		NoticeTitle = box.titleLabel = Make<Text>("Title", box);
-		NoticeBody = box.bodyLabel = Make<Text>("Body", box);
-		box.touchBlocker = Make<Image>("TouchBlocker", box);
-		box.iconImage = Make<Image>("Icon", box);
-		box.iconSprites = new Sprite[0];
-		box.notificationSounds = new AudioClip[0];
-		box.notificationSound = box.gameObject.AddComponent<AudioSource>();
+		GameObject words = new GameObject("AppManager");
+		words.SetActive(false);
+		words.AddComponent<LanguageUITextLoader>().listOfWordsFile = new TextAsset();
+		words.SetActive(true);
+		Notice = PosterScene.Notices();
+	}
+
+	protected void Dismiss()
+	{
+		PosterScene.Click(Notice, "Ok");
+		Engine.RunSeconds(0.5f);
 	}
 
 	protected static BlackFlightSproutUserPanel Accounts()

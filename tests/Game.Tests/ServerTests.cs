@@ -83,15 +83,15 @@ public class ServerTests : ServerScene
 		Notices();
 		BlackFlightSproutUserPanel panel = Accounts();
 		Register(panel, "RedBaron", "fokker1", "fokker2");
-		Assert.Equal("Your passwords did not match.", NoticeBody.text);
-		Press("Ok");
+		Assert.Equal("Your passwords did not match.", Notice.bodyLabel.text);
+		Dismiss();
 		Register(panel, "RedBaron", "fokker1", "fokker1");
 		Register(panel, "RedBaron", "albatros", "albatros");
-		Assert.Equal("Registration Failed", NoticeTitle.text);
-		Assert.Equal("Unable to complete registration: Username already taken", NoticeBody.text);
-		Press("Ok");
+		Assert.Equal("Registration Failed", Notice.titleLabel.text);
+		Assert.Equal("Unable to complete registration: Username already taken", Notice.bodyLabel.text);
+		Dismiss();
 		LogIn(panel, "RedBaron", "albatros");
-		Assert.Equal("Login Failed", NoticeTitle.text);
+		Assert.Equal("Login Failed", Notice.titleLabel.text);
 		Assert.False(Object.FindObjectOfType<SproutManager>().IsLoggedIn());
 	}
 
@@ -108,13 +108,13 @@ public class ServerTests : ServerScene
 		feedback.messageInputField.text = "My Camel stalls in a loop";
 		feedback.SendMessageToAdmins();
 		FramesUntil(() => feedback.inboxDisplayRect.GetChild(0).gameObject.activeSelf);
-		Assert.Equal("Message Sent!", NoticeTitle.text);
+		Assert.Equal("Message Sent!", Notice.titleLabel.text);
 		Server.AddAdminReply(Server.Threads.Single().Id, "admin", "Ease the throttle");
 
 		Engine.RegisterScene("Book", () => { Notices(); Feedback(); });
 		Application.LoadLevel("Book");
 		Engine.Frames(2);
-		Assert.Equal("New Message", NoticeTitle.text);
+		Assert.Equal("New Message", Notice.titleLabel.text);
 		feedback = Object.FindObjectOfType<BlackFlightFeedbackManager>();
 		BlackFlightInboxDisplay entry = feedback.inboxDisplayRect.GetChild(0).GetComponent<BlackFlightInboxDisplay>();
 		FramesUntil(() => entry.gameObject.activeSelf);
@@ -135,7 +135,7 @@ public class ServerTests : ServerScene
 
 		thread.DeleteThread();
 		FramesUntil(() => !entry.gameObject.activeSelf);
-		Assert.Equal("Thread Deleted!", NoticeTitle.text);
+		Assert.Equal("Thread Deleted!", Notice.titleLabel.text);
 		Assert.Empty(Server.Threads);
 		Assert.False(feedback.threadDisplayToggle.isStoreOut);
 		Assert.Empty(Engine.Errors);
@@ -194,7 +194,7 @@ public class ServerTests : ServerScene
 		Engine.Frame();
 		recovery.AttemptSaveRecovery();
 		FramesUntil(() => Application.loadedLevelName == "Book");
-		Assert.Equal("Save Recovered!", NoticeTitle.text);
+		Assert.Equal("Save Recovered!", Notice.titleLabel.text);
 		Assert.Equal(new[] { 500, 12, 2, 3, 200, 1, 1 }, new[] { "Coins", "Premium", "CamelSpeed", "KillsMedal", "KillsMedal_count", "AceMedal", "AceMedal_count" }.Select(SecurePlayerPrefs.GetInt));
 		Assert.Equal("Purchased", SecurePlayerPrefs.GetString("CamelBuyableInStore"));
 		Assert.StartsWith("0 3 3 3 3 3 2 0 ", SecurePlayerPrefs.GetString("stars_earned_missions"));
