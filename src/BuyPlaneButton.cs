@@ -75,7 +75,7 @@ public class BuyPlaneButton : MonoBehaviour
         int doneMission = 0;
         for (int i = 35; i >= 0; i--)
         {
-            if (SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1)) == 0)
+            if (SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1)) != 0)
             {
                 doneMission = i;
                 break;
@@ -102,7 +102,7 @@ public class BuyPlaneButton : MonoBehaviour
         int doneMission = 0;
         for (int i = 35; i >= 0; i--)
         {
-            if (SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1)) == 0)
+            if (SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1)) != 0)
             {
                 doneMission = i;
                 break;

@@ -25,7 +25,7 @@ public class CurrencyExchange : MonoBehaviour
             int latestMissionCompleted = 0;
             for (int i = 35; i >= 0; i--)
             {
-                if (SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1)) == 0)
+                if (SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1)) != 0)
                 {
                     latestMissionCompleted = i;
                     break;

@@ -80,8 +80,11 @@ public class MedalController : MonoBehaviour {
 					case 1:
 						neededLevel="Silver";
 						break;
-					default:
+					case 2:
 						neededLevel="Gold";
+						break;
+					default:
+						neededLevel="Platinum";
 						break;
 					}
 					string title=languageLoader.getTranslation("Medal Unlocked");

@@ -506,11 +506,11 @@ public class ResultsScreen : MonoBehaviour {
         int lastMissionCompleted = 0;
         int amountOfWarBonds = currencyMgr.GetAmountOfCurrency(1);
 
-        // Finds the highest index from 35 down whose MissionComplete(i+1) flag is still 0. The
-        // value stays 0 if every one of those flags is set.
+        // Finds the highest index from 35 down whose MissionComplete(i+1) flag is set. The value
+        // stays 0 if none of those flags is set.
         for (int i = 35; i >= 0; --i)
         {
-            if ((SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1))) == 0)
+            if ((SecurePlayerPrefs.GetInt("MissionComplete" + (i + 1))) != 0)
             {
                 lastMissionCompleted = i;
                 break;

@@ -265,7 +265,7 @@ public class StoreDisplayPlane : MonoBehaviour {
             int latestMission = 0;
             for (int i = 35; i >= 0; i--)
             {
-                if (SecurePlayerPrefs.GetInt("MissionComplete"+(i+1)) == 0)
+                if (SecurePlayerPrefs.GetInt("MissionComplete"+(i+1)) != 0)
                 {
                     latestMission = i;
                     break;

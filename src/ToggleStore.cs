@@ -87,7 +87,7 @@ public class ToggleStore : MonoBehaviour {
             else {
                 SeedAnalytics.GetInstance().StopTimer("options_duration");
                 string[] keys = { "vert_inverted", "hori_inverted", "sensitivity" };
-                string[] values = { "" + SecurePlayerPrefs.GetFloat("controlsYInvert"), "" + SecurePlayerPrefs.GetFloat("controlsXInvert"), "" + SecurePlayerPrefs.GetFloat("controlsXSensitivity") };
+                string[] values = { "" + SecurePlayerPrefs.GetInt("controlsYInvert"), "" + SecurePlayerPrefs.GetInt("controlsXInvert"), "" + SecurePlayerPrefs.GetFloat("controlsXSensitivity") };
                 SeedAnalytics.GetInstance().ReportValue("controls_set", SeedAnalytics.EncodeValueParameters(keys, values));
             }
         }
