@@ -1,8 +1,10 @@
 // The scenes of the Unity project, built in code as engine data: the first scene ("AppManager", the
 // language buttons, the loading screen) and "Book" (desk, book, stories, options, medal cabinet).
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class GameScenes
@@ -84,7 +86,19 @@ public static class GameScenes
 		GameObject premium = Off(Go("CanvasPremium", app.transform));
 		premium.AddComponent<Canvas>();
 		SeedStore store = premium.AddComponent<SeedStore>();
-		store.products = new SeedStoreProduct[0];
+		string[] packs = { "coins_package_1", "coins_package_2", "coins_package_3", "coins_package_4", "premium_package_1", "premium_package_2", "premium_package_3", "premium_package_4" };
+		store.products = new SeedStoreProduct[packs.Length];
+		store.productButtons = new GameObject[packs.Length];
+		store.productItems = new SeedStoreItem[packs.Length];
+		for (int i = 0; i < packs.Length; i++)
+		{
+			store.products[i] = new SeedStoreProduct { AndroidProductID = packs[i], iOSProductID = packs[i] };
+			store.productButtons[i] = Off(Go(packs[i], premium.transform));
+			store.productButtons[i].AddComponent<Button>();
+			store.productButtons[i].AddComponent<BlackFlightStoreItem>().priceLabel = Label("Price", store.productButtons[i].transform, "");
+			store.productItems[i] = store.productButtons[i].AddComponent<SeedStoreItem>();
+			store.productItems[i].product = store.products[i];
+		}
 		store.normalView = Go("NormalView", premium.transform);
 		store.errorView = Go("ErrorView", premium.transform);
 		store.showAnimation = premium.AddComponent<Animator>();
@@ -185,12 +199,6 @@ public static class GameScenes
 		intro.fastChooseCanvas = Add<Canvas>("FastChooseCanvas").gameObject;
 		foreach (Canvas c in new[] { intro.canvasRedArrow.GetComponent<Canvas>(), Add<Canvas>("CanvasBookTutorial"), Add<Canvas>("CanvasCredits"), cam.deskTutorialCanvas.GetComponent<Canvas>() }) c.enabled = false;
 
-		Medals();
-		GameObject medalCanvas = Go("CanvasMedals");
-		ToggleStore infoToggle = medalCanvas.AddComponent<ToggleStore>();
-		infoToggle.storePanel = Add<Image>("MedalInfoPanel", medalCanvas.transform).gameObject;
-		medalCanvas.AddComponent<MedalInfoDisplay>().toggle = infoToggle;
-
 		GameObject notices = Go("CanvasNotifications");
 		UserNotifications notifications = notices.AddComponent<UserNotifications>();
 		notifications.notificationObject = Add<Image>("Notification", notices.transform).gameObject;
@@ -205,6 +213,23 @@ public static class GameScenes
 		notifications.notificationButtonPrefab = Engine.Prefab("NotificationButton");
 		notifications.notificationButtonPrefab.AddComponent<Button>();
 		Label("Label", notifications.notificationButtonPrefab.transform, "");
+		GoToStore store = Add<GoToStore>("StoreButton", ui);
+		store.gameObject.AddComponent<Button>().onClick.AddListener(store.GoToStoreMenu);
+		Medals();
+		GameObject medalCanvas = Go("CanvasMedals");
+		medalCanvas.AddComponent<AudioSource>();
+		ToggleStore infoToggle = medalCanvas.AddComponent<ToggleStore>();
+		Transform infoPanel = Add<Image>("MedalInfoPanel", medalCanvas.transform).transform;
+		infoToggle.storePanel = infoPanel.gameObject;
+		MedalInfoDisplay info = medalCanvas.AddComponent<MedalInfoDisplay>();
+		info.toggle = infoToggle;
+		foreach (FieldInfo field in typeof(MedalInfoDisplay).GetFields())
+			if (field.FieldType == typeof(Text)) field.SetValue(info, Label(field.Name, infoPanel, ""));
+		info.medalDisplay3Ranks = Go("ThreeRanks", infoPanel);
+		info.medalDisplay4Ranks = Go("FourRanks", infoPanel);
+		info.icon = Add<Image>("MedalIcon", infoPanel);
+		info.lockedColour = Color.gray;
+		info.unlockedColour = Color.white;
 
 		Add<RawImage>("RawImage").gameObject.AddComponent<RenderTextureMainView>();
 		Transform oc = Add<Canvas>("CanvasOptions").transform;
@@ -263,16 +288,29 @@ public static class GameScenes
 		MedalController controller = go.AddComponent<MedalController>();
 		controller.medalInfoDisplay = Off(Go("MedalInfo", go.transform));
 		controller.notificationIconNames = new[] { "Bronze", "Silver", "Gold", "Platinum" };
-		Medal<AccuracyMedal>(go, "Accuracy").goals = new[] { 1, 5, 10 };
-		Medal<SpeedMedal>(go, "Speed").numMissionGoals = new[] { 1, 5, 10 };
-		Medal<HealthMedal>(go, "Health").goals = new[] { 1, 5, 10 };
-		Medal<KillsMedal>(go, "Kills").goals = new[] { 50, 200, 500 };
-		Medal<BombingMedal>(go, "Bombing").goals = new[] { 10, 50, 100 };
-		Medal<AllyProtectMedal>(go, "Ally Protection").goals = new[] { 1, 5, 10 };
-		Medal<MultikillMedal>(go, "Multikill").goals = new[] { 1, 5, 10 };
-		Medal<AceMedal>(go, "Ace").goals = new[] { 5, 20, 50 };
-		Medal<BossMedal>(go, "Bosses", 4).missions = new[] { 4, 14, 28, 37 };
-		Medal<StarsMedal>(go, "Stars", 4).goals = new[] { 20, 50, 80, 111 };
+		Transform popups = Add<Canvas>("MedalProgressCanvas", go.transform).transform;
+		controller.display = popups.gameObject.AddComponent<MedalProgressDisplayController>();
+		controller.display.delay = 0.5f;
+		controller.display.displays = new MedalProgressDisplay[2];
+		for (int i = 0; i < 2; i++)
+		{
+			MedalProgressDisplay popup = Add<RectTransform>("MedalProgress" + i, popups).gameObject.AddComponent<MedalProgressDisplay>();
+			popup.titleLabel = Label("Title", popup.transform, "");
+			popup.descriptLabel = Label("Description", popup.transform, "");
+			popup.moveDuration = 0.5f;
+			popup.displayDuration = 2;
+			controller.display.displays[i] = popup;
+		}
+		Medal<AccuracyMedal>(go, "Accuracy", "missions").goals = new[] { 1, 5, 10 };
+		Medal<SpeedMedal>(go, "Speed", "missions").numMissionGoals = new[] { 1, 5, 10 };
+		Medal<HealthMedal>(go, "Health", "missions").goals = new[] { 1, 5, 10 };
+		Medal<KillsMedal>(go, "Kills", "kills").goals = new[] { 50, 200, 500 };
+		Medal<BombingMedal>(go, "Bombing", "targets").goals = new[] { 10, 50, 100 };
+		Medal<AllyProtectMedal>(go, "Ally Protection", "missions").goals = new[] { 1, 5, 10 };
+		Medal<MultikillMedal>(go, "Multikill", "multikills").goals = new[] { 1, 5, 10 };
+		Medal<AceMedal>(go, "Ace", "aces").goals = new[] { 5, 20, 50 };
+		Medal<BossMedal>(go, "Bosses", "chapters", 4).missions = new[] { 4, 14, 28, 37 };
+		Medal<StarsMedal>(go, "Stars", "stars", 4).goals = new[] { 20, 50, 80, 111 };
 		controller.medals = go.GetComponents<MedalBase>();
 
 		MedalDisplay cabinet = Add<MedalDisplay>("MedalCabinet");
@@ -290,14 +328,21 @@ public static class GameScenes
 			trigger.gameObject.AddComponent<Animator>();
 			cabinet.medalRenderers[i] = trigger.gameObject.AddComponent<MeshRenderer>();
 			cabinet.secondaryRenderers[i] = Add<MeshRenderer>("MedalBack" + i, cabinet.transform);
+			trigger.gameObject.AddComponent<EventTrigger>();
+			MedalInfoDisplayTrigger info = trigger.gameObject.AddComponent<MedalInfoDisplayTrigger>();
+			info.medalType = (MedalType)i;
+			info.objDisplay = Off(Go("Selected", trigger.transform));
 		}
 	}
 
-	static T Medal<T>(GameObject go, string name, int ranks = 3) where T : MedalBase
+	static T Medal<T>(GameObject go, string name, string units, int ranks = 3) where T : MedalBase
 	{
 		T medal = go.AddComponent<T>();
 		medal.prefsName = "Medal" + name.Replace(" ", "");
 		medal.displayName = name;
+		medal.shortDescription = name;
+		medal.fullDescription = name + " medal";
+		medal.units = units;
 		medal.rankRewards = ranks == 3 ? new[] { 25, 50, 100 } : new[] { 25, 50, 100, 200 };
 		return medal;
 	}

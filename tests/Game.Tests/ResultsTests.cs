@@ -1,24 +1,20 @@
 using UnityEngine;
 using Xunit;
-using static StoreScene;
 
 // J18-J19: a finished mission scored, stars bought and a level skipped with War Bonds
-public class ResultsTests : EngineTest
+public class ResultsTests : StoreScene
 {
 	ResultsScreen results;
 	StarManager stars;
 
-	// the desk with the missions before this one done (stars given per mission), then this mission's scene
+	// the desk with the missions before this one done (stars given per mission), then this mission's end
 	void Fly(int mission, params int[] starsBefore)
 	{
-		AppManagerGame app = App();
-		Medals();
-		Engine.Frame();
-		stars = app.GetComponent<StarManager>();
+		Desk(20, 10);
+		stars = Find<StarManager>("AppManager");
 		for (int m = 1; m < mission; m++) SecurePlayerPrefs.SetInt("MissionComplete" + (m + 1), 1);
 		for (int m = 1; m <= starsBefore.Length; m++) stars.SetStarsForLevel(m, starsBefore[m - 1]);
-		Wallet(20, 10);
-		app.GetComponent<GameManager>().mission = mission;
+		Game.mission = mission;
 		LoadScene("3DGameEngland", Results);
 		results = Find<ResultsScreen>("ResultsGUI");
 	}
@@ -50,7 +46,7 @@ public class ResultsTests : EngineTest
 		Assert.Equal("140", results.displayMoneyResult.text);
 		Assert.Equal(10, Premium);
 		Assert.Equal("Unlocked", SecurePlayerPrefs.GetString("Nieuport12BuyableInStore"));
-		Assert.Equal("Nieuport 12!", Object.FindObjectOfType<UserNotifications>().bodyLabel.text);
+		Assert.Equal("Nieuport 12!", Find<UserNotifications>("CanvasNotifications").bodyLabel.text);
 		Assert.Equal(1, SecurePlayerPrefs.GetInt("MissionComplete5"));
 		Assert.Equal("Belgium", Find<GameManager>("AppManager").playNewSceneUnlockedName);
 		Assert.Equal(3, SecurePlayerPrefs.GetInt("turnToNewUnlockedPage"));

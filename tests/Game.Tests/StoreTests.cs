@@ -2,24 +2,22 @@ using CinemaDirector;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
-using static StoreScene;
 
-// J10-J17: the hangar store, reached from the desk after missions 1 to 4
-public class StoreTests : EngineTest
+// J10-J17: the hangar store, reached from the desk after missions 1 to 4 with the Nieuport unlocked
+public class StoreTests : StoreScene
 {
-	AppManagerGame app;
 	StoreDisplayPlane hangar;
 
 	void Open(int coins = 20, int premium = 5, int mission = 0)
 	{
-		app = App();
+		Desk(coins, premium);
 		for (int m = 2; m <= 5; m++) SecurePlayerPrefs.SetInt("MissionComplete" + m, 1);
 		SecurePlayerPrefs.SetString("Nieuport12BuyableInStore", "Unlocked");
-		Wallet(coins, premium);
 		Engine.RegisterScene("3DGameStore", Store);
-		if (mission == 0) Find<GoToStore>("StoreButton").GoToStoreMenu();
-		else { app.GetComponent<GameManager>().mission = mission; app.GetComponent<GameManager>().GoToStoreFromMenu(); }
-		Engine.Frames(3);
+		if (mission == 0) Click("StoreButton");
+		else { Game.mission = mission; Game.GoToStoreFromMenu(); }
+		Until(() => Application.loadedLevelName == "3DGameStore");
+		Engine.Frame();
 		hangar = Find<StoreDisplayPlane>("StoreDisplayPlane");
 	}
 
@@ -52,7 +50,7 @@ public class StoreTests : EngineTest
 		Assert.Equal("Plane purchasable with coins after mission 12", Find<BuyPlaneButton>("PlaneLockIcon").howManyLevelUntilPlaneUnlock.text);
 
 		hangar.ChangePlanes("right");
-		Assert.Equal("Camel", app.currentPlane);
+		Assert.Equal("Camel", App.currentPlane);
 		Assert.Equal(3, SecurePlayerPrefs.GetInt("LastPlaneUsedIndex"));
 		Assert.True(hangar.mainStartButton.interactable);
 		Assert.StartsWith("Sopwith 2F.1 Ship Camel", Find<Text>("PlaneStats").text);
@@ -78,15 +76,15 @@ public class StoreTests : EngineTest
 	[Fact]
 	public void PlanesAreBoughtWithCoinsOrWarBonds()
 	{
-		Open(coins: 2000, premium: 40);
+		Open(coins: 1000, premium: 50);
 		SecurePlayerPrefs.SetString("TriplaneBuyableInStore", "Unlocked");
 		BuyPlaneButton buy = hangar.planeLockIcon.GetComponent<BuyPlaneButton>();
 		hangar.ChangePlanes("right");
-		Assert.Equal("1500", buy.priceOfPlane.text);
+		Assert.Equal("400", buy.priceOfPlane.text);
 		buy.BuyPlane();
-		Assert.Equal(500, Coins);
+		Assert.Equal(600, Coins);
 		Assert.Equal("Purchased", SecurePlayerPrefs.GetString("Nieuport12BuyableInStore"));
-		Assert.Equal("Nieuport12", app.currentPlane);
+		Assert.Equal("Nieuport12", App.currentPlane);
 		Assert.True(Find<Cutscene>("BuyPlaneAnimation").isPlaying);
 		Assert.False(Find<Canvas>("Canvas").enabled);
 		Assert.True(Reported("plane_bought", "\"latest_mission_completed\":\"4\""));
@@ -97,11 +95,11 @@ public class StoreTests : EngineTest
 		buy.BuyPlane();
 		Assert.Equal("OptionsPanelAnimation", Find<SeedStore>("CanvasPremium").showAnimation.state);
 		Assert.Equal("Unlocked", SecurePlayerPrefs.GetString("TriplaneBuyableInStore"));
-		Assert.Equal(500, Coins);
+		Assert.Equal(600, Coins);
 		buy.BuyPlanePremiumSkip();
 		Assert.Equal(10, Premium);
 		Assert.Equal("Purchased", SecurePlayerPrefs.GetString("TriplaneBuyableInStore"));
-		Assert.Equal("Triplane", app.currentPlane);
+		Assert.Equal("Triplane", App.currentPlane);
 		Assert.True(Reported("plane_bought", "\"latest_mission_completed\":\"4\",\"currency_used\":\"warbonds\""));
 		NoErrors();
 	}
@@ -109,21 +107,21 @@ public class StoreTests : EngineTest
 	[Fact]
 	public void AnUpgradeLevelIsBoughtForItsPrice()
 	{
-		Open(coins: 40);
+		Open(coins: 20);
 		UpgradePlaneButton durability = Find<UpgradePlaneButton>("DurabilityButton");
-		Assert.Equal("50", durability.displayTextPrice.text);
+		Assert.Equal("30", durability.displayTextPrice.text);
 		durability.buttonPressed(0);
 		Assert.Equal(0, SecurePlayerPrefs.GetInt("BE2CDurability"));
 		Assert.Equal("OptionsPanelAnimation", Find<SeedStore>("CanvasPremium").showAnimation.state);
 
 		Wallet(200, 0);
 		durability.buttonPressed(0);
-		Assert.Equal(150, Coins);
+		Assert.Equal(170, Coins);
 		Assert.Equal(1, SecurePlayerPrefs.GetInt("BE2CDurability"));
-		Assert.Equal("75", durability.displayTextPrice.text);
+		Assert.Equal("60", durability.displayTextPrice.text);
 		durability.buttonPressed(0);
 		durability.buttonPressed(0);
-		Assert.Equal(75, Coins);
+		Assert.Equal(110, Coins);
 		Assert.Equal(2, SecurePlayerPrefs.GetInt("BE2CDurability"));
 		Assert.Equal("", durability.displayTextPrice.text);
 		Assert.True(Reported("upgrade_purchased", "\"upgrade_new_value\":\"2\""));
@@ -142,12 +140,12 @@ public class StoreTests : EngineTest
 		Assert.Equal(2, hangar.currentPaint);
 		Assert.True(thumbnail.previewing.gameObject.activeSelf);
 		Assert.False(hangar.checkIfUserOwnsPaintBeforeLeaving());
-		Assert.Equal(1, app.paintNum);
+		Assert.Equal(1, App.paintNum);
 		Assert.Equal(100, Coins);
 
 		paint.BuySkinColor(2);
 		Assert.Equal(86, Coins);
-		Assert.Equal(2, app.paintNum);
+		Assert.Equal(2, App.paintNum);
 		Assert.Equal(2, SecurePlayerPrefs.GetInt("LastPaintUsed0"));
 		Assert.True(hangar.checkIfUserOwnsPaintBeforeLeaving());
 		Assert.True(thumbnail.ownSkinCheckMark.enabled);
@@ -162,15 +160,15 @@ public class StoreTests : EngineTest
 		UpgradeVisualButton crosshair = Find<UpgradeVisualButton>("CrossHairBuyButton");
 		SelectCrosshairAfterPurchase select = Find<SelectCrosshairAfterPurchase>("CrossHairSelectButton");
 		select.selectChrosshair();
-		Assert.Equal(1, app.crossHairNum);
+		Assert.Equal(1, App.crossHairNum);
 		crosshair.BuyChrossHair(3);
 		Assert.Equal(58, Coins);
-		Assert.Equal(3, app.crossHairNum);
+		Assert.Equal(3, App.crossHairNum);
 		Assert.Equal(3, SecurePlayerPrefs.GetInt("LastCrossHairUsed"));
 		Find<SendMessageToAppManager>("CrossHair1Button").SendMessageCrossHair(1);
-		Assert.Equal(1, app.crossHairNum);
+		Assert.Equal(1, App.crossHairNum);
 		select.selectChrosshair();
-		Assert.Equal(3, app.crossHairNum);
+		Assert.Equal(3, App.crossHairNum);
 		Assert.Equal(58, Coins);
 		NoErrors();
 	}
@@ -178,18 +176,18 @@ public class StoreTests : EngineTest
 	[Fact]
 	public void ThePlanesSpecialIsUnlockedWithWarBonds()
 	{
-		Open(premium: 3);
+		Open(premium: 7);
 		hangar.UnlockSpecial();
 		Assert.Equal("OptionsPanelAnimation", Find<SeedStore>("CanvasPremium").showAnimation.state);
 		Assert.Equal(0, SecurePlayerPrefs.GetInt("BE2CBonusUnlocked"));
-		Wallet(0, 7);
+		Wallet(0, 12);
 		hangar.UnlockSpecial();
 		Engine.Frame();
 		Assert.Equal(2, Premium);
 		Assert.Equal(1, SecurePlayerPrefs.GetInt("BE2CBonusUnlocked"));
 		Assert.Equal("Double Guns!", hangar.specialText.text);
 		Assert.False(hangar.unLockPlaneSpecial.interactable);
-		Assert.Equal("Double Guns!", FindObjectOfType<UserNotifications>().bodyLabel.text);
+		Assert.Equal("Double Guns!", Find<UserNotifications>("CanvasNotifications").bodyLabel.text);
 		Assert.True(Reported("plane_special_bought", "\"last_mission_finished\":\"4\""));
 		NoErrors();
 	}
@@ -224,14 +222,14 @@ public class StoreTests : EngineTest
 		Paid("premium_package_1");
 		Engine.Frame();
 		Assert.Equal(10, Premium);
-		Assert.Equal("Transaction Complete", FindObjectOfType<UserNotifications>().titleLabel.text);
+		Assert.Equal("Transaction Complete", Find<UserNotifications>("CanvasNotifications").titleLabel.text);
 		NoErrors();
 	}
 
 	[Fact]
 	public void TheOptionsPanelReportsTheSavedInversion()
 	{
-		App();
+		Desk();
 		ToggleStore options = Go("OptionsButton").AddComponent<ToggleStore>();
 		options.storePanel = Ui<RectTransform>("OptionsPanel").gameObject;
 		Engine.Frame();
@@ -240,6 +238,4 @@ public class StoreTests : EngineTest
 		options.ToogleStoreState();
 		Assert.True(Reported("controls_set", "\"vert_inverted\":\"-1\""));
 	}
-
-	static T FindObjectOfType<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 }
