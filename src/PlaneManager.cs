@@ -317,6 +317,7 @@ public class PlaneManager : MonoBehaviour {
 
 	public void AddSpawnedPlayer(GameObject playerToAdd){
 		AllyPlanes.Add( playerToAdd);
+		player = playerToAdd;
 	}
 
 	public int GetNumEnemiesForMission(){
