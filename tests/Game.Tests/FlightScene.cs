@@ -23,6 +23,12 @@ public static class FlightScene
 		SecurePlayerPrefs.SetInt("FirstTimeStartingApp", 1);
 		SecurePlayerPrefs.SetString("LastPlaneUsedName", "BE2C");
 		Make("AppManager", null, typeof(StoreUpgradeValues), typeof(AppManagerGame), typeof(GameManager)).GetComponent<GameManager>().mission = mission;
+		Scene();
+	}
+
+	// the level's own objects (AppManager comes from the first scene and is kept)
+	public static void Scene()
+	{
 		Make("PlaneManager", null, typeof(PlaneManager));
 		Make("GamePlayManager", null, typeof(GamePlayManager));
 		Make("BlackFade", null, typeof(Image));
@@ -94,4 +100,128 @@ public static class FlightScene
 		player.shootMode = 1;
 		return player;
 	}
+
+	// ---- J31-J35: a mission flown as the game runs it (controls, crosshairs, HUD, end screens, spawn points) ----
+
+	public static readonly string[] Levels = { "3DGameEngland", "3DGameBelgium", "3DGameFirstPersonNoManLand", "3DGameFlanders", "3DGameWestern" };
+
+	// the app launched with a language saved (so Book opens), then the mission started as the store's play button
+	// does; each level holds Scene(), Hud() and the mission's spawn points laid out by points
+	public static PlaneMovement Launch(int mission, Action points)
+	{
+		foreach (string level in Levels) Engine.RegisterScene(level, () => { Scene(); Hud(); points(); });
+		SecurePlayerPrefs.SetString("languageChossen", "EN");
+		SecurePlayerPrefs.SetInt("FinishedBookTutorial", 1);
+		GameScenes.Launch();
+		Until(() => Application.loadedLevelName == "Book", 5);
+		GameManager game = GameObject.Find("AppManager").GetComponent<GameManager>();
+		game.mission = mission;
+		game.StartMission();
+		Engine.Frame();
+		game.StartNextLevel();
+		Engine.Frames(2);
+		return PlayerPlane;
+	}
+
+	public static PlaneMovement PlayerPlane { get { return GameObject.Find("Player").GetComponent<PlaneMovement>(); } }
+
+	public static void Until(Func<bool> done, float seconds)
+	{
+		for (float end = Time.time + seconds; !done(); Engine.Frame())
+			if (Time.time > end) throw new TimeoutException();
+	}
+
+	// "Mission{n}" spawn points: the player's, the AI's (enemies of a plane type), the intro cut-scene
+	public static void Points(int mission, Vector3 player, params Vector3[] ai)
+	{
+		Make("Mission" + mission + "PlayerSpawn", null).transform.position = player;
+		for (int i = 0; i < ai.Length; i++)
+		{
+			GameObject spawn = Make("Mission" + mission + "AISpawn" + i, null, typeof(SpawnTypeOfPlane));
+			spawn.transform.position = ai[i];
+			spawn.GetComponent<SpawnTypeOfPlane>().planeName = "Fokker";
+		}
+		Make("Mission" + mission + "_Intro", null, typeof(CinemaDirector.Cutscene));
+	}
+
+	// what the level adds to Scene(): sun and sky, camera scripts, crosshairs, flight controls, HUD, end screens, bombs
+	public static void Hud()
+	{
+		Make("Sun", null, typeof(Light));
+		GameObject.Find("PlaneManager").AddComponent<ChangeSkyboxEnviroment>();
+		GameObject cam = GameObject.Find("Main Camera");
+		foreach (Type t in new[] { typeof(OrbitCameraPlane), typeof(CameraSmoothLookAtPlane), typeof(AudioSource), typeof(ScreenEffects) }) cam.AddComponent(t);
+		GamePlayManager play = GamePlay;
+		play.mainShootCrossHair = Make("crosshair", cam.transform, typeof(SpriteRenderer), typeof(crossHairFadeGame));
+		play.bombCrossHair = Make("crosshairBomb", cam.transform, typeof(SpriteRenderer), typeof(crossHairFadeGame));
+		((GameObject)Resources.Load("3DGame/plane")).transform.Find("CameraLocPBomb/BombSpawnLocation/crosshairBomb").gameObject.AddComponent<crossHairFadeGame>();
+		Make("BrakeButton", null, typeof(BrakeButton));
+		Make("LookAroundButton", null, typeof(LookAroundButtonReference));
+		Make("BombViewButton", null, typeof(Image), typeof(Button), typeof(BombViewToggle));
+		BulletDisplayGUI bullets = GameObject.Find("BulletDisplay").GetComponent<BulletDisplayGUI>();
+		bullets.fullBullet = new Sprite { name = "BulletFull" };
+		bullets.emplyBullet = new Sprite { name = "BulletEmpty" };
+		Make("Text", Make("EnemyUI", null, typeof(Animator)).transform, typeof(Text));
+		Make("Text", Make("AllyUI", null, typeof(Animator)).transform, typeof(Text));
+		GameObject timer = Make("TimeGUI", null, typeof(Text), typeof(TimerForHUD));
+		timer.GetComponent<TimerForHUD>().timerText = timer.GetComponent<Text>();
+		GameObject hud = Make("Canvas", null, typeof(Canvas), typeof(CanvasGroup), typeof(FadeCanvasGroup));
+		hud.GetComponent<FadeCanvasGroup>().canvasGroup = hud.GetComponent<CanvasGroup>();
+		Make("FramesPerSecond", null, typeof(FramesPerSecondController));
+		GameObject.Find("MissionFailedGUI").AddComponent<AudioSource>();
+		GameObject.Find("MissionFailedGUI").AddComponent<ScreenEffects>();
+		GameObject.Find("MissionFailedScreen").AddComponent<Animator>();
+		GameObject.Find("MissionFailedScreen/DontGoDown/Text").AddComponent<ChangeUIObjectLanguage>();
+		Make("MoneyStoreGUI", null, typeof(Canvas)).GetComponent<Canvas>().enabled = false;
+		GameObject skip = Make("CanvasSkipKillCam", null, typeof(Canvas));
+		skip.GetComponent<Canvas>().enabled = false;
+		SkipKillCam skipButton = Make("SkipKillCamButton", skip.transform, typeof(Button), typeof(SkipKillCam)).GetComponent<SkipKillCam>();
+		skipButton.GetComponent<Button>().onClick.AddListener(skipButton.SkipKillCamButtonPress);
+		ResultsScreen results = Make("ResultsGUI", null, typeof(ResultsScreen), typeof(ScreenEffects)).GetComponent<ResultsScreen>();
+		Transform page = Make("ResultsPage", results.transform, typeof(Image), typeof(Animator)).transform;
+		Func<string, Text> label = n => Make(n, page, typeof(Text)).GetComponent<Text>();
+		results.resultsScreenPage = page.gameObject;
+		results.bulletAccuracyText = label("Accuracy");
+		results.goalAccuracyText = label("GoalAccuracy");
+		results.healthText = label("Health");
+		results.goalHealthText = label("GoalHealth");
+		results.TimeText = label("Time");
+		results.goalTimeText = label("GoalTime");
+		results.EnemyKilledText = label("Kills");
+		results.displayMoneyResult = label("Money");
+		results.displayMoneyEarnedDuringMission = label("MoneyEarned");
+		results.starsAnimation = Make("Stars", page, typeof(Animator));
+		results.skipToThreeStars = Make("SkipToThreeStars", page, typeof(Button), typeof(Animator)).GetComponent<Button>();
+		results.starGoalStats = Resources.Load<TextAsset>("StarGoalStats");
+		Engine.RegisterResource("3DGame/Bomb", BombPrefab());
+	}
+
+	static GameObject BombPrefab()
+	{
+		GameObject bomb = Engine.Prefab("Bomb");
+		bomb.tag = "bomb";
+		bomb.AddComponent<BombMovement>();
+		Make("BombCollider", bomb.transform, typeof(BoxCollider), typeof(BombCollider)).GetComponent<BoxCollider>().isTrigger = true;
+		return bomb;
+	}
+
+	// a building the game's guns and bombs hit (BoxCollider as the scene gives it)
+	public static EnemyBuilding Building(string name, Vector3 position, Vector3 size)
+	{
+		GameObject go = Make(name, null);
+		go.tag = "planeBuildingEnemy";
+		go.transform.position = position;
+		go.AddComponent<BoxCollider>().size = size;
+		return go.AddComponent<EnemyBuilding>();
+	}
+}
+
+// the camera's image effects and the end screens' blur: renderer scripts of the scene, not rebuilt
+public class ScreenEffects : MonoBehaviour
+{
+	void setIntensity(float intensity) { }
+	void setColor(Color color) { }
+	void setVignetGoal(float goal) { }
+	void setScreenBlackAndWhite() { }
+	void TurnOnBlur() { }
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J31/J32: flying and shooting
+// J31-J35: flying a mission
 public class FlightTests : EngineTest
 {
 	[Fact]
@@ -27,6 +27,77 @@ public class FlightTests : EngineTest
 		Assert.Equal(1, player.GetMissionEnemyKilledStat());
 		Assert.True(player.GetTotalBulletsShot() > player.bulletCountTotalClip);
 		Assert.Equal(10, FlightScene.GamePlay.moneyEarnedDuringMission);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// mission 5's level with the player at 300 m heading north, its two enemies far behind unless placed
+	static PlaneMovement Fly(params Vector3[] enemies)
+	{
+		return FlightScene.Launch(5, () => FlightScene.Points(5, new Vector3(0, 300, 0), enemies.Length > 0 ? enemies : new[] { new Vector3(0, 300, -3000), new Vector3(50, 300, -3000) }));
+	}
+
+	static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+	[Fact]
+	public void J31_KeysAndTiltSteerKeysAndSwipesRollTheBrakeSlowsAndFreeLookOrbits()
+	{
+		SecurePlayerPrefs.SetInt("controlsXInvert", -1);
+		SecurePlayerPrefs.SetFloat("controlsXSensitivity", 0.6f);
+		SecurePlayerPrefs.SetFloat("controlsYSensitivity", 0.6f);
+		PlaneMovement player = Fly();
+		Input.SetKey(KeyCode.RightArrow, true);
+		Engine.RunSeconds(1);
+		Input.SetKey(KeyCode.RightArrow, false);
+		Assert.InRange(player.transform.eulerAngles.y, 40, 46);
+		Input.acceleration = new Vector3(0, 0.5f, 0);
+		Engine.Frame();
+		Assert.Equal(-0.5f * 90 * 0.6f, player.gyro.y, 3);
+		player.setOffset = true;
+		Engine.Frame();
+		Assert.Equal(Vector3.zero, player.gyro);
+
+		Input.SetKey(KeyCode.Z, true);
+		Engine.Frame();
+		Input.SetKey(KeyCode.Z, false);
+		Assert.Equal(1, player.typeOfCurrentFlip);
+		Engine.RunSeconds(1.1f);
+		Assert.Equal(0, player.typeOfCurrentFlip);
+		Assert.False(player.isPlaneUpSideDown());
+		foreach (float x in new[] { 400f, 900f, -1 })
+		{
+			Input.SetTouches(x < 0 ? new Touch[0] : new[] { new Touch { position = new Vector2(x, 300) } });
+			Engine.Frame();
+		}
+		Assert.Equal(2, player.typeOfCurrentFlip);
+		Engine.RunSeconds(1.1f);
+
+		float speed = player.speedOfPlane;
+		BrakeButton brake = Find<BrakeButton>("BrakeButton");
+		brake.ButtonDown();
+		Engine.RunSeconds(1);
+		Assert.InRange(player.brakePowerAnimation, 0.9f, 1);
+		Assert.True(player.speedOfPlane < speed * 0.9f);
+		brake.ButtonUp();
+		Engine.RunSeconds(1);
+		Assert.Equal(0, player.brakePowerAnimation);
+		player.canBrake = false;
+		Input.SetKey(KeyCode.V, true);
+		Engine.RunSeconds(0.5f);
+		Input.SetKey(KeyCode.V, false);
+		Assert.Equal(0, player.brakePowerAnimation);
+
+		Transform cam = Camera.main.transform;
+		Material crosshair = FlightScene.GamePlay.mainShootCrossHair.GetComponent<SpriteRenderer>().material;
+		LookAroundButtonReference look = Find<LookAroundButtonReference>("LookAroundButton");
+		look.LocalButtonDown();
+		Input.SetAxis("Mouse X", 1);
+		Engine.RunSeconds(1.5f);
+		Assert.True(Quaternion.Angle(cam.rotation, player.transform.rotation) > 90);
+		Assert.True(crosshair.color.a < 0.1f);
+		look.LocalButtonUp();
+		Engine.RunSeconds(1.5f);
+		Assert.True(Quaternion.Angle(cam.rotation, player.transform.rotation) < 5);
+		Assert.True(crosshair.color.a > 0.9f);
 		Assert.Empty(Engine.Errors);
 	}
 }
