@@ -1,3 +1,5 @@
+using System;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -31,9 +33,13 @@ public class FlightTests : EngineTest
 	}
 
 	// mission 5's level with the player at 300 m heading north, its two enemies far behind unless placed
-	static PlaneMovement Fly(params Vector3[] enemies)
+	static PlaneMovement Fly(Action level = null, params Vector3[] enemies)
 	{
-		return FlightScene.Launch(5, () => FlightScene.Points(5, new Vector3(0, 300, 0), enemies.Length > 0 ? enemies : new[] { new Vector3(0, 300, -3000), new Vector3(50, 300, -3000) }));
+		return FlightScene.Launch(5, () =>
+		{
+			FlightScene.Points(5, new Vector3(0, 300, 0), enemies.Length > 0 ? enemies : new[] { new Vector3(0, 300, -3000), new Vector3(50, 300, -3000) });
+			if (level != null) level();
+		});
 	}
 
 	static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
@@ -98,6 +104,50 @@ public class FlightTests : EngineTest
 		Engine.RunSeconds(1.5f);
 		Assert.True(Quaternion.Angle(cam.rotation, player.transform.rotation) < 5);
 		Assert.True(crosshair.color.a > 0.9f);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void J32_GunsFireAtTheButtonsRateTheClipEmptiesAndReloadsAndHitsAreWeighedByBulletType()
+	{
+		EnemyBuilding hangar = null, depot = null;
+		PlaneMovement player = Fly(() =>
+		{
+			AppManagerGame.GetInstance().SetTempUpgrade(1);
+			hangar = FlightScene.Building("Hangar", new Vector3(0, 300, 250), new Vector3(40, 40, 10));
+			hangar.isWeakToIncendiary = true;
+			depot = FlightScene.Building("Depot", new Vector3(0, 300, 450), new Vector3(40, 40, 10));
+			depot.isWeakToHardened = true;
+		});
+		ShootButton button = Find<ShootButton>("ShootButton");
+		BulletDisplayGUI icons = Find<BulletDisplayGUI>("BulletDisplay");
+		Func<int> full = () => icons.bulletImages.Count(b => b.GetComponent<UnityEngine.UI.Image>().sprite == icons.fullBullet);
+		button.ButtonDown();
+		Engine.RunSeconds(1);
+		int shots = player.GetTotalBulletsShot();
+		Assert.InRange(shots, 0.8f / button.shootRate, 1 / button.shootRate + 1);
+		Assert.Equal(player.bulletCountTotalClip - shots, player.bulletCountClip);
+		Assert.Equal(Mathf.RoundToInt(player.bulletCountClip * 5f / player.bulletCountTotalClip), full());
+		Assert.InRange((20 - hangar.health) / shots, 0.75f, 1);
+
+		FlightScene.Until(() => hangar == null, 5);
+		int hangarShots = player.GetTotalBulletsShot();
+		Assert.Equal(1, player.GetMissionEnemyKilledStat());
+		Assert.Equal(10, FlightScene.GamePlay.moneyEarnedDuringMission);
+		FlightScene.Until(() => player.reloadingGun, 5);
+		Assert.Equal(player.bulletCountTotalClip, player.GetTotalBulletsShot());
+		Assert.Equal(0, full());
+		Animator reload = button.reloadingAnimationObject.GetComponent<Animator>();
+		Assert.Equal("Animation_Reload", reload.state);
+		Assert.Equal(1, reload.speed);
+		button.ButtonUp();
+		Engine.RunSeconds(2);
+		Assert.False(player.reloadingGun);
+		Assert.Equal(5, full());
+		button.ButtonDown();
+		Engine.RunSeconds(1);
+		Assert.InRange((20 - depot.health) / (player.GetTotalBulletsShot() - hangarShots), 0.3f, 0.5f);
+		Assert.Equal(1, player.GetMissionAccuracyStat());
 		Assert.Empty(Engine.Errors);
 	}
 }
