@@ -9,12 +9,64 @@ public static class MissionScene
 	// upgraded all but its engine
 	public static PlaneMovement Launch(int n, Action points)
 	{
+		Engine.RegisterResource("3DGame/FlackGun", FlackGun());
+		Engine.RegisterResource("3DGame/HighFlyingBarrior", Engine.Prefab("HighFlyingBarrior"));
+		Engine.RegisterResource("3DGame/Turret", Turret());
+		Engine.RegisterResource("3DGame/ObBalloon", Balloon());
+		Engine.RegisterResource("3DGame/Zepplin", Zeppelin());
 		return FlightScene.Launch(n, () =>
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" }) SecurePlayerPrefs.SetInt("BE2C" + stat, 19);
 			Ensure("MissionTextGoal", typeof(RectTransform));
 			points();
 		});
+	}
+
+	// a flak gun that can be shot up; its shells burst near the closest plane
+	static GameObject FlackGun()
+	{
+		GameObject gun = Engine.Prefab("FlackGun"), shell = Engine.Prefab("FlackExplosion");
+		gun.AddComponent<BoxCollider>().size = new Vector3(6, 4, 6);
+		gun.AddComponent<EnemyBuilding>();
+		gun.AddComponent<FireFlackAtPlayer>().flackExplosion = shell;
+		shell.AddComponent<AudioSource>();
+		shell.AddComponent<FlackExplosion>().explosionParticles = Engine.Prefab("Explosion");
+		return gun;
+	}
+
+	// an EnemyBuilding prefab with its box and map icon
+	static GameObject Building(string name, Vector3 size, string tag = "Untagged")
+	{
+		GameObject go = Engine.Prefab(name);
+		go.tag = tag;
+		go.AddComponent<BoxCollider>().size = size;
+		go.AddComponent<EnemyBuilding>().Icon = FlightScene.Make("Icon", go.transform, typeof(SpriteRenderer));
+		return go;
+	}
+
+	static GameObject Turret()
+	{
+		GameObject turret = Building("Turret", new Vector3(2, 2, 2), "planeBuildingEnemy");
+		FlightScene.Make("MaximFlak", turret.transform);
+		FlightScene.Make("Gun", FlightScene.Make("Turret", turret.transform, typeof(Turret)).transform);
+		return turret;
+	}
+
+	static GameObject Balloon()
+	{
+		GameObject balloon = Building("ObBalloon", new Vector3(20, 30, 20));
+		FlightScene.Make("ShootPosition", balloon.transform).transform.localPosition = new Vector3(0, -20, 0);
+		return balloon;
+	}
+
+	// the zeppelin: three turret places on its back, its burning hull's level-of-detail meshes
+	static GameObject Zeppelin()
+	{
+		GameObject zeppelin = Building("Zepplin", new Vector3(30, 30, 200), "planeBuildingEnemy");
+		for (int i = 1; i <= 3; i++) FlightScene.Make("TurretPos" + i, zeppelin.transform).transform.localPosition = new Vector3(0, 20, 60 * i - 120);
+		Transform hull = FlightScene.Make("zeppelin_sc_burn", zeppelin.transform).transform;
+		for (int i = 0; i < 3; i++) FlightScene.Make("zeppelin_lod0" + i, hull, typeof(MeshRenderer));
+		return zeppelin;
 	}
 
 	static GameObject Ensure(string name, params Type[] components)
@@ -50,11 +102,12 @@ public static class MissionScene
 		{
 			GameObject me = GameObject.Find("Player"), enemy = me == null ? null : FlightScene.Planes.GetClosestPlaneTarget(true, me);
 			Vector3 aim = enemy == null ? Vector3.zero : me.transform.InverseTransformPoint(enemy.transform.position), dir = aim.normalized;
+			if (enemy != null && aim.magnitude < 150 && dir.z < 0.9f && enemy.GetComponent<PlaneMovement>() == null) dir = Vector3.zero;
 			Input.SetKey(KeyCode.RightArrow, dir.x > 0.01f);
 			Input.SetKey(KeyCode.LeftArrow, dir.x < -0.01f);
 			Input.SetKey(KeyCode.DownArrow, dir.y > 0.01f);
 			Input.SetKey(KeyCode.UpArrow, dir.y < -0.01f);
-			Input.SetKey(KeyCode.M, dir.z > 0.995f && aim.z < 500);
+			Input.SetKey(KeyCode.M, Mathf.Abs(aim.x) < 4 && Mathf.Abs(aim.y) < 1.2f && aim.z > 0 && aim.z < 500);
 			if (Time.frameCount % 250 == 0) Console.WriteLine(Time.time + " enemies " + FlightScene.Planes.EnemyPlanes.Count + " allies " + FlightScene.Planes.AllyPlanes.Count + (me == null ? "" : " hp " + me.GetComponent<PlaneMovement>().health + " pos " + me.transform.position + " aim " + aim));
 			return done();
 		}, seconds);

@@ -25,4 +25,20 @@ public class MissionTests : EngineTest
 		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void Balloons30_TheBalloonsAndTheirGunsFallWithThePlanes()
+	{
+		PlaneMovement player = MissionScene.Launch(30, () =>
+		{
+			MissionScene.Combat(30, 8, 3);
+			MissionScene.Spawns(30, "BalloonSpawn", new Vector3(-30, 250, 1500), new Vector3(30, 250, 1500));
+		});
+		Assert.Equal(10, Planes.EnemyPlanes.Count);
+		MissionScene.Fight(Ended, 200);
+		Console.WriteLine(Time.time + " kills " + player.GetMissionEnemyKilledStat() + " allies " + FlightScene.Planes.AllyPlanes.Count + " dead " + player.planeDead);
+		Assert.True(Play.pauseForVictory);
+		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Empty(Engine.Errors);
+	}
 }
