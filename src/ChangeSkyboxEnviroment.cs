@@ -87,7 +87,7 @@ public class ChangeSkyboxEnviroment : MonoBehaviour {
 			sun.GetComponent<Light>().color = new Color(1f, 1f, 1f, 1f);
 			sun.GetComponent<Light>().intensity = 0.6f;
 			sun.GetComponent<Light>().flare = null;
-			GameObject.Find("Main Camera").SendMessage("setIntensity",0f);
+			GameObject.Find("Main Camera").SendMessage("setIntensity",(object)0f);
 
 		}
 		

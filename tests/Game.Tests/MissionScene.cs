@@ -103,8 +103,8 @@ public static class MissionScene
 			GameObject me = GameObject.Find("Player"), enemy = me == null ? null : FlightScene.Planes.GetClosestPlaneTarget(true, me);
 			Vector3 aim = enemy == null ? Vector3.zero : me.transform.InverseTransformPoint(enemy.transform.position), dir = aim.normalized;
 			if (enemy != null && aim.magnitude < 150 && dir.z < 0.9f && enemy.GetComponent<PlaneMovement>() == null) dir = Vector3.zero;
-			Input.SetKey(KeyCode.RightArrow, dir.x > 0.01f);
-			Input.SetKey(KeyCode.LeftArrow, dir.x < -0.01f);
+			Input.SetKey(KeyCode.RightArrow, dir.x > 0.01f || dir.z < 0 && dir.x >= 0);
+			Input.SetKey(KeyCode.LeftArrow, dir.x < -0.01f || dir.z < 0 && dir.x < 0);
 			Input.SetKey(KeyCode.DownArrow, dir.y > 0.01f);
 			Input.SetKey(KeyCode.UpArrow, dir.y < -0.01f);
 			Input.SetKey(KeyCode.M, Mathf.Abs(aim.x) < 4 && Mathf.Abs(aim.y) < 1.2f && aim.z > 0 && aim.z < 500);

@@ -41,4 +41,26 @@ public class MissionTests : EngineTest
 		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void Zeppelin4_ItsGunsFallThenItsGasPocketsCanBeShot()
+	{
+		PlaneMovement player = MissionScene.Launch(4, () =>
+		{
+			FlightScene.Points(4, new Vector3(0, 300, 0));
+			FlightScene.Make("Mission4ZepplinSpawn", null).transform.position = new Vector3(0, 200, 700);
+			MissionScene.Spawns(4, "ZepplinDummySpawn", new Vector3(-2000, 300, 3000), new Vector3(2000, 300, 3000));
+		});
+		EnemyBuilding zeppelin = GameObject.Find("Zepplin(Clone)").GetComponent<EnemyBuilding>();
+		Assert.Equal(4, Planes.EnemyPlanes.Count);
+		Assert.True(zeppelin.isInvincible);
+		MissionScene.Fight(() => !zeppelin.isInvincible || Ended(), 120);
+		Console.WriteLine(Time.time + " kills " + player.GetMissionEnemyKilledStat() + " dead " + player.planeDead+ " hp " + player.health);
+		Assert.Equal("Shoot the Zeppelin’s Gas Pockets", GameObject.Find("MissionText").GetComponent<MissionText>().GetMissionText());
+		MissionScene.Fight(Ended, 120);
+		Console.WriteLine(Time.time + " kills " + player.GetMissionEnemyKilledStat() + " dead " + player.planeDead+ " hp " + player.health);
+		Assert.True(Play.pauseForVictory);
+		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Empty(Engine.Errors);
+	}
 }
