@@ -284,12 +284,12 @@ public class PlaneMovement : MonoBehaviour {
 		transform.Rotate(-pitch * Time.deltaTime, 0, 0);
 		transform.rotation = Quaternion.AngleAxis(turn * Time.deltaTime, Vector3.up) * transform.rotation;
 
-		// Diving speeds the plane up, climbing and braking slow it down.
+		// Diving speeds the plane up, climbing and braking (unless canBrake is off) slow it down.
 		float baseSpeed = OrgSpeedOfPlane;
 		if (followBehindTargetFormationFlyingPlayer != null && followBehindTargetFormationFlyingPlayer.GetComponent<PlaneMovement>() != null)
 			baseSpeed = followBehindTargetFormationFlyingPlayer.GetComponent<PlaneMovement>().speedOfPlane;
 		brakePowerAnimation = Mathf.MoveTowards(brakePowerAnimation, braking ? 1 : 0, Time.deltaTime);
-		float targetSpeed = baseSpeed * (1 - 0.5f * brakePowerAnimation - 0.5f * transform.forward.y);
+		float targetSpeed = baseSpeed * (1 - 0.5f * (canBrake ? brakePowerAnimation : 0) - 0.5f * transform.forward.y);
 		speedOfPlane = Mathf.Lerp(speedOfPlane, targetSpeed, Time.deltaTime);
 		if (planeCanBreakUpUnderHighSpeed && speedOfPlane > OrgSpeedOfPlane * 1.4f)
 			KillPlane(false, "HighSpeed");
@@ -465,8 +465,7 @@ public class PlaneMovement : MonoBehaviour {
 	}
 
 	void BrakePlane(bool brake) {
-		if (canBrake)
-			braking = brake;
+		braking = brake;
 	}
 
 	void SwitchShootFowardPosCamera(bool lookingAround) {

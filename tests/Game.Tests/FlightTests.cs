@@ -87,10 +87,11 @@ public class FlightTests : EngineTest
 		Engine.RunSeconds(1);
 		Assert.Equal(0, player.brakePowerAnimation);
 		player.canBrake = false;
+		speed = player.speedOfPlane;
 		Input.SetKey(KeyCode.V, true);
 		Engine.RunSeconds(0.5f);
 		Input.SetKey(KeyCode.V, false);
-		Assert.Equal(0, player.brakePowerAnimation);
+		Assert.True(player.speedOfPlane >= speed);
 
 		Transform cam = Camera.main.transform;
 		Material crosshair = FlightScene.GamePlay.mainShootCrossHair.GetComponent<SpriteRenderer>().material;

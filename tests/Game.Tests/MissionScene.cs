@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using UnityEngine.UI;
 
 // The campaign missions' own scene objects and prefabs (spawn points, formations, zeppelin, balloons, tutorial HUD),
 // laid into FlightScene's level, and the player's hands in a fight.
@@ -18,6 +19,7 @@ public static class MissionScene
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" }) SecurePlayerPrefs.SetInt("BE2C" + stat, 19);
 			Ensure("MissionTextGoal", typeof(RectTransform));
+			FlightScene.Make("ArrowModel", FlightScene.Make("Arrow", GameObject.Find("Main Camera").transform, typeof(ArrowDirectToTarget)).transform, typeof(MeshRenderer));
 			points();
 		});
 	}
@@ -72,6 +74,23 @@ public static class MissionScene
 	static GameObject Ensure(string name, params Type[] components)
 	{
 		return GameObject.Find(name) ?? FlightScene.Make(name, null, components);
+	}
+
+	// the tutorials' HUD: hints, tutorial phone, look-around, slide-slip and bomb buttons
+	public static void Tutorial()
+	{
+		FlightScene.Make("TutorialCanvas", null, typeof(Canvas));
+		foreach (string hint in new[] { "PlanesInSceneAmount", "RollSwipe", "CameraDrag", "ReloadSwipe" }) FlightScene.Make(hint, null, typeof(Image));
+		FlightScene.Make("LookAroundCameraButton", null, typeof(Image), typeof(Animator), typeof(LookAroundButtonReference));
+		Transform shoot = FlightScene.Make("ShootButtonGUI", null).transform;
+		FlightScene.Make("ReloadIcon", shoot, typeof(Image));
+		FlightScene.Make("ShootIcon", shoot, typeof(Image), typeof(Animator));
+		FlightScene.Make("BombButton", FlightScene.Make("BombGUI", null).transform, typeof(Image), typeof(Button), typeof(Animator), typeof(BombViewToggle));
+		FlightScene.Make("SlideSlipButton", FlightScene.Make("FlyingGUI", null).transform, typeof(Image), typeof(Animator), typeof(BrakeButton));
+		GameObject phone = Engine.Prefab("TutorialPhone");
+		phone.AddComponent<Image>();
+		phone.AddComponent<TutorialPhone>();
+		Engine.RegisterResource("3DGame/Tutorial/TutorialPhone", phone);
 	}
 
 	// spawn points "Mission{n}{what}{i}" (AISpawn, AllySpawn, BalloonSpawn, ...) with a SpawnTypeOfPlane

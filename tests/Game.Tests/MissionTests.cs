@@ -63,4 +63,57 @@ public class MissionTests : EngineTest
 		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
+
+	static string Text { get { return GameObject.Find("MissionText").GetComponent<MissionText>().GetMissionText(); } }
+
+	// hold a key (or a button) for some seconds, then let go
+	static void Hold(KeyCode key, float seconds, float after = 0)
+	{
+		Input.SetKey(key, true);
+		Engine.RunSeconds(seconds);
+		Input.SetKey(key, false);
+		Engine.RunSeconds(after);
+	}
+
+	[Fact]
+	public void Tutorial1_EachControlIsTriedInTurnThenTheFlightToTheBarnEndsIt()
+	{
+		PlaneMovement player = MissionScene.Launch(1, () =>
+		{
+			FlightScene.Points(1, new Vector3(0, 300, 0));
+			MissionScene.Tutorial();
+			GameObject barn = FlightScene.Make("BarracksATutorial", null, typeof(LODGroup), typeof(MeshRenderer));
+			FlightScene.Make("BarracksA_LOD1", barn.transform, typeof(MeshRenderer));
+			barn.transform.position = new Vector3(0, 200, 1500);
+		});
+		Engine.Frame();
+		Assert.Equal("Turn to Bank Left and Right", Text);
+		Assert.Equal("LeftRight", GameObject.Find("TutorialPhone(Clone)").GetComponent<TutorialPhone>().tutorialPlaneMode);
+		Hold(KeyCode.LeftArrow, 0.5f);
+		Assert.Equal("Great", Text);
+		Engine.RunSeconds(3);
+		Assert.Equal("Tilt to Climb and Dive", Text);
+		Hold(KeyCode.DownArrow, 0.5f, 3);
+		Assert.Equal("If needed, You can Adjust your Sensitivity when Paused in the Options Menu", Text);
+		Engine.RunSeconds(6);
+		Assert.Equal("Swipe to Roll, use this to Evade Enemy Fire and Flip Over when Upside Down", Text);
+		Hold(KeyCode.Z, 0.1f, 4);
+		Assert.Equal("Press and Hold the Camera Button", Text);
+		LookAroundButtonReference look = GameObject.Find("LookAroundCameraButton").GetComponent<LookAroundButtonReference>();
+		look.LocalButtonDown();
+		Engine.RunSeconds(1);
+		Assert.Equal("Drag on the Camera Button to Look Around", Text);
+		look.LocalButtonUp();
+		Engine.RunSeconds(3.5f);
+		Assert.Equal("Press and Hold the Slide Slip Button to Slow Down", Text);
+		Hold(KeyCode.V, 1, 3.5f);
+		Assert.Equal("Fly to the Barn", Text);
+		Assert.False(Ended());
+		MissionScene.Fight(Ended, 60);
+		Assert.True(Play.pauseForVictory);
+		Assert.True(Vector3.Distance(player.transform.position, new Vector3(0, 200, 1500)) < 100);
+		Assert.Equal(10, Play.moneyEarnedDuringMission);
+		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Empty(Engine.Errors);
+	}
 }
