@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public static class MissionScene
 {
 	// the mission launched as the game runs it (FlightScene.Launch), its level laid out by points, flown in a BE2C
-	// upgraded all but its engine
+	// upgraded all but its engine, with the stronger allies and health kit boosts
 	public static PlaneMovement Launch(int n, Action points)
 	{
 		Engine.RegisterResource("3DGame/FlackGun", FlackGun());
@@ -15,10 +15,19 @@ public static class MissionScene
 		Engine.RegisterResource("3DGame/Turret", Turret());
 		Engine.RegisterResource("3DGame/ObBalloon", Balloon());
 		Engine.RegisterResource("3DGame/Zepplin", Zeppelin());
+		Engine.RegisterResource("3DGame/FormationRigV", Rig("FormationRigV"));
+		Engine.RegisterResource("3DGame/FormationRigVBombers", Rig("FormationRigVBombers"));
+		GameObject box = Engine.Prefab("FormationDecectionBox");
+		box.AddComponent<BoxCollider>().size = new Vector3(60, 30, 40);
+		box.AddComponent<FormationDecectionBox>();
+		Engine.RegisterResource("3DGame/FormationDecectionBox", box);
 		return FlightScene.Launch(n, () =>
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" }) SecurePlayerPrefs.SetInt("BE2C" + stat, 19);
+			foreach (int boost in new[] { 5, 6 }) AppManagerGame.GetInstance().SetTempUpgrade(boost);
 			Ensure("MissionTextGoal", typeof(RectTransform));
+			Transform poly = ((GameObject)Resources.Load("3DGame/plane")).transform.Find("Poly");
+			for (int i = 1; i <= 2 && poly.Find("PolyLOD" + i) == null; i++) FlightScene.Make("PolyLOD" + i, poly, typeof(SkinnedMeshRenderer));
 			FlightScene.Make("ArrowModel", FlightScene.Make("Arrow", GameObject.Find("Main Camera").transform, typeof(ArrowDirectToTarget)).transform, typeof(MeshRenderer));
 			points();
 		});
@@ -59,6 +68,15 @@ public static class MissionScene
 		GameObject balloon = Building("ObBalloon", new Vector3(20, 30, 20));
 		FlightScene.Make("ShootPosition", balloon.transform).transform.localPosition = new Vector3(0, -20, 0);
 		return balloon;
+	}
+
+	// a V formation's slots behind its leader
+	static GameObject Rig(string name)
+	{
+		GameObject rig = Engine.Prefab(name);
+		for (int i = 1; i <= 3; i++)
+			foreach (int side in new[] { -1, 1 }) FlightScene.Make("Plane" + (side < 0 ? "Left" : "Right") + i, rig.transform).transform.localPosition = new Vector3(25 * i * side, 0, -25 * i);
+		return rig;
 	}
 
 	// the zeppelin: three turret places on its back, its burning hull's level-of-detail meshes
@@ -114,12 +132,12 @@ public static class MissionScene
 		Spawns(n, "AllySpawn", Row(allies, 300, -50, 200));
 	}
 
-	// the player's hands: steer at the nearest enemy with the arrow keys and fire when it is in the sights, until done
-	public static void Fight(Func<bool> done, float seconds)
+	// the player's hands: steer at the nearest enemy (or a target) with the arrow keys and fire when it is in the sights, until done
+	public static void Fight(Func<bool> done, float seconds, Func<GameObject> target = null)
 	{
 		FlightScene.Until(() =>
 		{
-			GameObject me = GameObject.Find("Player"), enemy = me == null ? null : FlightScene.Planes.GetClosestPlaneTarget(true, me);
+			GameObject me = GameObject.Find("Player"), enemy = me == null ? null : target != null ? target() : FlightScene.Planes.GetClosestPlaneTarget(true, me);
 			Vector3 aim = enemy == null ? Vector3.zero : me.transform.InverseTransformPoint(enemy.transform.position), dir = aim.normalized;
 			if (enemy != null && aim.magnitude < 150 && dir.z < 0.9f && enemy.GetComponent<PlaneMovement>() == null) dir = Vector3.zero;
 			Input.SetKey(KeyCode.RightArrow, dir.x > 0.01f || dir.z < 0 && dir.x >= 0);
@@ -127,9 +145,10 @@ public static class MissionScene
 			Input.SetKey(KeyCode.DownArrow, dir.y > 0.01f);
 			Input.SetKey(KeyCode.UpArrow, dir.y < -0.01f);
 			Input.SetKey(KeyCode.M, Mathf.Abs(aim.x) < 4 && Mathf.Abs(aim.y) < 1.2f && aim.z > 0 && aim.z < 500);
+			Input.SetKey(KeyCode.D, me != null && me.GetComponent<PlaneMovement>().health < 8);
 			if (Time.frameCount % 250 == 0) Console.WriteLine(Time.time + " enemies " + FlightScene.Planes.EnemyPlanes.Count + " allies " + FlightScene.Planes.AllyPlanes.Count + (me == null ? "" : " hp " + me.GetComponent<PlaneMovement>().health + " pos " + me.transform.position + " aim " + aim));
 			return done();
 		}, seconds);
-		foreach (KeyCode key in new[] { KeyCode.M, KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.UpArrow }) Input.SetKey(key, false);
+		foreach (KeyCode key in new[] { KeyCode.M, KeyCode.D, KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.UpArrow }) Input.SetKey(key, false);
 	}
 }

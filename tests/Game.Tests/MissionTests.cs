@@ -116,4 +116,30 @@ public class MissionTests : EngineTest
 		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void Formation3_TheFormationIsFollowedToTheEndOfItsPath()
+	{
+		PlaneMovement player = MissionScene.Launch(3, () =>
+		{
+			FlightScene.Points(3, new Vector3(0, 300, -2000));
+			FlightScene.Make("Mission3FormationSpawn", null).transform.position = new Vector3(0, 300, 0);
+			MissionScene.Spawns(3, "FlyingWaypoint", new Vector3(0, 300, 500), new Vector3(300, 300, 1000));
+		});
+		GameObject leader = GameObject.FindWithTag("PlaneLeader"), box = GameObject.Find("FormationDecectionBox(Clone)");
+		Assert.Equal(5, Planes.FollowPlanes.Count - 1);
+		Assert.Equal("Stay Behind the Formation", Text);
+		Assert.Same(leader, GameObject.Find("Main Camera/Arrow").GetComponent<ArrowDirectToTarget>().target);
+		Collider body = player.transform.Find("Poly/PolyShootCollider").GetComponent<Collider>();
+		MissionScene.Fight(() =>
+		{
+			box.SendMessage(Physics.OverlapSphere(player.transform.position, 1).Contains(box.GetComponent<Collider>()) ? "OnTriggerStay" : "OnTriggerExit", body);
+			return Ended();
+		}, 60, () => leader);
+		Console.WriteLine(Time.time + " money " + Play.moneyEarnedDuringMission + " " + Vector3.Distance(player.transform.position, leader.transform.position));
+		Assert.True(Play.pauseForVictory);
+		Assert.True(Play.moneyEarnedDuringMission > 0);
+		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Empty(Engine.Errors);
+	}
 }
