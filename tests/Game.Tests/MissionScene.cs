@@ -132,6 +132,16 @@ public static class MissionScene
 		Spawns(n, "AllySpawn", Row(allies, 300, -50, 200));
 	}
 
+	// an allied or enemy bomber formation of n + 1 bombers at "Mission{m}FormationSpawn{group}" flying the waypoints
+	public static void Formation(int m, string group, int n, bool enemy, Vector3 at, params Vector3[] path)
+	{
+		SpawnTypeOfPlane spawn = FlightScene.Make("Mission" + m + "FormationSpawn" + group, null, typeof(SpawnTypeOfPlane)).GetComponent<SpawnTypeOfPlane>();
+		spawn.transform.position = at;
+		spawn.howManyPlanesForFormation = n;
+		spawn.isEnemyFormation = enemy;
+		for (int i = 0; i < path.Length; i++) FlightScene.Make("Mission" + m + "FlyingWaypoint" + i + group, null).transform.position = path[i];
+	}
+
 	// the player's hands: steer at the nearest enemy (or a target) with the arrow keys and fire when it is in the sights, until done
 	public static void Fight(Func<bool> done, float seconds, Func<GameObject> target = null)
 	{

@@ -142,4 +142,27 @@ public class MissionTests : EngineTest
 		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void Escort7_TheEnemiesAreShotDownOrTheBombersAreLost(bool fight)
+	{
+		PlaneMovement player = MissionScene.Launch(7, () =>
+		{
+			FlightScene.Points(7, new Vector3(0, 300, fight ? -100 : -3000), MissionScene.Row(3, 300, -400));
+			MissionScene.Formation(7, "", fight ? 2 : 0, false, new Vector3(0, 300, 0), new Vector3(0, 300, 3000), new Vector3(0, 300, 6000));
+			for (int i = 0; i < 3; i++) GameObject.Find("Mission7AISpawn" + i).GetComponent<SpawnTypeOfPlane>().attackFollowObjects = true;
+		});
+		Assert.Equal(fight ? 4 : 2, Planes.AllyPlanes.Count);
+		Assert.Equal("Protect the Allied Bombers", Text);
+		if (fight) MissionScene.Fight(Ended, 120);
+		else FlightScene.Until(Ended, 60);
+		Console.WriteLine(Time.time + " allies " + Planes.AllyPlanes.Count + " enemies " + Planes.EnemyPlanes.Count + " dead " + player.planeDead + " ally " + Play.failedBecaseOfAlly);
+		Assert.Equal(fight, Play.pauseForVictory);
+		Assert.Equal(!fight, Play.failedBecaseOfAlly);
+		Assert.Equal(fight ? "" : "Allies Destroyed", Play.failedMessageOnGameOverScreen.text);
+		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Empty(Engine.Errors);
+	}
 }
