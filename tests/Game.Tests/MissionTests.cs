@@ -165,4 +165,28 @@ public class MissionTests : EngineTest
 		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void Bombers22_TheBombersAreShotDownOrEscapeAtTheEndOfTheirPath(bool fight)
+	{
+		PlaneMovement player = MissionScene.Launch(22, () =>
+		{
+			FlightScene.Points(22, new Vector3(0, 300, 0));
+			FlightScene.Make("Directional light", null, typeof(Light));
+			MissionScene.Spawns(22, "AllySpawn", MissionScene.Row(2, 300, -50, 200));
+			MissionScene.Formation(22, "", 0, true, new Vector3(0, 300, 500), new Vector3(0, 300, fight ? 5000 : 1000));
+		});
+		Assert.Equal(7, Planes.EnemyPlanes.Count);
+		Assert.Equal("Destroy the Bombers", Text);
+		if (fight) MissionScene.Fight(Ended, 120);
+		else FlightScene.Until(Ended, 60);
+		Console.WriteLine(Time.time + " allies " + Planes.AllyPlanes.Count + " enemies " + Planes.EnemyPlanes.Count + " dead " + player.planeDead + " away " + Play.failedBecaseEnemyGotAway);
+		Assert.Equal(fight, Play.pauseForVictory);
+		Assert.Equal(!fight, Play.failedBecaseEnemyGotAway);
+		Assert.Equal(fight ? "" : "Enemy Bomber Escaped", Play.failedMessageOnGameOverScreen.text);
+		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Empty(Engine.Errors);
+	}
 }
