@@ -259,6 +259,7 @@ public class Mission34Combat : MonoBehaviour
 			if(planeManager.HowManySpecialPlanesAreLeft() <= 3 && turnOnNextWave == false)
 			{
 				planeManager.ActivateWave(1);
+				turnOnNextWave = true;
 			}
 
 			
