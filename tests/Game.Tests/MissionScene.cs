@@ -28,6 +28,8 @@ public static class MissionScene
 			Ensure("MissionTextGoal", typeof(RectTransform));
 			Transform poly = ((GameObject)Resources.Load("3DGame/plane")).transform.Find("Poly");
 			for (int i = 1; i <= 2 && poly.Find("PolyLOD" + i) == null; i++) FlightScene.Make("PolyLOD" + i, poly, typeof(SkinnedMeshRenderer));
+			foreach (string sight in new[] { "crosshair", "crosshairBomb" })
+				if (poly.Find(sight).GetComponent<crossHairFadeGame>() == null) poly.Find(sight).gameObject.AddComponent<crossHairFadeGame>();
 			FlightScene.Make("ArrowModel", FlightScene.Make("Arrow", GameObject.Find("Main Camera").transform, typeof(ArrowDirectToTarget)).transform, typeof(MeshRenderer));
 			points();
 		});
@@ -109,6 +111,65 @@ public static class MissionScene
 		phone.AddComponent<Image>();
 		phone.AddComponent<TutorialPhone>();
 		Engine.RegisterResource("3DGame/Tutorial/TutorialPhone", phone);
+	}
+
+	// level dressing: music, fades, a terrain with its light maps, the intro's actors (a plane, a burning hull), the skip
+	// button and the cinematic camera; the objects sleep until their inspector values are set, as in a scene
+	public static void Dressing()
+	{
+		CommonUsedAssetCache cache = GameObject.Find("AppManager").AddComponent<CommonUsedAssetCache>();
+		cache.cachedSounds = new[] { new AudioClip { name = "Song3" }, new AudioClip { name = "EngineFokker" } };
+		cache.cachedTextures = new Texture[0];
+		cache.cachedMeshs = new Mesh[0];
+		cache.cachedFBXMeshs = new GameObject[0];
+		cache.cachedMaterials = new Material[0];
+		MusicManager music = GameScenes.Add<MusicManager>("Music");
+		music.music = music.gameObject.AddComponent<AudioSource>();
+		music.music.loop = true;
+		music.levelNumbers = new int[38];
+		music.levelNumbers[12] = 3;
+		music.gameObject.AddComponent<PauseSoundDuringGameplay>();
+		GameScenes.Add<FadeInBlack>("Black", GameScenes.Go("FadeIn").transform).gameObject.AddComponent<Image>();
+		GameScenes.Add<Image>("Overlay").gameObject.AddComponent<FadeOverlay>();
+		ChangeMeshLightMap ground = GameScenes.Add<MeshRenderer>("Terrain").gameObject.AddComponent<ChangeMeshLightMap>();
+		ground.tag = "terrain";
+		ground.texture1 = new Texture2D { name = "BelgiumWestSun" };
+		ground.texture2 = new Texture2D { name = "005-MidDaySunny" };
+
+		CutScenePlane actor = GameScenes.Add<CutScenePlane>("CutScenePlane");
+		actor.current = CutScenePlane.State.Fokker;
+		actor.LOD0 = GameScenes.Add<MeshRenderer>("LOD0", actor.transform).gameObject;
+		actor.LOD0.AddComponent<MeshFilter>();
+		actor.pilotModel = GameScenes.Go("Pilot", GameScenes.Go("Poly", actor.transform).transform);
+		actor.audioEngine = actor.gameObject.AddComponent<AudioSource>();
+		actor.fire = actor.gameObject.AddComponent<AudioSource>();
+		actor.flamingEngine = Engine.Prefab("EngineFire");
+		foreach (string pool in new[] { "ParticlePoolerSmokePlayer", "ParticlePoolerSmokeTracer" })
+		{
+			ObjectPooler pooler = GameScenes.Add<ObjectPooler>(pool);
+			pooler.pooledObject = Engine.Prefab("Smoke");
+			pooler.pooledAmount = 12;
+		}
+		GameObject bones = Engine.Prefab("Fokker_AIBones");
+		Transform skeleton = FlightScene.Make("Bones", bones.transform).transform;
+		foreach (string bone in new[] { "PropBone", "PilotSeat" }) FlightScene.Make(bone, skeleton);
+		Engine.RegisterResource("3DGame/Models/Planes/Fokker/Fokker_AIBones", bones);
+		Engine.RegisterResource("3DGame/Prop", Engine.Prefab("Prop"));
+		CutSceneZepBurn hull = GameScenes.Add<CutSceneZepBurn>("ZeppelinHull");
+		hull.gameObject.AddComponent<MeshRenderer>();
+		hull.burnGoal = 1;
+		hull.burnRate = 0.5f;
+
+		GameObject.Find("Main Camera").AddComponent<AudioListener>();
+		SkipCutscene skip = GameScenes.Add<SkipCutscene>("SkipCutsceneCanvas");
+		skip.buttonObject = GameScenes.Add<Button>("SkipButton", skip.transform).gameObject;
+		skip.buttonObject.SetActive(false);
+		GameScenes.Add<CinematicCamera>("CinematicCameraButton");
+		GameObject cinematic = Engine.Prefab("CinematicCamera");
+		cinematic.AddComponent<Camera>();
+		cinematic.AddComponent<SmoothLookAt>();
+		Engine.RegisterResource("3DGame/CinematicCamera", cinematic);
+		GameScenes.Wake();
 	}
 
 	// spawn points "Mission{n}{what}{i}" (AISpawn, AllySpawn, BalloonSpawn, ...) with a SpawnTypeOfPlane

@@ -189,4 +189,61 @@ public class MissionTests : EngineTest
 		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
+
+	static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+	[Fact]
+	public void Dressing37_SkyMusicFadesAndTheIntrosActorsRunInAMissionLevel()
+	{
+		PlaneMovement player = MissionScene.Launch(12, () => { MissionScene.Combat(12, 6, 2); MissionScene.Dressing(); });
+		Assert.Equal(new Color(0.49f, 0.58f, 0.64f, 1f), RenderSettings.fogColor);
+		Assert.Equal(1.37f, Find<Light>("Sun").intensity);
+		Assert.Equal("BelgiumWestSun", Find<Renderer>("Terrain").materials[1].mainTexture.name);
+		AudioSource music = Find<MusicManager>("Music").music;
+		Assert.Equal("Song3", music.clip.name);
+		music.Play();
+
+		// the intro's timeline: the skip button, the actors' events, then a skip
+		CinemaDirector.Cutscene intro = Find<CinemaDirector.Cutscene>("Mission12_Intro");
+		Assert.True(intro.isPlaying);
+		SkipCutscene skip = Find<SkipCutscene>("SkipCutsceneCanvas");
+		skip.SetSkipCutSceneButtonEnabled(intro.gameObject);
+		Assert.True(skip.buttonObject.activeSelf);
+		Assert.False(Find<Camera>("Main Camera").enabled);
+		GameObject actor = GameObject.Find("CutScenePlane");
+		actor.SendMessage("setTypeOfPlane", "Fokker");
+		actor.SendMessage("EngineFire");
+		actor.SendMessage("ShootGunForSeconds", 0.5f);
+		GameObject.Find("ZeppelinHull").SendMessage("BurnObject");
+		Engine.RunSeconds(1);
+		Assert.Equal("PilotSeat", actor.GetComponent<CutScenePlane>().pilotModel.transform.parent.name);
+		Assert.NotNull(actor.transform.Find("Poly/CutScenePlaneEngineFire"));
+		Assert.Equal("EngineFokker", actor.GetComponent<CutScenePlane>().audioEngine.clip.name);
+		Assert.Equal(4, GameObject.Find("ParticlePoolerSmokePlayer").GetComponent<ObjectPooler>().pooledObjects.Count(p => p.activeSelf) - 11);
+		Assert.InRange(Find<Renderer>("ZeppelinHull").material.GetFloat("_Cutoff"), 0.4f, 0.5f);
+		skip.SendSkipCutscene();
+		skip.SetSkipCutSceneButtonDisabled();
+		Assert.False(intro.isPlaying);
+		Assert.False(skip.buttonObject.activeSelf);
+		Assert.True(Find<Camera>("Main Camera").enabled);
+
+		CinematicCamera cinematic = Find<CinematicCamera>("CinematicCameraButton");
+		cinematic.ToggleCinematicCamera();
+		Engine.RunSeconds(1);
+		Transform view = cinematic.cinematicCamera.transform;
+		Assert.True(Vector3.Angle(view.forward, player.transform.position - view.position) < 5);
+		cinematic.ToggleCinematicCamera();
+		Engine.Frame();
+		Assert.Null(GameObject.Find("CinematicCamera(Clone)"));
+
+		Play.PauseGame(true);
+		Assert.False(music.isPlaying);
+		Play.PauseGame(false);
+		Assert.True(music.isPlaying);
+		Engine.RunSeconds(4);
+		Assert.Null(GameObject.Find("FadeIn"));
+		Assert.True(Find<UnityEngine.UI.Image>("Overlay").color.a >= 0.5f);
+		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Empty(Engine.Errors);
+	}
 }
