@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -186,11 +187,12 @@ public static class MissionScene
 		return row;
 	}
 
-	// an air combat level: the player at 300 m heading north, ai enemies 600 m ahead, allies behind
+	// an air combat level: the player at 300 m heading north, ai enemies 600 m ahead, veteran allies behind
 	public static void Combat(int n, int ai, int allies)
 	{
 		FlightScene.Points(n, new Vector3(0, 300, 0), Row(ai, 300, 600));
 		Spawns(n, "AllySpawn", Row(allies, 300, -50, 200));
+		for (int i = 0; i < allies; i++) GameObject.Find("Mission" + n + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeDifficultyLevel = 19;
 	}
 
 	// an allied or enemy bomber formation of n + 1 bombers at "Mission{m}FormationSpawn{group}" flying the waypoints
@@ -203,20 +205,27 @@ public static class MissionScene
 		for (int i = 0; i < path.Length; i++) FlightScene.Make("Mission" + m + "FlyingWaypoint" + i + group, null).transform.position = path[i];
 	}
 
-	// the player's hands: steer at the nearest enemy (or a target) with the arrow keys and fire when it is in the sights, until done
+	// the player's hands: steer at the nearest enemy plane, else building (or a target) with the arrow keys and fire when it is in the sights, until done
 	public static void Fight(Func<bool> done, float seconds, Func<GameObject> target = null)
 	{
 		FlightScene.Until(() =>
 		{
-			GameObject me = GameObject.Find("Player"), enemy = me == null ? null : target != null ? target() : FlightScene.Planes.GetClosestPlaneTarget(true, me);
+			GameObject me = GameObject.Find("Player"), enemy = me == null ? null : target != null ? target() : FlightScene.Planes.EnemyPlanes
+				.Where(e => e.GetComponent<EnemyBuilding>() == null || !e.GetComponent<EnemyBuilding>().isInvincible)
+				.OrderBy(e => e.GetComponent<PlaneMovement>() == null).ThenBy(e => Vector3.Distance(e.transform.position, me.transform.position)).FirstOrDefault();
 			Vector3 aim = enemy == null ? Vector3.zero : me.transform.InverseTransformPoint(enemy.transform.position), dir = aim.normalized;
 			if (enemy != null && aim.magnitude < 150 && dir.z < 0.9f && enemy.GetComponent<PlaneMovement>() == null) dir = Vector3.zero;
 			Input.SetKey(KeyCode.RightArrow, dir.x > 0.01f || dir.z < 0 && dir.x >= 0);
 			Input.SetKey(KeyCode.LeftArrow, dir.x < -0.01f || dir.z < 0 && dir.x < 0);
 			Input.SetKey(KeyCode.DownArrow, dir.y > 0.01f);
 			Input.SetKey(KeyCode.UpArrow, dir.y < -0.01f);
-			Input.SetKey(KeyCode.M, Mathf.Abs(aim.x) < 4 && Mathf.Abs(aim.y) < 1.2f && aim.z > 0 && aim.z < 500);
+			Input.SetKey(KeyCode.M, me != null && FlightScene.Planes.EnemyPlanes.Any(e =>
+			{
+				Vector3 at = me.transform.InverseTransformPoint(e.transform.position);
+				return Mathf.Abs(at.x) < 4 && Mathf.Abs(at.y) < 1.2f && at.z > 0 && at.z < 500;
+			}));
 			Input.SetKey(KeyCode.D, me != null && me.GetComponent<PlaneMovement>().health < 8);
+
 			if (Time.frameCount % 250 == 0) Console.WriteLine(Time.time + " enemies " + FlightScene.Planes.EnemyPlanes.Count + " allies " + FlightScene.Planes.AllyPlanes.Count + (me == null ? "" : " hp " + me.GetComponent<PlaneMovement>().health + " pos " + me.transform.position + " aim " + aim));
 			return done();
 		}, seconds);
