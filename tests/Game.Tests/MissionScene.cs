@@ -7,8 +7,8 @@ using UnityEngine.UI;
 // laid into FlightScene's level, and the player's hands in a fight.
 public static class MissionScene
 {
-	// the mission launched as the game runs it (FlightScene.Launch), its level laid out by points, flown in a BE2C
-	// upgraded all but its engine, with the stronger allies and health kit boosts
+	// the mission launched as the game runs it (FlightScene.Launch), its level laid out by points; the player's BE2C has
+	// all upgrades but the engine's and the stronger allies and health kit boosts; prefabs and plane parts missions use
 	public static PlaneMovement Launch(int n, Action points)
 	{
 		Engine.RegisterResource("3DGame/FlackGun", FlackGun());
@@ -26,7 +26,7 @@ public static class MissionScene
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" }) SecurePlayerPrefs.SetInt("BE2C" + stat, 19);
 			foreach (int boost in new[] { 5, 6 }) AppManagerGame.GetInstance().SetTempUpgrade(boost);
-			Ensure("MissionTextGoal", typeof(RectTransform));
+			if (GameObject.Find("MissionTextGoal") == null) FlightScene.Make("MissionTextGoal", null, typeof(RectTransform));
 			Transform poly = ((GameObject)Resources.Load("3DGame/plane")).transform.Find("Poly");
 			for (int i = 1; i <= 2 && poly.Find("PolyLOD" + i) == null; i++) FlightScene.Make("PolyLOD" + i, poly, typeof(SkinnedMeshRenderer));
 			foreach (string sight in new[] { "crosshair", "crosshairBomb" })
@@ -90,11 +90,6 @@ public static class MissionScene
 		Transform hull = FlightScene.Make("zeppelin_sc_burn", zeppelin.transform).transform;
 		for (int i = 0; i < 3; i++) FlightScene.Make("zeppelin_lod0" + i, hull, typeof(MeshRenderer));
 		return zeppelin;
-	}
-
-	static GameObject Ensure(string name, params Type[] components)
-	{
-		return GameObject.Find(name) ?? FlightScene.Make(name, null, components);
 	}
 
 	// the tutorials' HUD: hints, tutorial phone, look-around, slide-slip and bomb buttons
@@ -205,7 +200,8 @@ public static class MissionScene
 		for (int i = 0; i < path.Length; i++) FlightScene.Make("Mission" + m + "FlyingWaypoint" + i + group, null).transform.position = path[i];
 	}
 
-	// the player's hands: steer at the nearest enemy plane, else building (or a target) with the arrow keys and fire when it is in the sights, until done
+	// the player's hands: steer at the nearest enemy plane, else building (or at a target) with the arrow keys, fire when an
+	// enemy is in the sights, use the health kit when low, until done
 	public static void Fight(Func<bool> done, float seconds, Func<GameObject> target = null)
 	{
 		FlightScene.Until(() =>
@@ -214,7 +210,7 @@ public static class MissionScene
 				.Where(e => e.GetComponent<EnemyBuilding>() == null || !e.GetComponent<EnemyBuilding>().isInvincible)
 				.OrderBy(e => e.GetComponent<PlaneMovement>() == null).ThenBy(e => Vector3.Distance(e.transform.position, me.transform.position)).FirstOrDefault();
 			Vector3 aim = enemy == null ? Vector3.zero : me.transform.InverseTransformPoint(enemy.transform.position), dir = aim.normalized;
-			if (enemy != null && aim.magnitude < 150 && dir.z < 0.9f && enemy.GetComponent<PlaneMovement>() == null) dir = Vector3.zero;
+			if (enemy != null && aim.magnitude < 150 && dir.z < 0.9f && enemy.GetComponent<PlaneMovement>() == null) dir = Vector3.zero; // too close to turn in: fly on
 			Input.SetKey(KeyCode.RightArrow, dir.x > 0.01f || dir.z < 0 && dir.x >= 0);
 			Input.SetKey(KeyCode.LeftArrow, dir.x < -0.01f || dir.z < 0 && dir.x < 0);
 			Input.SetKey(KeyCode.DownArrow, dir.y > 0.01f);
@@ -225,8 +221,6 @@ public static class MissionScene
 				return Mathf.Abs(at.x) < 4 && Mathf.Abs(at.y) < 1.2f && at.z > 0 && at.z < 500;
 			}));
 			Input.SetKey(KeyCode.D, me != null && me.GetComponent<PlaneMovement>().health < 8);
-
-			if (Time.frameCount % 250 == 0) Console.WriteLine(Time.time + " enemies " + FlightScene.Planes.EnemyPlanes.Count + " allies " + FlightScene.Planes.AllyPlanes.Count + (me == null ? "" : " hp " + me.GetComponent<PlaneMovement>().health + " pos " + me.transform.position + " aim " + aim));
 			return done();
 		}, seconds);
 		foreach (KeyCode key in new[] { KeyCode.M, KeyCode.D, KeyCode.RightArrow, KeyCode.LeftArrow, KeyCode.DownArrow, KeyCode.UpArrow }) Input.SetKey(key, false);

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -9,20 +8,29 @@ public class MissionTests : EngineTest
 	static GamePlayManager Play { get { return FlightScene.GamePlay; } }
 	static PlaneManager Planes { get { return FlightScene.Planes; } }
 	static bool Ended() { return Play.pauseForVictory || Play.pauseForGameOver; }
+	static string Text { get { return Find<MissionText>("MissionText").GetMissionText(); } }
+	static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
+
+	// hold a key for some seconds, let go, then wait
+	static void Hold(KeyCode key, float seconds, float after = 0)
+	{
+		Input.SetKey(key, true);
+		Engine.RunSeconds(seconds);
+		Input.SetKey(key, false);
+		Engine.RunSeconds(after);
+	}
 
 	[Fact]
 	public void AirCombat12_TheEnemiesAreShotDownThenTheEmptyWaveEndsTheMission()
 	{
-		PlaneMovement player = MissionScene.Launch(12, () => MissionScene.Combat(12, 6, 2));
-		Assert.NotNull(GameObject.Find("AppManager").GetComponent<Mission12Combat>());
+		MissionScene.Launch(12, () => MissionScene.Combat(12, 6, 2));
+		Assert.NotNull(Find<Mission12Combat>("AppManager"));
 		Assert.Equal(6, Planes.EnemyPlanes.Count);
 		Assert.Equal(3, Planes.AllyPlanes.Count);
-		Assert.Equal("Defeat the Enemy Aircraft", GameObject.Find("MissionText").GetComponent<MissionText>().GetMissionText());
+		Assert.Equal("Defeat the Enemy Aircraft", Text);
 		MissionScene.Fight(Ended, 120);
-		Console.WriteLine(Time.time + " kills " + player.GetMissionEnemyKilledStat() + " allies " + FlightScene.Planes.AllyPlanes.Count + " dead " + player.planeDead);
 		Assert.True(Play.pauseForVictory);
-		Assert.Equal("NewWaveAnimation", GameObject.Find("EnemyUI").GetComponent<Animator>().state);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Equal("NewWaveAnimation", Find<Animator>("EnemyUI").state);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -35,44 +43,30 @@ public class MissionTests : EngineTest
 			MissionScene.Spawns(30, "BalloonSpawn", new Vector3(-30, 250, 1500), new Vector3(30, 250, 1500));
 		});
 		Assert.Equal(10, Planes.EnemyPlanes.Count);
+		Assert.All(UnityEngine.Object.FindObjectsOfType<Turret>(), gun => Assert.Same(player.gameObject, gun.targetObject));
 		MissionScene.Fight(Ended, 200);
-		Console.WriteLine(Time.time + " kills " + player.GetMissionEnemyKilledStat() + " allies " + FlightScene.Planes.AllyPlanes.Count + " dead " + player.planeDead);
 		Assert.True(Play.pauseForVictory);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
+		Assert.Null(GameObject.Find("ObBalloon(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
 	public void Zeppelin4_ItsGunsFallThenItsGasPocketsCanBeShot()
 	{
-		PlaneMovement player = MissionScene.Launch(4, () =>
+		MissionScene.Launch(4, () =>
 		{
 			FlightScene.Points(4, new Vector3(0, 300, 0));
 			FlightScene.Make("Mission4ZepplinSpawn", null).transform.position = new Vector3(0, 200, 700);
 			MissionScene.Spawns(4, "ZepplinDummySpawn", new Vector3(-2000, 300, 3000), new Vector3(2000, 300, 3000));
 		});
-		EnemyBuilding zeppelin = GameObject.Find("Zepplin(Clone)").GetComponent<EnemyBuilding>();
+		EnemyBuilding zeppelin = Find<EnemyBuilding>("Zepplin(Clone)");
 		Assert.Equal(4, Planes.EnemyPlanes.Count);
 		Assert.True(zeppelin.isInvincible);
 		MissionScene.Fight(() => !zeppelin.isInvincible || Ended(), 120);
-		Console.WriteLine(Time.time + " kills " + player.GetMissionEnemyKilledStat() + " dead " + player.planeDead+ " hp " + player.health);
-		Assert.Equal("Shoot the Zeppelin’s Gas Pockets", GameObject.Find("MissionText").GetComponent<MissionText>().GetMissionText());
+		Assert.Equal("Shoot the Zeppelin’s Gas Pockets", Text);
 		MissionScene.Fight(Ended, 120);
-		Console.WriteLine(Time.time + " kills " + player.GetMissionEnemyKilledStat() + " dead " + player.planeDead+ " hp " + player.health);
 		Assert.True(Play.pauseForVictory);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
-	}
-
-	static string Text { get { return GameObject.Find("MissionText").GetComponent<MissionText>().GetMissionText(); } }
-
-	// hold a key (or a button) for some seconds, then let go
-	static void Hold(KeyCode key, float seconds, float after = 0)
-	{
-		Input.SetKey(key, true);
-		Engine.RunSeconds(seconds);
-		Input.SetKey(key, false);
-		Engine.RunSeconds(after);
 	}
 
 	[Fact]
@@ -88,7 +82,7 @@ public class MissionTests : EngineTest
 		});
 		Engine.Frame();
 		Assert.Equal("Turn to Bank Left and Right", Text);
-		Assert.Equal("LeftRight", GameObject.Find("TutorialPhone(Clone)").GetComponent<TutorialPhone>().tutorialPlaneMode);
+		Assert.Equal("LeftRight", Find<TutorialPhone>("TutorialPhone(Clone)").tutorialPlaneMode);
 		Hold(KeyCode.LeftArrow, 0.5f);
 		Assert.Equal("Great", Text);
 		Engine.RunSeconds(3);
@@ -99,7 +93,7 @@ public class MissionTests : EngineTest
 		Assert.Equal("Swipe to Roll, use this to Evade Enemy Fire and Flip Over when Upside Down", Text);
 		Hold(KeyCode.Z, 0.1f, 4);
 		Assert.Equal("Press and Hold the Camera Button", Text);
-		LookAroundButtonReference look = GameObject.Find("LookAroundCameraButton").GetComponent<LookAroundButtonReference>();
+		LookAroundButtonReference look = Find<LookAroundButtonReference>("LookAroundCameraButton");
 		look.LocalButtonDown();
 		Engine.RunSeconds(1);
 		Assert.Equal("Drag on the Camera Button to Look Around", Text);
@@ -113,7 +107,6 @@ public class MissionTests : EngineTest
 		Assert.True(Play.pauseForVictory);
 		Assert.True(Vector3.Distance(player.transform.position, new Vector3(0, 200, 1500)) < 100);
 		Assert.Equal(10, Play.moneyEarnedDuringMission);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -129,17 +122,15 @@ public class MissionTests : EngineTest
 		GameObject leader = GameObject.FindWithTag("PlaneLeader"), box = GameObject.Find("FormationDecectionBox(Clone)");
 		Assert.Equal(5, Planes.FollowPlanes.Count - 1);
 		Assert.Equal("Stay Behind the Formation", Text);
-		Assert.Same(leader, GameObject.Find("Main Camera/Arrow").GetComponent<ArrowDirectToTarget>().target);
+		Assert.Same(leader, Find<ArrowDirectToTarget>("Main Camera/Arrow").target);
 		Collider body = player.transform.Find("Poly/PolyShootCollider").GetComponent<Collider>();
 		MissionScene.Fight(() =>
 		{
 			box.SendMessage(Physics.OverlapSphere(player.transform.position, 1).Contains(box.GetComponent<Collider>()) ? "OnTriggerStay" : "OnTriggerExit", body);
 			return Ended();
 		}, 60, () => leader);
-		Console.WriteLine(Time.time + " money " + Play.moneyEarnedDuringMission + " " + Vector3.Distance(player.transform.position, leader.transform.position));
 		Assert.True(Play.pauseForVictory);
 		Assert.True(Play.moneyEarnedDuringMission > 0);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -148,7 +139,7 @@ public class MissionTests : EngineTest
 	[InlineData(false)]
 	public void Escort7_TheEnemiesAreShotDownOrTheBombersAreLost(bool fight)
 	{
-		PlaneMovement player = MissionScene.Launch(7, () =>
+		MissionScene.Launch(7, () =>
 		{
 			FlightScene.Points(7, new Vector3(0, 300, fight ? -100 : -3000), MissionScene.Row(3, 300, -400));
 			MissionScene.Formation(7, "", fight ? 2 : 0, false, new Vector3(0, 300, 0), new Vector3(0, 300, 3000), new Vector3(0, 300, 6000));
@@ -158,11 +149,9 @@ public class MissionTests : EngineTest
 		Assert.Equal("Protect the Allied Bombers", Text);
 		if (fight) MissionScene.Fight(Ended, 120);
 		else FlightScene.Until(Ended, 60);
-		Console.WriteLine(Time.time + " allies " + Planes.AllyPlanes.Count + " enemies " + Planes.EnemyPlanes.Count + " dead " + player.planeDead + " ally " + Play.failedBecaseOfAlly);
 		Assert.Equal(fight, Play.pauseForVictory);
 		Assert.Equal(!fight, Play.failedBecaseOfAlly);
 		Assert.Equal(fight ? "" : "Allies Destroyed", Play.failedMessageOnGameOverScreen.text);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -171,7 +160,7 @@ public class MissionTests : EngineTest
 	[InlineData(false)]
 	public void Bombers22_TheBombersAreShotDownOrEscapeAtTheEndOfTheirPath(bool fight)
 	{
-		PlaneMovement player = MissionScene.Launch(22, () =>
+		MissionScene.Launch(22, () =>
 		{
 			FlightScene.Points(22, new Vector3(0, 300, 0));
 			FlightScene.Make("Directional light", null, typeof(Light));
@@ -182,15 +171,11 @@ public class MissionTests : EngineTest
 		Assert.Equal("Destroy the Bombers", Text);
 		if (fight) MissionScene.Fight(Ended, 120);
 		else FlightScene.Until(Ended, 60);
-		Console.WriteLine(Time.time + " allies " + Planes.AllyPlanes.Count + " enemies " + Planes.EnemyPlanes.Count + " dead " + player.planeDead + " away " + Play.failedBecaseEnemyGotAway);
 		Assert.Equal(fight, Play.pauseForVictory);
 		Assert.Equal(!fight, Play.failedBecaseEnemyGotAway);
 		Assert.Equal(fight ? "" : "Enemy Bomber Escaped", Play.failedMessageOnGameOverScreen.text);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
-
-	static T Find<T>(string name) { return GameObject.Find(name).GetComponent<T>(); }
 
 	[Fact]
 	public void Dressing37_SkyMusicFadesAndTheIntrosActorsRunInAMissionLevel()
@@ -219,7 +204,7 @@ public class MissionTests : EngineTest
 		Assert.Equal("PilotSeat", actor.GetComponent<CutScenePlane>().pilotModel.transform.parent.name);
 		Assert.NotNull(actor.transform.Find("Poly/CutScenePlaneEngineFire"));
 		Assert.Equal("EngineFokker", actor.GetComponent<CutScenePlane>().audioEngine.clip.name);
-		Assert.Equal(4, GameObject.Find("ParticlePoolerSmokePlayer").GetComponent<ObjectPooler>().pooledObjects.Count(p => p.activeSelf) - 11);
+		Assert.Equal(4, Find<ObjectPooler>("ParticlePoolerSmokePlayer").pooledObjects.Count(p => p.activeSelf) - 11);
 		Assert.InRange(Find<Renderer>("ZeppelinHull").material.GetFloat("_Cutoff"), 0.4f, 0.5f);
 		skip.SendSkipCutscene();
 		skip.SetSkipCutSceneButtonDisabled();
@@ -243,7 +228,6 @@ public class MissionTests : EngineTest
 		Engine.RunSeconds(4);
 		Assert.Null(GameObject.Find("FadeIn"));
 		Assert.True(Find<UnityEngine.UI.Image>("Overlay").color.a >= 0.5f);
-		foreach (string e in Engine.Errors) Console.WriteLine("ERR " + e);
 		Assert.Empty(Engine.Errors);
 	}
 }
