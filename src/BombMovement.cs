@@ -14,10 +14,14 @@ public class BombMovement : MonoBehaviour {
 		Destroy(gameObject, 30);
 	}
 
-	// Falls from the plane; BombCollider reports what it hits.
+	// Falls from the plane; as the mover it tells its BombCollider what it passes into, and that reports the hit.
 	void Update () {
 		velocity += Vector3.down * 9.81f * Time.deltaTime;
-		transform.position += velocity * Time.deltaTime;
+		Vector3 step = velocity * Time.deltaTime;
+		foreach (RaycastHit hit in Physics.RaycastAll(transform.position, step, step.magnitude))
+			if (!hit.collider.transform.IsChildOf(transform))
+				BroadcastMessage("OnTriggerEnter", hit.collider);
+		transform.position += step;
 		if (velocity != Vector3.zero)
 			transform.rotation = Quaternion.LookRotation(velocity);
 	}

@@ -125,10 +125,11 @@ public static class FlightScene
 
 	public static PlaneMovement PlayerPlane { get { return GameObject.Find("Player").GetComponent<PlaneMovement>(); } }
 
+	// frames until done, at most seconds of unscaled time (a paused game stops scaled time)
 	public static void Until(Func<bool> done, float seconds)
 	{
-		for (float end = Time.time + seconds; !done(); Engine.Frame())
-			if (Time.time > end) throw new TimeoutException();
+		for (float end = Time.unscaledTime + seconds; !done(); Engine.Frame())
+			if (Time.unscaledTime > end) throw new TimeoutException();
 	}
 
 	// "Mission{n}" spawn points: the player's, the AI's (enemies of a plane type), the intro cut-scene
@@ -168,6 +169,7 @@ public static class FlightScene
 		GameObject hud = Make("Canvas", null, typeof(Canvas), typeof(CanvasGroup), typeof(FadeCanvasGroup));
 		hud.GetComponent<FadeCanvasGroup>().canvasGroup = hud.GetComponent<CanvasGroup>();
 		Make("FramesPerSecond", null, typeof(FramesPerSecondController));
+		Make("MissionTextGoal", null, typeof(RectTransform));
 		GameObject.Find("MissionFailedGUI").AddComponent<AudioSource>();
 		GameObject.Find("MissionFailedGUI").AddComponent<ScreenEffects>();
 		GameObject.Find("MissionFailedScreen").AddComponent<Animator>();

@@ -150,4 +150,40 @@ public class FlightTests : EngineTest
 		Assert.Equal(1, player.GetMissionAccuracyStat());
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void J33_BombViewSwitchesTheAimABombDestroysTheBuildingBelowAndTheCountersReachTheResults()
+	{
+		EnemyBuilding barracks = null;
+		PlaneMovement player = Fly(() =>
+		{
+			AppManagerGame.GetInstance().SetTempUpgrade(4);
+			barracks = FlightScene.Building("Barracks", new Vector3(0, 10, 375), new Vector3(80, 20, 80));
+		});
+		BombViewToggle view = Find<BombViewToggle>("BombViewButton");
+		ShootButton button = Find<ShootButton>("ShootButton");
+		view.orginalPlayerWepondMode = 1;
+		view.BombMode();
+		Engine.RunSeconds(1);
+		Assert.True(Find<CameraFollowPlane>("Main Camera").inBombMode);
+		Assert.Equal(2, button.playerWepondMode);
+		Assert.Equal(0, player.bulletCountClip);
+		Assert.True(FlightScene.GamePlay.mainShootCrossHair.GetComponent<SpriteRenderer>().material.color.a < 0.1f);
+		Assert.True(player.transform.Find("CameraLocPBomb/BombSpawnLocation/crosshairBomb").GetComponent<SpriteRenderer>().material.color.a > 0.6f);
+		button.ButtonDown();
+		Engine.RunSeconds(0.5f);
+		button.ButtonUp();
+		Assert.Equal(1, player.GetNumBombsDropped());
+		FlightScene.Until(() => barracks == null, 10);
+		Assert.Equal(1, player.GetNumEnemiesBombed());
+		Assert.Equal(1, player.GetBombAccuracy());
+		view.BombMode();
+		Assert.Equal(1, button.playerWepondMode);
+		Assert.False(Find<CameraFollowPlane>("Main Camera").inBombMode);
+
+		GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
+		FlightScene.Until(() => SecurePlayerPrefs.GetInt("MissionComplete6") == 1, 5);
+		Assert.Equal(1, SecurePlayerPrefs.GetInt("MedalBombing_count"));
+		Assert.Empty(Engine.Errors);
+	}
 }
