@@ -10,6 +10,8 @@ using UnityEngine.UI;
 public static class GameScenes
 {
 	public const string First = "Start";
+	// where the first scene's ServerProfile points: the server stand-in on this machine
+	public static string ServerUrl = "http://127.0.0.1:8765/";
 	static List<GameObject> roots = new List<GameObject>();
 
 	public static void Register()
@@ -58,7 +60,23 @@ public static class GameScenes
 		foreach (string language in new[] { "EN", "FR" })
 			Click(language + "Button", canvas, () => { app.GetComponent<AppManagerGame>().SetLanguage(language); app.GetComponent<GameManager>().GoBackToMenu(); });
 		LoadingScreen();
+		Sprout(ServerUrl);
 		Wake();
+	}
+
+	// the persistent object that talks to the game's three servers, all at one address
+	public static SproutServerManager Sprout(string url)
+	{
+		SproutServerManager servers = Add<SproutServerManager>("Sprout");
+		servers.connectionTestTimeout = 5000;
+		servers.serverProfiles = new[] { new ServerProfile { profileName = "stand-in", appName = "BlackFlight", messageServerAddress = url, statsServerAddress = url, userServerAddress = url } };
+		GameObject go = servers.gameObject;
+		go.AddComponent<SproutManager>();
+		go.AddComponent<SproutAnalyticsReporter>();
+		go.AddComponent<GAReporter>();
+		go.AddComponent<BlackFlightSprout>();
+		go.AddComponent<BlackFlightMessageNotifier>().sceneNameToActivateIn = "Book";
+		return servers;
 	}
 
 	public static GameObject AppManager()

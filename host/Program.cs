@@ -1,5 +1,5 @@
 // The start: does the Unity player's part. Loads the first scene, runs frames, prints what the game logs.
-// dotnet run --project host -- [--data DIR] [--language EN|FR] [--seconds S | --frames N]
+// dotnet run --project host -- [--data DIR] [--language EN|FR] [--server URL] [--seconds S | --frames N]
 using System;
 using System.Globalization;
 using System.IO;
@@ -19,9 +19,10 @@ static class Program
 			string value = i + 1 < args.Length ? args[i + 1] : null;
 			if (value != null && args[i] == "--data") data = value;
 			else if (value != null && args[i] == "--language") language = value.ToUpperInvariant();
+			else if (value != null && args[i] == "--server") GameScenes.ServerUrl = value;
 			else if (value != null && args[i] == "--seconds") seconds = float.Parse(value, CultureInfo.InvariantCulture);
 			else if (value != null && args[i] == "--frames") frames = int.Parse(value);
-			else { Console.Error.WriteLine("usage: dotnet run --project host -- [--data DIR] [--language EN|FR] [--seconds S | --frames N]"); return 2; }
+			else { Console.Error.WriteLine("usage: dotnet run --project host -- [--data DIR] [--language EN|FR] [--server URL] [--seconds S | --frames N]"); return 2; }
 		}
 
 		Engine.Reset(data);
@@ -40,6 +41,8 @@ static class Program
 		Console.WriteLine("scene: " + Application.loadedLevelName);
 		if (book != null) Console.WriteLine("page: " + book.pageNumber);
 		if (notice != null && notice.bodyLabel.text != "") Console.WriteLine("notice: " + notice.titleLabel.text + " " + notice.bodyLabel.text);
+		SproutServerManager servers = UnityEngine.Object.FindObjectOfType<SproutServerManager>();
+		if (servers != null) Console.WriteLine("servers online: " + servers.IsServerOnline(SproutServerType.USER_SERVER));
 		Console.WriteLine("coins: " + wallet.GetAmountOfCurrency("Coins"));
 		Console.WriteLine("Premium: " + wallet.GetAmountOfCurrency("Premium"));
 		Console.WriteLine("language: " + app.language);

@@ -66,16 +66,8 @@ public abstract class ServerScene : EngineTest, IDisposable
 	// the persistent object of the first scene
 	protected SproutServerManager Sprout(string url = null)
 	{
-		GameObject go = new GameObject("Sprout");
-		SproutServerManager servers = go.AddComponent<SproutServerManager>();
-		servers.connectionTestTimeout = 5000;
-		url = url ?? Url;
-		servers.serverProfiles = new[] { new ServerProfile { profileName = "stand-in", appName = "BlackFlight", messageServerAddress = url, statsServerAddress = url, userServerAddress = url } };
-		go.AddComponent<SproutManager>();
-		go.AddComponent<SproutAnalyticsReporter>();
-		go.AddComponent<GAReporter>();
-		go.AddComponent<BlackFlightSprout>();
-		go.AddComponent<BlackFlightMessageNotifier>().sceneNameToActivateIn = "Book";
+		SproutServerManager servers = GameScenes.Sprout(url ?? Url);
+		GameScenes.Wake();
 		Engine.Frame();
 		return servers;
 	}
