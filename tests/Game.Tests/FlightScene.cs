@@ -196,6 +196,32 @@ public static class FlightScene
 		results.skipToThreeStars = Make("SkipToThreeStars", page, typeof(Button), typeof(Animator)).GetComponent<Button>();
 		results.starGoalStats = Resources.Load<TextAsset>("StarGoalStats");
 		Engine.RegisterResource("3DGame/Bomb", BombPrefab());
+		Engine.RegisterResource("3DGame/Turret", TurretPrefab());
+		Engine.RegisterResource("3DGame/FlackGun", FlackGunPrefab());
+	}
+
+	// a gun emplacement: the building with its base gun and the turning "Turret" with its "Gun"
+	static GameObject TurretPrefab()
+	{
+		GameObject turret = Engine.Prefab("Turret");
+		turret.AddComponent<BoxCollider>().size = new Vector3(3, 3, 3);
+		turret.AddComponent<EnemyBuilding>();
+		Make("Gun", Make("Turret", turret.transform, typeof(Turret)).transform);
+		Make("MaximFlak", turret.transform);
+		return turret;
+	}
+
+	// an anti-aircraft gun whose shells burst ahead of the nearest plane
+	static GameObject FlackGunPrefab()
+	{
+		GameObject gun = Engine.Prefab("FlackGun");
+		gun.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+		gun.AddComponent<EnemyBuilding>();
+		GameObject shell = Engine.Prefab("FlackExplosion");
+		shell.AddComponent<AudioSource>();
+		shell.AddComponent<FlackExplosion>().explosionParticles = Engine.Prefab("FlackBurst");
+		gun.AddComponent<FireFlackAtPlayer>().flackExplosion = shell;
+		return gun;
 	}
 
 	static GameObject BombPrefab()

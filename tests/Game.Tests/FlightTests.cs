@@ -186,4 +186,47 @@ public class FlightTests : EngineTest
 		Assert.Equal(1, SecurePlayerPrefs.GetInt("MedalBombing_count"));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void J34_ATurretFlakAndAnEnemyPlaneHitThePlayerTheKitHealsOnceAndDeathFailsTheMission()
+	{
+		PlaneMovement player = Fly(() =>
+		{
+			AppManagerGame.GetInstance().SetTempUpgrade(6);
+			GameObject.Find("Mission5AISpawn0").transform.rotation = Quaternion.Euler(0, -90, 0);
+		}, new Vector3(300, 300, 1200), new Vector3(0, 300, -5000));
+		PlaneMovement enemy = GameObject.FindGameObjectsWithTag("planeAI")[0].GetComponent<PlaneMovement>();
+		Func<float> aim = () => Vector3.Angle(enemy.transform.forward, player.transform.position - enemy.transform.position);
+		Func<string, float, GameObject> below = (prefab, ahead) => (GameObject)UnityEngine.Object.Instantiate(Resources.Load("3DGame/" + prefab), player.transform.TransformPoint(new Vector3(0, -280, ahead)), Quaternion.identity);
+		Assert.True(aim() > 60);
+		below("Turret", 300);
+		FlightScene.Until(() => player.health < player.orgHealth, 5);
+		Assert.Equal(0, enemy.GetTotalBulletsShot());
+		Input.SetKey(KeyCode.D, true);
+		Engine.Frame();
+		Input.SetKey(KeyCode.D, false);
+		Assert.Equal(player.orgHealth, player.health);
+
+		FlightScene.Until(() => enemy.GetTotalBulletsShot() > 0, 10);
+		Assert.True(aim() < 10);
+		below("FlackGun", 0);
+		float before = 0;
+		FlightScene.Until(() => { bool burst = GameObject.Find("FlackBurst(Clone)") != null; if (!burst) before = player.health; return burst; }, 15);
+		Assert.True(before - player.health > 0.9f);
+		FlightScene.Until(() => enemy.GetMissionAccuracyStat() > 0, 10);
+		float health = player.health;
+		Input.SetKey(KeyCode.D, true);
+		Engine.Frame();
+		Input.SetKey(KeyCode.D, false);
+		Assert.True(player.health <= health);
+
+		for (int i = 1; i <= 3; i++) below("Turret", 150 * i).transform.Find("Turret").GetComponent<Turret>().levelOfTurret = 5;
+		FlightScene.Until(() => player.planeDead, 10);
+		Assert.Equal("You Were Shot Down", GameObject.Find("MissionFailedScreen/DontGoDown/Text").GetComponent<UnityEngine.UI.Text>().text);
+		Engine.RunSeconds(5.1f);
+		Assert.True(FlightScene.GamePlay.pause);
+		Assert.Equal("Animation_MissionFailed", Find<Animator>("MissionFailedScreen").state);
+		Assert.True(Find<Canvas>("MoneyStoreGUI").enabled);
+		Assert.Empty(Engine.Errors);
+	}
 }
