@@ -106,7 +106,8 @@ public static class FlightScene
 	public static readonly string[] Levels = { "3DGameEngland", "3DGameBelgium", "3DGameFirstPersonNoManLand", "3DGameFlanders", "3DGameWestern" };
 
 	// the app launched with a language saved (so Book opens), then the mission started as the store's play button
-	// does; each level holds Scene(), Hud() and the mission's spawn points laid out by points
+	// does; each level holds Scene(), Hud() and the mission's spawn points laid out by points. Returns the player
+	// once the mission has spawned the planes, before they start
 	public static PlaneMovement Launch(int mission, Action points)
 	{
 		foreach (string level in Levels) Engine.RegisterScene(level, () => { Scene(); Hud(); points(); });
@@ -119,7 +120,7 @@ public static class FlightScene
 		game.StartMission();
 		Engine.Frame();
 		game.StartNextLevel();
-		Engine.Frames(2);
+		Engine.Frame();
 		return PlayerPlane;
 	}
 

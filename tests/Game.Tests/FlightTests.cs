@@ -35,6 +35,14 @@ public class FlightTests : EngineTest
 	// mission 5's level with the player at 300 m heading north, its two enemies far behind unless placed
 	static PlaneMovement Fly(Action level = null, params Vector3[] enemies)
 	{
+		PlaneMovement player = Spawn(level, enemies);
+		Engine.Frame();
+		return player;
+	}
+
+	// the same, returned before the spawned planes start
+	static PlaneMovement Spawn(Action level, params Vector3[] enemies)
+	{
 		return FlightScene.Launch(5, () =>
 		{
 			FlightScene.Points(5, new Vector3(0, 300, 0), enemies.Length > 0 ? enemies : new[] { new Vector3(0, 300, -3000), new Vector3(50, 300, -3000) });
@@ -227,6 +235,48 @@ public class FlightTests : EngineTest
 		Assert.True(FlightScene.GamePlay.pause);
 		Assert.Equal("Animation_MissionFailed", Find<Animator>("MissionFailedScreen").state);
 		Assert.True(Find<Canvas>("MoneyStoreGUI").enabled);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void J35_PauseAndResumeReachEveryObjectAndTheLastKillGoesThroughTheKillCamToTheResults()
+	{
+		PlaneMovement player = Spawn(() => SecurePlayerPrefs.SetInt("BE2CWepondDamage", 19), new Vector3(0, 300, 80), new Vector3(0, 300, 200));
+		PlaneMovement[] enemies = FlightScene.Planes.EnemyPlanes.Select(e => e.GetComponent<PlaneMovement>()).ToArray();
+		foreach (PlaneMovement enemy in enemies) enemy.AIDifficulty = 0;
+		Engine.Frame();
+		TimerForHUD clock = Find<TimerForHUD>("TimeGUI");
+		FlightScene.GamePlay.PauseGame(true);
+		float time = clock.timer;
+		Vector3 at = player.transform.position;
+		Engine.Frames(100);
+		Assert.True(Time.timeScale < 0.01f);
+		Assert.True(GameObject.Find("PauseMenuGUI").transform.GetChild(0).gameObject.activeSelf);
+		Assert.True(player.pause && enemies.All(e => e.pause) && Find<ShootButton>("ShootButton").pause && Find<OrbitCameraPlane>("Main Camera").pause);
+		Assert.Equal(at, player.transform.position);
+		Assert.Equal(time, clock.timer);
+		FlightScene.GamePlay.PauseGame(false);
+		Engine.Frames(100);
+		Assert.True(Time.timeScale > 0.99f);
+		Assert.False(player.pause || enemies.Any(e => e.pause) || Find<ShootButton>("ShootButton").pause);
+		Assert.True(clock.timer > time + 1);
+
+		int coins = AppManagerGame.GetInstance().getMoney();
+		Input.SetKey(KeyCode.M, true);
+		FlightScene.Until(() => Find<Canvas>("CanvasSkipKillCam").enabled, 30);
+		Input.SetKey(KeyCode.M, false);
+		Assert.True(enemies.All(e => e.planeDead));
+		CameraSmoothLookAtPlane lookAt = Find<CameraSmoothLookAtPlane>("Main Camera");
+		Assert.True(lookAt.victoryMode && Find<CameraFollowPlane>("Main Camera").victoryCameraMode);
+		Assert.Same(FlightScene.Planes.LastEnemyPlaneKilled.transform, lookAt.currentTarget);
+		Assert.True(player.turnOffGun && !player.playerMainModel.GetComponent<Renderer>().enabled);
+		Find<UnityEngine.UI.Button>("SkipKillCamButton").onClick.Invoke();
+		Engine.Frame();
+		Assert.Equal("Animation_ResultScreen", Find<Animator>("ResultsPage").state);
+		Assert.Equal(coins + 20, AppManagerGame.GetInstance().getMoney());
+		Assert.Equal(1, SecurePlayerPrefs.GetInt("MissionComplete6"));
+		Assert.InRange(Find<StarManager>("AppManager").GetStarsForLevel(5), 1, 3);
+		Assert.True(FlightScene.GamePlay.pause);
 		Assert.Empty(Engine.Errors);
 	}
 }
