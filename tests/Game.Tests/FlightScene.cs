@@ -171,6 +171,8 @@ public static class FlightScene
 		hud.GetComponent<FadeCanvasGroup>().canvasGroup = hud.GetComponent<CanvasGroup>();
 		Make("FramesPerSecond", null, typeof(FramesPerSecondController));
 		Make("MissionTextGoal", null, typeof(RectTransform));
+		GameScenes.LoadingScreen();
+		GameScenes.Wake();
 		GameObject.Find("MissionFailedGUI").AddComponent<AudioSource>();
 		GameObject.Find("MissionFailedGUI").AddComponent<ScreenEffects>();
 		GameObject.Find("MissionFailedScreen").AddComponent<Animator>();
@@ -232,6 +234,12 @@ public static class FlightScene
 		bomb.AddComponent<BombMovement>();
 		Make("BombCollider", bomb.transform, typeof(BoxCollider), typeof(BombCollider)).GetComponent<BoxCollider>().isTrigger = true;
 		return bomb;
+	}
+
+	// a prefab of "3DGame/" placed 280 m below the player's path, ahead of it
+	public static GameObject Below(string prefab, float ahead)
+	{
+		return (GameObject)UnityEngine.Object.Instantiate(Resources.Load("3DGame/" + prefab), PlayerPlane.transform.TransformPoint(new Vector3(0, -280, ahead)), Quaternion.identity);
 	}
 
 	// a building the game's guns and bombs hit (BoxCollider as the scene gives it)

@@ -205,9 +205,8 @@ public class FlightTests : EngineTest
 		}, new Vector3(300, 300, 1200), new Vector3(0, 300, -5000));
 		PlaneMovement enemy = GameObject.FindGameObjectsWithTag("planeAI")[0].GetComponent<PlaneMovement>();
 		Func<float> aim = () => Vector3.Angle(enemy.transform.forward, player.transform.position - enemy.transform.position);
-		Func<string, float, GameObject> below = (prefab, ahead) => (GameObject)UnityEngine.Object.Instantiate(Resources.Load("3DGame/" + prefab), player.transform.TransformPoint(new Vector3(0, -280, ahead)), Quaternion.identity);
 		Assert.True(aim() > 60);
-		below("Turret", 300);
+		FlightScene.Below("Turret", 300);
 		FlightScene.Until(() => player.health < player.orgHealth, 5);
 		Assert.Equal(0, enemy.GetTotalBulletsShot());
 		Input.SetKey(KeyCode.D, true);
@@ -217,7 +216,7 @@ public class FlightTests : EngineTest
 
 		FlightScene.Until(() => enemy.GetTotalBulletsShot() > 0, 10);
 		Assert.True(aim() < 10);
-		below("FlackGun", 0);
+		FlightScene.Below("FlackGun", 0);
 		float before = 0;
 		FlightScene.Until(() => { bool burst = GameObject.Find("FlackBurst(Clone)") != null; if (!burst) before = player.health; return burst; }, 15);
 		Assert.True(before - player.health > 0.9f);
@@ -228,7 +227,7 @@ public class FlightTests : EngineTest
 		Input.SetKey(KeyCode.D, false);
 		Assert.True(player.health <= health);
 
-		for (int i = 1; i <= 3; i++) below("Turret", 150 * i).transform.Find("Turret").GetComponent<Turret>().levelOfTurret = 5;
+		for (int i = 1; i <= 3; i++) FlightScene.Below("Turret", 150 * i).transform.Find("Turret").GetComponent<Turret>().levelOfTurret = 5;
 		FlightScene.Until(() => player.planeDead, 10);
 		Assert.Equal("You Were Shot Down", GameObject.Find("MissionFailedScreen/DontGoDown/Text").GetComponent<UnityEngine.UI.Text>().text);
 		Engine.RunSeconds(5.1f);
@@ -277,6 +276,67 @@ public class FlightTests : EngineTest
 		Assert.Equal(1, SecurePlayerPrefs.GetInt("MissionComplete6"));
 		Assert.InRange(Find<StarManager>("AppManager").GetStarsForLevel(5), 1, 3);
 		Assert.True(FlightScene.GamePlay.pause);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void J35_LeavingTheAreaAndDeathFailTheMissionContinueRespawnsThePlayerRestartAndQuitReload()
+	{
+		PlaneMovement player = FlightScene.Launch(5, () =>
+		{
+			FlightScene.Points(5, new Vector3(0, 600, 0), new Vector3(0, 600, -3000), new Vector3(50, 600, -3000));
+			FlightScene.Make("MissionBubble", null, typeof(SetMissionBubbleSize));
+			AppManagerGame.GetInstance().SetTempUpgrade(4);
+		});
+		Engine.Frame();
+		GamePlayManager play = FlightScene.GamePlay;
+		ShootButton button = Find<ShootButton>("ShootButton");
+		Find<BombViewToggle>("BombViewButton").orginalPlayerWepondMode = 1;
+		Find<BombViewToggle>("BombViewButton").BombMode();
+		UnityEngine.UI.Text failure = GameObject.Find("MissionFailedScreen/DontGoDown/Text").GetComponent<UnityEngine.UI.Text>();
+		FlightScene.Until(() => play.outOfBoundsCountDown, 5);
+		Engine.Frame();
+		Assert.Equal("Get Back to the Battle! 25", Find<UnityEngine.UI.Text>("MissionText").text);
+		Engine.RunSeconds(24.9f);
+		Assert.Equal("", failure.text);
+		FlightScene.Until(() => failure.text == "LEFT MISSION AREA", 1);
+		FlightScene.Until(() => play.pause, 6);
+		play.ResumeGameFromGameOver();
+		Engine.Frame();
+		Assert.False(play.pause);
+		Assert.Same(player, FlightScene.PlayerPlane);
+
+		// hit by the turrets, the player drops a bomb on a depot below and is shot down before it lands
+		for (int i = 1; i <= 3; i++) FlightScene.Below("Turret", 150 * i).transform.Find("Turret").GetComponent<Turret>().levelOfTurret = 5;
+		FlightScene.Until(() => player.health < player.orgHealth, 5);
+		EnemyBuilding depot = FlightScene.Building("Depot", player.transform.TransformPoint(new Vector3(0, -590, 520)), new Vector3(100, 20, 200));
+		button.ButtonDown();
+		Engine.Frame();
+		button.ButtonUp();
+		FlightScene.Until(() => player.planeDead, 5);
+		Assert.Equal("You Were Shot Down", failure.text);
+		FlightScene.Until(() => play.pause, 6);
+		Assert.NotNull(depot);
+		play.ResumeGameFromGameOver();
+		Engine.Frame();
+		PlaneMovement respawned = FlightScene.PlayerPlane;
+		Assert.True(player == null && respawned != player && !respawned.pause);
+		Assert.Contains(respawned.gameObject, FlightScene.Planes.AllyPlanes);
+		Assert.Same(respawned.gameObject, Find<OrbitCameraPlane>("Main Camera").player);
+		FlightScene.Until(() => depot == null, 5);
+		Assert.Equal(1, respawned.GetNumEnemiesBombed());
+
+		play.RestartLevel();
+		Assert.True(Find<Canvas>("LoadingScreenCanvas").enabled);
+		Engine.Frames(2);
+		Assert.Equal("3DGameBelgium", Application.loadedLevelName);
+		Assert.True(FlightScene.PlayerPlane != respawned && FlightScene.Planes.EnemyPlanes.Count == 2);
+		Assert.Equal(1, Time.timeScale);
+		FlightScene.GamePlay.QuitToMenu();
+		Engine.Frames(2);
+		Assert.Equal("Book", Application.loadedLevelName);
+		Assert.Null(Find<Mission5Combat>("AppManager"));
+		Assert.Null(GameObject.Find("Player"));
 		Assert.Empty(Engine.Errors);
 	}
 }
