@@ -105,16 +105,22 @@ public static class FlightScene
 
 	public static readonly string[] Levels = { "3DGameEngland", "3DGameBelgium", "3DGameFirstPersonNoManLand", "3DGameFlanders", "3DGameWestern" };
 
-	// the app launched with a language saved (so Book opens), then the mission started as the store's play button
-	// does; each level holds Scene(), Hud() and the mission's spawn points laid out by points. Returns the player
-	// once the mission has spawned the planes, before they start
+	// the app launched with a language saved (so Book opens), then Play(mission, points)
 	public static PlaneMovement Launch(int mission, Action points)
 	{
-		foreach (string level in Levels) Engine.RegisterScene(level, () => { Scene(); Hud(); points(); });
 		SecurePlayerPrefs.SetString("languageChossen", "EN");
 		SecurePlayerPrefs.SetInt("FinishedBookTutorial", 1);
 		GameScenes.Launch();
 		Until(() => Application.loadedLevelName == "Book", 5);
+		return Play(mission, points);
+	}
+
+	// from Book, the mission started as the store's play button does; each level holds Scene(), Hud() and the
+	// mission's spawn points laid out by points. Returns the player once the mission has spawned the planes, before
+	// they start
+	public static PlaneMovement Play(int mission, Action points)
+	{
+		foreach (string level in Levels) Engine.RegisterScene(level, () => { Scene(); Hud(); points(); });
 		GameManager game = GameObject.Find("AppManager").GetComponent<GameManager>();
 		game.mission = mission;
 		game.StartMission();
@@ -133,17 +139,20 @@ public static class FlightScene
 			if (Time.unscaledTime > end) throw new TimeoutException();
 	}
 
-	// "Mission{n}" spawn points: the player's, the AI's (enemies of a plane type), the intro cut-scene
+	// "Mission{n}" spawn points: the player's, the AI's, the intro cut-scene
 	public static void Points(int mission, Vector3 player, params Vector3[] ai)
 	{
 		Make("Mission" + mission + "PlayerSpawn", null).transform.position = player;
-		for (int i = 0; i < ai.Length; i++)
-		{
-			GameObject spawn = Make("Mission" + mission + "AISpawn" + i, null, typeof(SpawnTypeOfPlane));
-			spawn.transform.position = ai[i];
-			spawn.GetComponent<SpawnTypeOfPlane>().planeName = "Fokker";
-		}
+		foreach (GameObject spawn in Places(mission, "AISpawn", ai)) spawn.AddComponent<SpawnTypeOfPlane>();
 		Make("Mission" + mission + "_Intro", null, typeof(CinemaDirector.Cutscene));
+	}
+
+	// "Mission{n}{kind}{i}" points at the given places
+	public static GameObject[] Places(int mission, string kind, params Vector3[] places)
+	{
+		GameObject[] points = new GameObject[places.Length];
+		for (int i = 0; i < places.Length; i++) (points[i] = Make("Mission" + mission + kind + i, null)).transform.position = places[i];
+		return points;
 	}
 
 	// what the level adds to Scene(): sun and sky, camera scripts, crosshairs, flight controls, HUD, end screens, bombs
@@ -201,6 +210,19 @@ public static class FlightScene
 		Engine.RegisterResource("3DGame/Bomb", BombPrefab());
 		Engine.RegisterResource("3DGame/Turret", TurretPrefab());
 		Engine.RegisterResource("3DGame/FlackGun", FlackGunPrefab());
+		Engine.RegisterResource("3DGame/GroundEnemy", GroundUnitPrefab());
+	}
+
+	// a vehicle that drives a mission's ground path (enemy or ally as the mission tags it)
+	static GameObject GroundUnitPrefab()
+	{
+		GameObject unit = Engine.Prefab("GroundEnemy");
+		unit.AddComponent<BoxCollider>();
+		unit.AddComponent<CharacterController>();
+		unit.AddComponent<EnemyBuilding>();
+		unit.AddComponent<GroundEnemies>();
+		Make("Icon", unit.transform, typeof(SpriteRenderer));
+		return unit;
 	}
 
 	// a gun emplacement: the building with its base gun and the turning "Turret" with its "Gun"

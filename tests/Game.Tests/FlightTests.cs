@@ -339,4 +339,56 @@ public class FlightTests : EngineTest
 		Assert.Null(GameObject.Find("Player"));
 		Assert.Empty(Engine.Errors);
 	}
+
+	[Fact]
+	public void J35_LosingTheAlliesOrLettingAnEnemyEscapeFailsTheMissionAndContinueRespawnsThem()
+	{
+		Func<Vector3[]> row = () => Enumerable.Range(0, 6).Select(i => new Vector3(i * 20, 0, 0)).ToArray();
+		FlightScene.Launch(19, () =>
+		{
+			FlightScene.Points(19, new Vector3(0, 300, -500), row().Select(p => p + new Vector3(0, 150, -200)).ToArray());
+			FlightScene.Places(19, "GroundAlly", row());
+			FlightScene.Places(19, "GroundWaypoint", new Vector3(0, 0, 5000));
+		});
+		Engine.Frame();
+		GamePlayManager play = FlightScene.GamePlay;
+		GameObject[] allies = FlightScene.Planes.FollowPlanes.ToArray();
+		GameObject enemy = FlightScene.Planes.EnemyPlanes[0];
+		Assert.Equal(4, allies.Length);
+		// the enemies' fire, shortened
+		foreach (GameObject ally in allies) ally.GetComponent<EnemyBuilding>().Hit(enemy, 100, "regular");
+		Engine.Frame();
+		Assert.True(play.failedBecaseOfAlly);
+		Assert.Equal("Allies Destroyed", GameObject.Find("MissionFailedScreen/DontGoDown/Text").GetComponent<UnityEngine.UI.Text>().text);
+		FlightScene.Until(() => play.pause, 6);
+		play.ResumeGameFromGameOver();
+		Engine.RunSeconds(1);
+		GameObject convoy = FlightScene.Planes.FollowPlanes.Single();
+		Assert.True(convoy.CompareTag("planeBuildingAlly") && !allies.Contains(convoy));
+		Assert.Contains(convoy, FlightScene.Planes.AllyPlanes);
+		Assert.False(play.failedBecaseOfAlly || play.pause || play.pauseForGameOver);
+
+		play.QuitToMenu();
+		FlightScene.Until(() => Application.loadedLevelName == "Book", 1);
+		FlightScene.Play(16, () =>
+		{
+			FlightScene.Points(16, new Vector3(0, 300, -500), row().Select(p => p + new Vector3(0, 300, -3000)).Take(3).ToArray());
+			foreach (GameObject spawn in FlightScene.Places(16, "AllySpawn", row().Select(p => p + new Vector3(0, 300, 3000)).Take(3).ToArray())) spawn.AddComponent<SpawnTypeOfPlane>();
+			FlightScene.Places(16, "GroundEnemy", row());
+			FlightScene.Places(16, "GroundWaypoint", new Vector3(0, 0, 60));
+		});
+		play = FlightScene.GamePlay;
+		GameObject[] enemies = FlightScene.Planes.SpecialPlanes.ToArray();
+		Assert.Equal(6, enemies.Length);
+		FlightScene.Until(() => play.failedBecaseEnemyGotAway, 5);
+		FlightScene.Until(() => play.pause, 6);
+		Assert.Equal("Enemy Got Away", GameObject.Find("MissionFailedScreen/DontGoDown/Text").GetComponent<UnityEngine.UI.Text>().text);
+		play.ResumeGameFromGameOver();
+		GameObject escaped = FlightScene.Planes.SpecialPlanes.Except(enemies).Single();
+		Assert.True(escaped.CompareTag("planeBuildingEnemy") && FlightScene.Planes.EnemyPlanes.Contains(escaped) && FlightScene.Planes.FollowPlanes.Contains(escaped));
+		Assert.False(play.failedBecaseEnemyGotAway || play.pause);
+		Engine.Frame();
+		Assert.True(enemies.All(e => e == null) && GameObject.FindGameObjectsWithTag("planeAI").Length == 0);
+		Assert.Empty(Engine.Errors);
+	}
 }
