@@ -103,7 +103,7 @@ public static class FlightScene
 
 	// ---- J31-J35: a mission flown as the game runs it (controls, crosshairs, HUD, end screens, spawn points) ----
 
-	public static readonly string[] Levels = { "3DGameEngland", "3DGameBelgium", "3DGameFirstPersonNoManLand", "3DGameFlanders", "3DGameWestern" };
+	static readonly string[] Levels = { "3DGameEngland", "3DGameBelgium", "3DGameFirstPersonNoManLand", "3DGameFlanders", "3DGameWestern" };
 
 	// the app launched with a language saved (so Book opens), then Play(mission, points)
 	public static PlaneMovement Launch(int mission, Action points)
