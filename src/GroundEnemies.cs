@@ -53,8 +53,8 @@ public class GroundEnemies : MonoBehaviour {
             Vector3 target = new Vector3(goal.position.x, transform.position.y, goal.position.z);
             if (Vector3.Distance(transform.position, target) < 5)
             {
-                currentWayPoint++;
                 GameObject.Find("GamePlayManager").GetComponent<GamePlayManager>().SetOnPathCheckPointNum(currentWayPoint);
+                currentWayPoint++;
                 return;
             }
             transform.LookAt(target);

@@ -387,7 +387,8 @@ public class FlightTests : EngineTest
 		GameObject escaped = FlightScene.Planes.SpecialPlanes.Except(enemies).Single();
 		Assert.True(escaped.CompareTag("planeBuildingEnemy") && FlightScene.Planes.EnemyPlanes.Contains(escaped) && FlightScene.Planes.FollowPlanes.Contains(escaped));
 		Assert.False(play.failedBecaseEnemyGotAway || play.pause);
-		Engine.Frame();
+		Engine.Frames(3);
+		Assert.False(play.failedBecaseEnemyGotAway);
 		Assert.True(enemies.All(e => e == null) && GameObject.FindGameObjectsWithTag("planeAI").Length == 0);
 		Assert.Empty(Engine.Errors);
 	}
