@@ -103,45 +103,56 @@ public static class FlightScene
 
 	// ---- J31-J35: a mission flown as the game runs it (controls, crosshairs, HUD, end screens, spawn points) ----
 
-	public static readonly string[] Levels = { "3DGameEngland", "3DGameBelgium", "3DGameFirstPersonNoManLand", "3DGameFlanders", "3DGameWestern" };
+	static readonly string[] Levels = { "3DGameEngland", "3DGameBelgium", "3DGameFirstPersonNoManLand", "3DGameFlanders", "3DGameWestern" };
 
-	// the app launched with a language saved (so Book opens), then the mission started as the store's play button
-	// does; each level holds Scene(), Hud() and the mission's spawn points laid out by points
+	// the app launched with a language saved (so Book opens), then Play(mission, points)
 	public static PlaneMovement Launch(int mission, Action points)
 	{
-		foreach (string level in Levels) Engine.RegisterScene(level, () => { Scene(); Hud(); points(); });
 		SecurePlayerPrefs.SetString("languageChossen", "EN");
 		SecurePlayerPrefs.SetInt("FinishedBookTutorial", 1);
 		GameScenes.Launch();
 		Until(() => Application.loadedLevelName == "Book", 5);
+		return Play(mission, points);
+	}
+
+	// from Book, the mission started as the store's play button does; each level holds Scene(), Hud() and the
+	// mission's spawn points laid out by points. Returns the player once the mission has spawned the planes, before
+	// they start
+	public static PlaneMovement Play(int mission, Action points)
+	{
+		foreach (string level in Levels) Engine.RegisterScene(level, () => { Scene(); Hud(); points(); });
 		GameManager game = GameObject.Find("AppManager").GetComponent<GameManager>();
 		game.mission = mission;
 		game.StartMission();
 		Engine.Frame();
 		game.StartNextLevel();
-		Engine.Frames(2);
+		Engine.Frame();
 		return PlayerPlane;
 	}
 
 	public static PlaneMovement PlayerPlane { get { return GameObject.Find("Player").GetComponent<PlaneMovement>(); } }
 
+	// frames until done, at most seconds of unscaled time (a paused game stops scaled time)
 	public static void Until(Func<bool> done, float seconds)
 	{
-		for (float end = Time.time + seconds; !done(); Engine.Frame())
-			if (Time.time > end) throw new TimeoutException();
+		for (float end = Time.unscaledTime + seconds; !done(); Engine.Frame())
+			if (Time.unscaledTime > end) throw new TimeoutException();
 	}
 
-	// "Mission{n}" spawn points: the player's, the AI's (enemies of a plane type), the intro cut-scene
+	// "Mission{n}" spawn points: the player's, the AI's, the intro cut-scene
 	public static void Points(int mission, Vector3 player, params Vector3[] ai)
 	{
 		Make("Mission" + mission + "PlayerSpawn", null).transform.position = player;
-		for (int i = 0; i < ai.Length; i++)
-		{
-			GameObject spawn = Make("Mission" + mission + "AISpawn" + i, null, typeof(SpawnTypeOfPlane));
-			spawn.transform.position = ai[i];
-			spawn.GetComponent<SpawnTypeOfPlane>().planeName = "Fokker";
-		}
+		foreach (GameObject spawn in Places(mission, "AISpawn", ai)) spawn.AddComponent<SpawnTypeOfPlane>();
 		Make("Mission" + mission + "_Intro", null, typeof(CinemaDirector.Cutscene));
+	}
+
+	// "Mission{n}{kind}{i}" points at the given places
+	public static GameObject[] Places(int mission, string kind, params Vector3[] places)
+	{
+		GameObject[] points = new GameObject[places.Length];
+		for (int i = 0; i < places.Length; i++) (points[i] = Make("Mission" + mission + kind + i, null)).transform.position = places[i];
+		return points;
 	}
 
 	// what the level adds to Scene(): sun and sky, camera scripts, crosshairs, flight controls, HUD, end screens, bombs
@@ -168,6 +179,9 @@ public static class FlightScene
 		GameObject hud = Make("Canvas", null, typeof(Canvas), typeof(CanvasGroup), typeof(FadeCanvasGroup));
 		hud.GetComponent<FadeCanvasGroup>().canvasGroup = hud.GetComponent<CanvasGroup>();
 		Make("FramesPerSecond", null, typeof(FramesPerSecondController));
+		Make("MissionTextGoal", null, typeof(RectTransform));
+		GameScenes.LoadingScreen();
+		GameScenes.Wake();
 		GameObject.Find("MissionFailedGUI").AddComponent<AudioSource>();
 		GameObject.Find("MissionFailedGUI").AddComponent<ScreenEffects>();
 		GameObject.Find("MissionFailedScreen").AddComponent<Animator>();
@@ -194,6 +208,45 @@ public static class FlightScene
 		results.skipToThreeStars = Make("SkipToThreeStars", page, typeof(Button), typeof(Animator)).GetComponent<Button>();
 		results.starGoalStats = Resources.Load<TextAsset>("StarGoalStats");
 		Engine.RegisterResource("3DGame/Bomb", BombPrefab());
+		Engine.RegisterResource("3DGame/Turret", TurretPrefab());
+		Engine.RegisterResource("3DGame/FlackGun", FlackGunPrefab());
+		Engine.RegisterResource("3DGame/GroundEnemy", GroundUnitPrefab());
+	}
+
+	// a vehicle that drives a mission's ground path (enemy or ally as the mission tags it)
+	static GameObject GroundUnitPrefab()
+	{
+		GameObject unit = Engine.Prefab("GroundEnemy");
+		unit.AddComponent<BoxCollider>();
+		unit.AddComponent<CharacterController>();
+		unit.AddComponent<EnemyBuilding>();
+		unit.AddComponent<GroundEnemies>();
+		Make("Icon", unit.transform, typeof(SpriteRenderer));
+		return unit;
+	}
+
+	// a gun emplacement: the building with its base gun and the turning "Turret" with its "Gun"
+	static GameObject TurretPrefab()
+	{
+		GameObject turret = Engine.Prefab("Turret");
+		turret.AddComponent<BoxCollider>().size = new Vector3(3, 3, 3);
+		turret.AddComponent<EnemyBuilding>();
+		Make("Gun", Make("Turret", turret.transform, typeof(Turret)).transform);
+		Make("MaximFlak", turret.transform);
+		return turret;
+	}
+
+	// an anti-aircraft gun whose shells burst ahead of the nearest plane
+	static GameObject FlackGunPrefab()
+	{
+		GameObject gun = Engine.Prefab("FlackGun");
+		gun.AddComponent<BoxCollider>().size = new Vector3(4, 4, 4);
+		gun.AddComponent<EnemyBuilding>();
+		GameObject shell = Engine.Prefab("FlackExplosion");
+		shell.AddComponent<AudioSource>();
+		shell.AddComponent<FlackExplosion>().explosionParticles = Engine.Prefab("FlackBurst");
+		gun.AddComponent<FireFlackAtPlayer>().flackExplosion = shell;
+		return gun;
 	}
 
 	static GameObject BombPrefab()
@@ -203,6 +256,12 @@ public static class FlightScene
 		bomb.AddComponent<BombMovement>();
 		Make("BombCollider", bomb.transform, typeof(BoxCollider), typeof(BombCollider)).GetComponent<BoxCollider>().isTrigger = true;
 		return bomb;
+	}
+
+	// a prefab of "3DGame/" placed 280 m below the player's path, ahead of it
+	public static GameObject Below(string prefab, float ahead)
+	{
+		return (GameObject)UnityEngine.Object.Instantiate(Resources.Load("3DGame/" + prefab), PlayerPlane.transform.TransformPoint(new Vector3(0, -280, ahead)), Quaternion.identity);
 	}
 
 	// a building the game's guns and bombs hit (BoxCollider as the scene gives it)
