@@ -225,12 +225,13 @@ public static class FlightScene
 		return unit;
 	}
 
-	// a gun emplacement: the building with its base gun and the turning "Turret" with its "Gun"
+	// a gun emplacement: the enemy building with its map icon, base gun and the turning "Turret" with its "Gun"
 	static GameObject TurretPrefab()
 	{
 		GameObject turret = Engine.Prefab("Turret");
+		turret.tag = "planeBuildingEnemy";
 		turret.AddComponent<BoxCollider>().size = new Vector3(3, 3, 3);
-		turret.AddComponent<EnemyBuilding>();
+		turret.AddComponent<EnemyBuilding>().Icon = Make("Icon", turret.transform, typeof(SpriteRenderer));
 		Make("Gun", Make("Turret", turret.transform, typeof(Turret)).transform);
 		Make("MaximFlak", turret.transform);
 		return turret;

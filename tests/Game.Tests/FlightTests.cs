@@ -347,7 +347,7 @@ public class FlightTests : EngineTest
 		Func<Vector3[]> row = () => Enumerable.Range(0, 6).Select(i => new Vector3(i * 20, 0, 0)).ToArray();
 		FlightScene.Launch(19, () =>
 		{
-			FlightScene.Points(19, new Vector3(0, 300, -500), row().Select(p => p + new Vector3(0, 150, -200)).ToArray());
+			FlightScene.Points(19, new Vector3(0, 300, 2500), row().Select(p => p + new Vector3(0, 150, -200)).ToArray());
 			FlightScene.Places(19, "GroundAlly", row());
 			FlightScene.Places(19, "GroundWaypoint", new Vector3(0, 0, 5000));
 		});

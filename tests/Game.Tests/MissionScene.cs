@@ -11,9 +11,7 @@ public static class MissionScene
 	// all upgrades but the engine's and the stronger allies and health kit boosts; prefabs and plane parts missions use
 	public static PlaneMovement Launch(int n, Action points)
 	{
-		Engine.RegisterResource("3DGame/FlackGun", FlackGun());
 		Engine.RegisterResource("3DGame/HighFlyingBarrior", Engine.Prefab("HighFlyingBarrior"));
-		Engine.RegisterResource("3DGame/Turret", Turret());
 		Engine.RegisterResource("3DGame/ObBalloon", Balloon());
 		Engine.RegisterResource("3DGame/Zepplin", Zeppelin());
 		Engine.RegisterResource("3DGame/FormationRigV", Rig("FormationRigV"));
@@ -26,7 +24,6 @@ public static class MissionScene
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" }) SecurePlayerPrefs.SetInt("BE2C" + stat, 19);
 			foreach (int boost in new[] { 5, 6 }) AppManagerGame.GetInstance().SetTempUpgrade(boost);
-			if (GameObject.Find("MissionTextGoal") == null) FlightScene.Make("MissionTextGoal", null, typeof(RectTransform));
 			Transform poly = ((GameObject)Resources.Load("3DGame/plane")).transform.Find("Poly");
 			for (int i = 1; i <= 2 && poly.Find("PolyLOD" + i) == null; i++) FlightScene.Make("PolyLOD" + i, poly, typeof(SkinnedMeshRenderer));
 			foreach (string sight in new[] { "crosshair", "crosshairBomb" })
@@ -34,18 +31,6 @@ public static class MissionScene
 			FlightScene.Make("ArrowModel", FlightScene.Make("Arrow", GameObject.Find("Main Camera").transform, typeof(ArrowDirectToTarget)).transform, typeof(MeshRenderer));
 			points();
 		});
-	}
-
-	// a flak gun that can be shot up; its shells burst near the closest plane
-	static GameObject FlackGun()
-	{
-		GameObject gun = Engine.Prefab("FlackGun"), shell = Engine.Prefab("FlackExplosion");
-		gun.AddComponent<BoxCollider>().size = new Vector3(6, 4, 6);
-		gun.AddComponent<EnemyBuilding>();
-		gun.AddComponent<FireFlackAtPlayer>().flackExplosion = shell;
-		shell.AddComponent<AudioSource>();
-		shell.AddComponent<FlackExplosion>().explosionParticles = Engine.Prefab("Explosion");
-		return gun;
 	}
 
 	// an EnemyBuilding prefab with its box and map icon
@@ -56,14 +41,6 @@ public static class MissionScene
 		go.AddComponent<BoxCollider>().size = size;
 		go.AddComponent<EnemyBuilding>().Icon = FlightScene.Make("Icon", go.transform, typeof(SpriteRenderer));
 		return go;
-	}
-
-	static GameObject Turret()
-	{
-		GameObject turret = Building("Turret", new Vector3(2, 2, 2), "planeBuildingEnemy");
-		FlightScene.Make("MaximFlak", turret.transform);
-		FlightScene.Make("Gun", FlightScene.Make("Turret", turret.transform, typeof(Turret)).transform);
-		return turret;
 	}
 
 	static GameObject Balloon()
@@ -171,7 +148,7 @@ public static class MissionScene
 	// spawn points "Mission{n}{what}{i}" (AISpawn, AllySpawn, BalloonSpawn, ...) with a SpawnTypeOfPlane
 	public static void Spawns(int n, string what, params Vector3[] at)
 	{
-		for (int i = 0; i < at.Length; i++) FlightScene.Make("Mission" + n + what + i, null, typeof(SpawnTypeOfPlane)).transform.position = at[i];
+		foreach (GameObject spawn in FlightScene.Places(n, what, at)) spawn.AddComponent<SpawnTypeOfPlane>();
 	}
 
 	// k places in a row across the z axis, at height y and distance z

@@ -181,6 +181,7 @@ public class MissionTests : EngineTest
 	public void Dressing37_SkyMusicFadesAndTheIntrosActorsRunInAMissionLevel()
 	{
 		PlaneMovement player = MissionScene.Launch(12, () => { MissionScene.Combat(12, 6, 2); MissionScene.Dressing(); });
+		Engine.Frame();
 		Assert.Equal(new Color(0.49f, 0.58f, 0.64f, 1f), RenderSettings.fogColor);
 		Assert.Equal(1.37f, Find<Light>("Sun").intensity);
 		Assert.Equal("BelgiumWestSun", Find<Renderer>("Terrain").materials[1].mainTexture.name);
