@@ -23,7 +23,7 @@ namespace UnityEngine
 		static List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		static List<string> scenes = new List<string>();
 		static Dictionary<string, Action> builders = new Dictionary<string, Action>();
-		internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
+		internal static Dictionary<string, Object> resources = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 		static string pendingScene;
 		static AsyncOperation pendingOperation;
 		internal static int frameCount;
