@@ -46,13 +46,7 @@ public class Mission11BackSeatGunner : MonoBehaviour {
 		GetAISpawnLocations();
 		
 
-		player = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position, 
-			                    GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation) as GameObject;
-		
-		player.name = "Player";
-		player.tag = "planePlayer";
-		
-		GameObject.Find ("PlaneManager").SendMessage("AddNewFollow", player);
+		SpawnPlayer();
 		
 		Instantiate(Resources.Load("3DGame/BackSeatCanvas") , new Vector3(0,0,0), Quaternion.identity);
 		
@@ -75,8 +69,6 @@ public class Mission11BackSeatGunner : MonoBehaviour {
 			p.GetComponent<PlaneMovement>().backSeatGunnerTarget = player;
 			
 		}
-		
-		SpawnPlayer();
 		
 		waveCount = 0;
 		GameObject.Find("Mission" + missionNum + "_Intro").SendMessage("Play");
@@ -144,6 +136,14 @@ void SpawnBomber(GameObject partOfRigToFollow)
 	public void SpawnPlayer()
 	{
         GameObject.Find("MissionText").SendMessage("SentMissionText", "Defeat the Enemy Aircraft");
+		
+		player = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position, 
+			                    GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation) as GameObject;
+		
+		player.name = "Player";
+		player.tag = "planePlayer";
+		
+		GameObject.Find ("PlaneManager").SendMessage("AddNewFollow", player);
 		
 		//Move player
 		player.GetComponent<PlaneMovement>().isAI = true; 	

@@ -35,13 +35,7 @@ public class Mission31BackSeatGunner : MonoBehaviour {
 
 		GetAISpawnLocations ();
 
-		player = Instantiate (planeObject, 
-			                       GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position,  
-			                       GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation) as GameObject;
-		player.name = "Player";
-		player.tag = "planePlayer";
-
-		GameObject.Find ("PlaneManager").SendMessage ("AddNewFollow", player);
+		SpawnPlayer ();
 
 		//Spawn AI Planes
 		for (int i = 0; i < 10; i++){
@@ -60,7 +54,6 @@ public class Mission31BackSeatGunner : MonoBehaviour {
 			planeAI.GetComponent<PlaneMovement> ().backSeatGunnerTarget = player;
 		}
 		
-		SpawnPlayer ();
 		GameObject.Find ("Mission" + missionNum + "_Intro").SendMessage ("Play");
 
 		//SKYBOX
@@ -116,6 +109,14 @@ public class Mission31BackSeatGunner : MonoBehaviour {
 	public void SpawnPlayer(){
 
 		GameObject.Find ("MissionText").SendMessage ("SentMissionText", "Defeat the Enemy Aircraft");
+
+		player = Instantiate (planeObject, 
+			                       GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position,  
+			                       GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation) as GameObject;
+		player.name = "Player";
+		player.tag = "planePlayer";
+
+		GameObject.Find ("PlaneManager").SendMessage ("AddNewFollow", player);
 		
 		player.GetComponent<PlaneMovement> ().isAI = true;
 		player.GetComponent<PlaneMovement> ().aiFollowMode = true;

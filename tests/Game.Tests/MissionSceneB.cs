@@ -51,6 +51,14 @@ public static class MissionSceneB
 		GameObject.Find("Main Camera").AddComponent<AudioSource>();
 		GameObject.Find("Main Camera").AddComponent<ImageEffects>();
 		GameObject.Find("MissionFailedCanvas/MissionFailedGUI/MissionFailedScreen/DontGoDown/Text").AddComponent<ChangeUIObjectLanguage>();
+		GameObject ground = FlightScene.Make("Terrain", null, typeof(BoxCollider));
+		ground.tag = "terrain";
+		ground.GetComponent<BoxCollider>().size = new Vector3(40000, 10, 40000);
+		ground.transform.position = new Vector3(0, -8, 0);
+		FlightScene.Make("Sun", null, typeof(Light));
+		GameObject.Find("PlaneManager").AddComponent<ChangeSkyboxEnviroment>();
+		foreach (string sky in new[] { "NewBlue", "NewSky", "003-Dawn Overcast", "01-DawnStorm", "08-SunsetStorm-A", "WesternSkybox" })
+			Engine.RegisterResource("Skybox/" + sky, new Material { name = sky });
 		Prefabs();
 		layout();
 	}
@@ -65,9 +73,9 @@ public static class MissionSceneB
 	}
 
 	// count spawn points name0.. from first, step apart
-	public static void Spawns(string name, int count, Vector3 first, Vector3 step, float yaw = 0)
+	public static void Spawns(string name, int count, Vector3 first, Vector3 step, float yaw = 0, int level = 1)
 	{
-		for (int i = 0; i < count; i++) Spot(name + i, first + step * i, yaw).AddComponent<SpawnTypeOfPlane>();
+		for (int i = 0; i < count; i++) Spot(name + i, first + step * i, yaw).AddComponent<SpawnTypeOfPlane>().planeDifficultyLevel = level;
 	}
 
 	public static void Path(string name, params Vector3[] points)
@@ -88,7 +96,8 @@ public static class MissionSceneB
 
 	static GameObject Vehicle(GameObject go)
 	{
-		Target(go, new Vector3(6, 4, 10), 3);
+		Target(go, new Vector3(1.4f, 1.1f, 2), 3);
+		go.transform.localScale = new Vector3(5, 5, 5);
 		go.AddComponent<CharacterController>();
 		go.AddComponent<GroundEnemies>();
 		return go;
@@ -145,10 +154,45 @@ public static class MissionSceneB
 		Path(m + "GroundWaypoint", new Vector3(0, 20, roadEnd));
 	}
 
+	// protect ground allies (19, 32): the column drives its road while the enemy planes come in ahead of the player
+	public static void GroundAllyLevel(int mission, float roadEnd, float playerAt, float enemiesAt, int enemyLevel)
+	{
+		string m = "Mission" + mission;
+		Spot(m + "PlayerSpawn", new Vector3(0, 60, playerAt));
+		Spawns(m + "AISpawn", 12, new Vector3(0, 80, enemiesAt), new Vector3(0, 0, 300), 180, enemyLevel);
+		Spawns(m + "GroundAlly", 5, new Vector3(0, 0, 100), new Vector3(0, 0, 20));
+		Path(m + "GroundWaypoint", new Vector3(0, 0, roadEnd));
+	}
+
+	// u-boat (8, 14): the boat sails west (-x) from ahead of the player toward the distance limit
+	public static void UBoatLevel(int mission, float limit)
+	{
+		string m = "Mission" + mission;
+		Spot(m + "PlayerSpawn", new Vector3(0, 4, 0));
+		Spot(m + "UBoatSpawn", new Vector3(0, 0, 400), -90);
+		Spot(m + "UBoatDistanceLimit", new Vector3(-limit, 0, 400));
+		Spawns(m + "AllySpawn", 2, new Vector3(-3000, 300, -3000), new Vector3(100, 0, 0), 180);
+		Spot(m + "AllySpawn", new Vector3(-3000, 300, -3000), 180).AddComponent<SpawnTypeOfPlane>();
+		Spawns(m + "AISpawn", 6, new Vector3(3000, 300, 3000), new Vector3(100, 0, 0));
+		Spot(m + "SubDivePos0", new Vector3(0, 0, 600), -90);
+		Spot(m + "SubDivePos1", new Vector3(0, 0, 400), -90);
+	}
+
+	// back-seat gunner (11, 31): the player's plane flies a loop of waypoints, the enemies come up from behind
+	public static void BackSeatLevel(int mission)
+	{
+		string m = "Mission" + mission;
+		Spot(m + "PlayerSpawn", new Vector3(0, 300, 0));
+		Path(m + "FlyingWaypoint", new Vector3(0, 300, 2000), new Vector3(2000, 300, 2000), new Vector3(2000, 300, 0), new Vector3(0, 300, 0));
+		Spawns(m + "AISpawn", 10, new Vector3(0, 300, -300), new Vector3(0, 0, -150));
+	}
+
 	public static Vector3? Nearest(string tag)
 	{
-		GameObject target = GameObject.FindGameObjectWithTag(tag);
-		return target == null ? (Vector3?)null : target.transform.position;
+		GameObject nearest = null;
+		foreach (GameObject target in GameObject.FindGameObjectsWithTag(tag))
+			if (nearest == null || Vector3.Distance(target.transform.position, Player.transform.position) < Vector3.Distance(nearest.transform.position, Player.transform.position)) nearest = target;
+		return nearest == null ? (Vector3?)null : nearest.transform.position;
 	}
 
 	// the player's hands: the arrow keys bank and climb toward the aim point, the fire key held while it is ahead
@@ -165,14 +209,29 @@ public static class MissionSceneB
 		Input.SetKey(KeyCode.M, fire && Mathf.Abs(yaw) < 20 && Mathf.Abs(pitch) < 20);
 	}
 
+	// the rear gunner's hands: a drag turns the back-seat gun toward the aim point, the fire key held once it is on it
+	public static void AimBackSeat(Vector3 aim)
+	{
+		Transform gun = Player.transform.Find("BackSeatCamera");
+		Vector3 want = Quaternion.LookRotation(Quaternion.Inverse(gun.parent.rotation) * (aim - gun.position)).eulerAngles;
+		Vector3 now = gun.localEulerAngles;
+		float x = Mathf.DeltaAngle(now.y, want.y), y = -Mathf.DeltaAngle(now.x, want.x);
+		Input.SetMouseButton(0, true);
+		Input.SetAxis("Mouse X", Mathf.Clamp(x / 2.5f, -4, 4));
+		Input.SetAxis("Mouse Y", Mathf.Clamp(y / 2.5f, -4, 4));
+		Input.SetKey(KeyCode.M, Vector3.Angle(gun.forward, aim - gun.position) < 3);
+	}
+
 	// frames until the mission ends (MissionComplete or MissionFailed) or the frames run out
-	public static bool Play(int frames, Func<Vector3?> aim)
+	public static bool Play(int frames, Func<Vector3?> aim, bool backSeat = false)
 	{
 		GamePlayManager game = FlightScene.GamePlay;
 		for (int i = 0; i < frames && !game.pauseForVictory && !game.pauseForGameOver; i++)
 		{
 			Vector3? point = aim();
-			if (point.HasValue) Steer(point.Value); else Input.SetKey(KeyCode.M, false);
+			if (!point.HasValue) Input.SetKey(KeyCode.M, false);
+			else if (backSeat) AimBackSeat(point.Value);
+			else Steer(point.Value);
 			Engine.Frame();
 		}
 		return game.pauseForVictory || game.pauseForGameOver;
