@@ -142,6 +142,15 @@ public class Mission22Bombers : MonoBehaviour {
 
 	}
 
+	//Spawns the enemy bombers again on a continue after they escaped
+	public void SpawnEnemyPath(bool restartingDuringMission)
+	{
+		int firstBomber = planeManager.FollowPlanes.Count;
+		SpawnBombFormation(restartingDuringMission, -1);
+		planeManager.EnemyPlanes.AddRange(planeManager.FollowPlanes.GetRange(firstBomber, planeManager.FollowPlanes.Count - firstBomber));
+		sentFailMessage = flyingEnemyFinishPath = false;
+	}
+
 	GameObject SpawnBomber(GameObject partOfRigToFollow, bool needABackSeatGunner, GameObject spawnObject)
 	{
 	

@@ -179,6 +179,16 @@ public class Mission29Bombers : MonoBehaviour
 
     }
     
+    //Spawns both allied formations again on a continue after they were lost
+    public void SpawnAlly(bool restartingDuringMission)
+    {
+        int firstBomber = planeManager.FollowPlanes.Count;
+        SpawnBombFormation(restartingDuringMission, 0);
+        SpawnBombFormation(restartingDuringMission, 1);
+        planeManager.AllyPlanes.AddRange(planeManager.FollowPlanes.GetRange(firstBomber, planeManager.FollowPlanes.Count - firstBomber));
+        sentFailMessage = false;
+    }
+
     GameObject SpawnBomber(GameObject partOfRigToFollow, bool needABackSeatGunner, GameObject spawnObject)
     {
         GameObject planeFollower = Instantiate(planeObject, partOfRigToFollow.transform.position,

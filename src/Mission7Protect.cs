@@ -175,6 +175,15 @@ public class Mission7Protect : MonoBehaviour
 		#endregion
 	}
 	
+	//Spawns the allied bombers again on a continue after they were lost
+	public void SpawnAlly(bool restartingDuringMission)
+	{
+		int firstBomber = planeManager.FollowPlanes.Count;
+		SpawnBombFormation(restartingDuringMission, -1);
+		planeManager.AllyPlanes.AddRange(planeManager.FollowPlanes.GetRange(firstBomber, planeManager.FollowPlanes.Count - firstBomber));
+		sentFailMessage = false;
+	}
+	
 	//Spawn a bomber that follows a part of the moving bomber rig
 	GameObject SpawnBomber(GameObject partOfRigToFollow, bool needABackSeatGunner, GameObject spawnObject)
 	{

@@ -40,6 +40,35 @@ public class Mission8UBoat : MonoBehaviour
 		//Get the locations of this level
 		GetAISpawnLocations();
 		
+		//Spawn the U-Boat and its turret
+		SpawnEnemyPath(false);
+		
+		//Spawn in Formation AI plane and setup
+		GameObject currentAllyBomber = Instantiate(planeObject, new Vector3(GameObject.Find("Mission" + missionNum + "AllySpawn").transform.position.x, GameObject.Find("Mission" + missionNum + "AllySpawn").transform.position.y, GameObject.Find("Mission" + missionNum + "AllySpawn").transform.position.z), GameObject.Find("Mission" + missionNum + "AllySpawn").transform.rotation )as GameObject;
+		currentAllyBomber.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn").GetComponent<SpawnTypeOfPlane>().planeName;
+		currentAllyBomber.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn").gameObject;
+		currentAllyBomber.tag = "planeHelpAI";
+		currentAllyBomber.GetComponent<PlaneMovement>().AIDifficulty = 1;
+		
+		//Spawn in player plane
+		SpawnPlayer();
+		
+		//Play the intro objects
+		GameObject.Find("Mission" + missionNum + "_Intro").SendMessage("Play");
+		
+		//Setup this scene differently
+		planeManager.SendMessage("OverwriteShadowMapNotBasedOnSkybox", "BelgiumWestSun");
+		RenderSettings.skybox = Resources.Load("Skybox/003-Dawn Overcast") as Material;
+		
+		//Let the planemanager know to handle the new planes. Basically makes them show up in the HUD
+		GameObject.Find("PlaneManager").SendMessage("PopulateListOfPlanes");
+		}
+	}
+	
+	
+	//Spawns the U-Boat with its turret, again on a continue after it got away
+	public void SpawnEnemyPath(bool restartingDuringMission)
+	{
 		//Reset values when the level loads
 		sentFailMessage = false;
 		
@@ -77,28 +106,12 @@ public class Mission8UBoat : MonoBehaviour
 		//Turn off the display default
 		ship.GetComponent<EnemyBuilding>().dontDestoryObjectWhenKilled = true;
 		
-		//Spawn in Formation AI plane and setup
-		GameObject currentAllyBomber = Instantiate(planeObject, new Vector3(GameObject.Find("Mission" + missionNum + "AllySpawn").transform.position.x, GameObject.Find("Mission" + missionNum + "AllySpawn").transform.position.y, GameObject.Find("Mission" + missionNum + "AllySpawn").transform.position.z), GameObject.Find("Mission" + missionNum + "AllySpawn").transform.rotation )as GameObject;
-		currentAllyBomber.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn").GetComponent<SpawnTypeOfPlane>().planeName;
-		currentAllyBomber.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn").gameObject;
-		currentAllyBomber.tag = "planeHelpAI";
-		currentAllyBomber.GetComponent<PlaneMovement>().AIDifficulty = 1;
-		
-		//Spawn in player plane
-		SpawnPlayer();
-		
-		//Play the intro objects
-		GameObject.Find("Mission" + missionNum + "_Intro").SendMessage("Play");
-		
-		//Setup this scene differently
-		planeManager.SendMessage("OverwriteShadowMapNotBasedOnSkybox", "BelgiumWestSun");
-		RenderSettings.skybox = Resources.Load("Skybox/003-Dawn Overcast") as Material;
-		
-		//Let the planemanager know to handle the new planes. Basically makes them show up in the HUD
-		GameObject.Find("PlaneManager").SendMessage("PopulateListOfPlanes");
+		if(restartingDuringMission)
+		{
+			planeManager.AddEnemy(ship);
+			planeManager.AddEnemy(Turret1);
 		}
 	}
-	
 	
 	//Spawns in a player, only user input planes get removed from the Plane list if they die in-game..
 	//..because they don't show up in the HUD minimap, so it conserves resources

@@ -51,6 +51,10 @@ public static class MissionSceneB
 		GameObject.Find("Main Camera").AddComponent<AudioSource>();
 		GameObject.Find("Main Camera").AddComponent<ImageEffects>();
 		GameObject.Find("MissionFailedCanvas/MissionFailedGUI/MissionFailedScreen/DontGoDown/Text").AddComponent<ChangeUIObjectLanguage>();
+		GameObject.Find("MissionFailedGUI").AddComponent<AudioSource>();
+		GameObject.Find("MissionFailedGUI").AddComponent<ImageEffects>();
+		GameObject.Find("MissionFailedScreen").AddComponent<Animator>();
+		FlightScene.Make("MoneyStoreGUI", null, typeof(Canvas));
 		GameObject ground = FlightScene.Make("Terrain", null, typeof(BoxCollider));
 		ground.tag = "terrain";
 		ground.GetComponent<BoxCollider>().size = new Vector3(40000, 10, 40000);
@@ -130,6 +134,7 @@ public static class MissionSceneB
 		foreach (string side in new[] { "Left", "Right" })
 			for (int i = 1; i <= 3; i++) FlightScene.Make("Plane" + side + i, rig.transform).transform.localPosition = new Vector3(side == "Left" ? -20 * i : 20 * i, 0, -20 * i);
 		Engine.RegisterResource("3DGame/FormationRigV", rig);
+		Engine.RegisterResource("3DGame/FormationRigVBombers", UnityEngine.Object.Instantiate(rig));
 		Engine.RegisterResource("3DGame/BackSeatCanvas", Engine.Prefab("BackSeatCanvas"));
 		GameObject bigTrain = Engine.Prefab("BigTrain");
 		for (int i = 0; i < 11; i++)
@@ -185,6 +190,16 @@ public static class MissionSceneB
 		Spot(m + "PlayerSpawn", new Vector3(0, 300, 0));
 		Path(m + "FlyingWaypoint", new Vector3(0, 300, 2000), new Vector3(2000, 300, 2000), new Vector3(2000, 300, 0), new Vector3(0, 300, 0));
 		Spawns(m + "AISpawn", 10, new Vector3(0, 300, -300), new Vector3(0, 0, -150));
+	}
+
+	// escort (7): the allied formation flies its loop with the enemies on its tail, the player far away
+	public static void EscortLevel(int mission)
+	{
+		string m = "Mission" + mission;
+		Spot(m + "PlayerSpawn", new Vector3(0, 200, -6000), 180);
+		Spot(m + "FormationSpawn", new Vector3(0, 200, 0)).AddComponent<SpawnTypeOfPlane>().howManyPlanesForFormation = 2;
+		Path(m + "FlyingWaypoint", new Vector3(0, 200, 3000), new Vector3(3000, 200, 3000), new Vector3(3000, 200, 0), new Vector3(0, 200, 0));
+		Spawns(m + "AISpawn", 3, new Vector3(-50, 200, -500), new Vector3(50, 0, 0), 0, 19);
 	}
 
 	public static Vector3? Nearest(string tag)
@@ -245,4 +260,5 @@ public class ImageEffects : MonoBehaviour
 	void setColor(Color color) { }
 	void setVignetGoal(float goal) { }
 	void setScreenBlackAndWhite() { }
+	void TurnOnBlur() { }
 }
