@@ -340,7 +340,7 @@ public class PlaneMovement : MonoBehaviour {
 		if (avoidObject != null)
 			goal = transform.position + (transform.position - avoidObject.transform.position) + transform.forward * 20;
 		RaycastHit ground;
-		if (Cast(transform.position, Vector3.down, groundDistanceLimitOrg, out ground))
+		if (Cast(transform.position, Vector3.down, groundDistanceLimitOrg, out ground) && ground.transform.root.GetComponent<PlaneMovement>() == null)
 			goal = transform.position + transform.forward * 50 + Vector3.up * 50;
 		if (missionBubble != null && Vector3.Distance(transform.position, planeManager.orgOfMission) > missionBubble.missionRadiusAI)
 			goal = planeManager.orgOfMission;
@@ -486,7 +486,7 @@ public class PlaneMovement : MonoBehaviour {
 
 	void GoToCutSceneMode() {
 		pause = true;
-		turnOffGun = true;
+		turnOffGun = victoryCutScenePlay;
 		HidePlayer(true);
 	}
 

@@ -11,13 +11,14 @@ public static class MissionSceneB
 	public static PlaneMovement Player { get { GameObject p = GameObject.Find("Player"); return p == null ? null : p.GetComponent<PlaneMovement>(); } }
 
 	// the mission launched as the game runs it, its level laid out by layout; the player's plane (BE2C, or the rear
-	// gunner's "bristol") upgraded all but its engine
+	// gunner's "bristol") upgraded all but its engine, with the stronger allies and health kit boosts
 	public static T Launch<T>(int mission, Action layout) where T : MonoBehaviour
 	{
 		FlightScene.Launch(mission, () =>
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" })
 				foreach (string plane in new[] { "BE2C", "bristol" }) SecurePlayerPrefs.SetInt(plane + stat, 19);
+			foreach (int boost in new[] { 5, 6 }) AppManagerGame.GetInstance().SetTempUpgrade(boost);
 			GameObject ground = FlightScene.Make("Terrain", null, typeof(BoxCollider));
 			ground.tag = "terrain";
 			ground.GetComponent<BoxCollider>().size = new Vector3(40000, 10, 40000);
@@ -154,6 +155,35 @@ public static class MissionSceneB
 		Spot(m + "SubDivePos1", new Vector3(0, 0, 400), -90);
 	}
 
+	// train (36): the enemy planes come at the player head-on, the train waits at its station for them to go
+	public static void TrainLevel(int mission, float trackEnd)
+	{
+		string m = "Mission" + mission;
+		FlightScene.Points(mission, new Vector3(0, 100, 0));
+		Spawns(m + "AISpawn", 12, new Vector3(-220, 100, 600), new Vector3(40, 0, 0), 180, 0);
+		Spawns(m + "AllySpawn", 4, new Vector3(-45, 100, -200), new Vector3(30, 0, 0), 0, 0);
+		Spot(m + "TrainSpawn", new Vector3(0, 0, 300));
+		Spot(m + "_Intro_Train", Vector3.zero).AddComponent<CinemaDirector.Cutscene>().duration = 3;
+		Path(m + "GroundWaypoint", new Vector3(0, 0, trackEnd));
+	}
+
+	// staged ground attack (28): the guns, then two groups of buildings in a line ahead of the player; the planes
+	// far away
+	public static void AerodromeLevel(int mission)
+	{
+		string m = "Mission" + mission;
+		FlightScene.Points(mission, new Vector3(0, 30, 0));
+		Spawns(m + "AISpawn", 8, new Vector3(3000, 300, 3000), new Vector3(50, 0, 0), 0, 0);
+		Spawns(m + "AllySpawn", 3, new Vector3(-3000, 300, 3000), new Vector3(50, 0, 0));
+		Path(m + "Turret", new Vector3(-15, 0, 400), new Vector3(15, 0, 500));
+		Path(m + "FlackGun", new Vector3(-15, 0, 600), new Vector3(15, 0, 700));
+		for (int part = 1; part <= 2; part++)
+		{
+			Transform boss = FlightScene.Make(m + "BossPart" + part, null).transform;
+			for (int i = 0; i < 3; i++) Building("Hangar" + i, boss, new Vector3(0, 0, 600 * part + 300 + 40 * i));
+		}
+	}
+
 	// escort (7): the allied formation flies its loop with the enemies on its tail, the player far away
 	public static void EscortLevel(int mission)
 	{
@@ -164,26 +194,47 @@ public static class MissionSceneB
 		Spawns(m + "AISpawn", 3, new Vector3(-50, 200, -500), new Vector3(50, 0, 0), 0, 19);
 	}
 
+	// the first of the named objects still standing
+	public static Vector3? First(params string[] names)
+	{
+		foreach (string name in names)
+		{
+			GameObject target = GameObject.Find(name);
+			if (target != null && target.CompareTag("planeBuildingEnemy")) return target.transform.position;
+		}
+		return null;
+	}
+
 	public static Vector3? Nearest(string tag)
 	{
-		GameObject[] targets = GameObject.FindGameObjectsWithTag(tag);
+		return Nearest(GameObject.FindGameObjectsWithTag(tag));
+	}
+
+	public static Vector3? Nearest(System.Collections.Generic.IEnumerable<GameObject> among)
+	{
+		GameObject[] targets = among.Where(t => t != null).ToArray();
 		if (targets.Length == 0 || Player == null) return null;
 		return targets.OrderBy(t => Vector3.Distance(t.transform.position, Player.transform.position)).First().transform.position;
 	}
 
-	// the pilot's hands: the arrow keys bank and climb toward the aim point, the fire key held while it is ahead
+	// the pilot's hands: the arrow keys bank and climb toward the aim point (a ground target: braking behind it, and
+	// once passed, flown on from before turning back), the fire key held while it is in the sights, the health kit
+	// taken when hurt
 	public static void Steer(Vector3 aim)
 	{
 		Transform plane = Player.transform;
-		Vector3 local = Quaternion.Inverse(plane.rotation) * (aim - plane.position);
-		float yaw = Mathf.Atan2(local.x, local.z) * Mathf.Rad2Deg, pitch = Mathf.Atan2(local.y, new Vector2(local.x, local.z).magnitude) * Mathf.Rad2Deg;
-		if (local.magnitude < 150 && (Mathf.Abs(yaw) > 30 || Mathf.Abs(pitch) > 30)) yaw = pitch = 0;
-		if (plane.position.y < -1) pitch = 90;
+		Vector3 to = aim - plane.position, local = Quaternion.Inverse(plane.rotation) * to, ahead = plane.forward;
+		float yaw = Mathf.Atan2(ahead.z * to.x - ahead.x * to.z, ahead.x * to.x + ahead.z * to.z) * Mathf.Rad2Deg;
+		float pitch = Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg;
+		if (aim.y < 10 && local.magnitude < 150 && (Mathf.Abs(yaw) > 30 || Mathf.Abs(pitch) > 30)) yaw = pitch = 0;
+		if (plane.position.y < -1 && ahead.y < 0.2f) pitch = plane.up.y < 0 ? -90 : 90;
 		Input.SetKey(KeyCode.LeftArrow, yaw < -1);
 		Input.SetKey(KeyCode.RightArrow, yaw > 1);
 		Input.SetKey(KeyCode.DownArrow, pitch > 1);
 		Input.SetKey(KeyCode.UpArrow, pitch < -1);
-		Input.SetKey(KeyCode.M, Mathf.Abs(yaw) < 20 && Mathf.Abs(pitch) < 20);
+		Input.SetKey(KeyCode.M, Mathf.Abs(local.x) < 4 && Mathf.Abs(local.y) < 2.5f && local.z > 0 && local.z < 600);
+		Input.SetKey(KeyCode.D, Player.health < 8);
+		Input.SetKey(KeyCode.V, aim.y < 10 && local.z > 0 && local.z < 150);
 	}
 
 	// the rear gunner's hands: a drag turns the back-seat gun toward the aim point, the fire key held once it is on it
@@ -200,10 +251,10 @@ public static class MissionSceneB
 
 	// frames until the mission ends (MissionComplete or MissionFailed) or the frames run out; aim gives the point
 	// the player goes for (none: hands off)
-	public static bool Play(int frames, Func<Vector3?> aim, bool backSeat = false)
+	public static bool Play(int frames, Func<Vector3?> aim, bool backSeat = false, Func<bool> until = null)
 	{
 		GamePlayManager game = FlightScene.GamePlay;
-		for (int i = 0; i < frames && !game.pauseForVictory && !game.pauseForGameOver; i++)
+		for (int i = 0; i < frames && !game.pauseForVictory && !game.pauseForGameOver && (until == null || !until()); i++)
 		{
 			Vector3? point = Player == null ? null : aim();
 			if (!point.HasValue) Input.SetKey(KeyCode.M, false);

@@ -52,4 +52,38 @@ public class MissionTestsB : EngineTest
 		}
 		Dump();
 	}
+	[Fact] public void S36() { Run<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 3000), 15000, () => { var m = UnityEngine.Object.FindObjectOfType<Mission36Train>(); return MissionSceneB.Nearest("planeAI") ?? MissionSceneB.Nearest("planeBuildingEnemy"); }); output.WriteLine("planes " + GameObject.FindGameObjectsWithTag("planeAI").Length + " player " + MissionSceneB.Player.pause + " gunoff " + MissionSceneB.Player.turnOffGun); }
+	[Fact] public void D36()
+	{
+		MissionSceneB.Launch<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 3000));
+		for (int k = 0; k < 60; k++)
+		{
+			MissionSceneB.Play(50, () => MissionSceneB.Nearest("planeAI"));
+			var p = MissionSceneB.Player; if (p == null) break;
+			var a = MissionSceneB.Nearest("planeAI"); if (a == null) break;
+			Vector3 local = Quaternion.Inverse(p.transform.rotation) * (a.Value - p.transform.position);
+			output.WriteLine(Time.time + " p " + p.transform.position + " hp " + p.health + " local " + local + " n " + GameObject.FindGameObjectsWithTag("planeAI").Length + " shots " + p.GetTotalBulletsShot() + " acc " + p.GetMissionAccuracyStat());
+		}
+	}
+	[Fact] public void D36b()
+	{
+		var t0 = DateTime.Now;
+		Mission36Train m = MissionSceneB.Launch<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 3000));
+		var cut = GameObject.Find("Mission36_Intro_Train").GetComponent<CinemaDirector.Cutscene>();
+		Engine.Frame();
+		foreach (GameObject plane in FlightScene.Planes.EnemyPlanes.ToArray()) plane.GetComponent<PlaneMovement>().Hit(MissionSceneB.Player.gameObject, 1000, "regular");
+		FlightScene.Until(() => cut.isPlaying, 5);
+		output.WriteLine(Time.time + " planes done " + (DateTime.Now - t0) + " player paused " + MissionSceneB.Player.pause);
+		FlightScene.Until(() => !cut.isPlaying, 5);
+		MissionSceneB.Player.SendMessage("isPaused", false);
+		for (int k = 0; k < 40; k++) {
+		MissionSceneB.Play(50, () => MissionSceneB.First("BigTrain(Clone)/GroundEnemy6", "BigTrain(Clone)/GroundEnemy9", "BigTrain(Clone)/GroundEnemy3", "BigTrain(Clone)/GroundEnemyLead"));
+		var p = MissionSceneB.Player; var a = MissionSceneB.First("BigTrain(Clone)/GroundEnemy6", "BigTrain(Clone)/GroundEnemy9", "BigTrain(Clone)/GroundEnemy3", "BigTrain(Clone)/GroundEnemyLead");
+		if (a == null || FlightScene.GamePlay.pauseForVictory || FlightScene.GamePlay.pauseForGameOver) break;
+		output.WriteLine(Time.time + " p " + p.transform.position + " fwd " + p.transform.forward + " hp " + p.health + " aim " + a + " local " + (Quaternion.Inverse(p.transform.rotation) * (a.Value - p.transform.position)) + " shots " + p.GetTotalBulletsShot() + " pause " + p.pause + " specials " + FlightScene.Planes.SpecialPlanes.Count);
+		}
+		output.WriteLine(Time.time + " end " + (DateTime.Now - t0) + " victory " + FlightScene.GamePlay.pauseForVictory + " over " + FlightScene.GamePlay.failedMessageOnGameOverScreen.text + " money " + FlightScene.GamePlay.moneyEarnedDuringMission);
+		Dump();
+	}
+	[Fact] public void S28() { Run<Mission28Aerodrome>(28, () => MissionSceneB.AerodromeLevel(28), 10000, () => { var m = UnityEngine.Object.FindObjectOfType<Mission28Aerodrome>(); return MissionSceneB.Nearest(FlightScene.Planes.SpecialPlanes); }); output.WriteLine("stage " + UnityEngine.Object.FindObjectOfType<Mission28Aerodrome>().stageOfAerodrome); }
 }
