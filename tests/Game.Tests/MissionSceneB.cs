@@ -10,11 +10,12 @@ public static class MissionSceneB
 {
 	public static PlaneMovement Player { get { GameObject p = GameObject.Find("Player"); return p == null ? null : p.GetComponent<PlaneMovement>(); } }
 
-	// the mission launched as the game runs it, its level laid out by layout; the player's plane (BE2C, or the rear
-	// gunner's "bristol") upgraded all but its engine, with the stronger allies and health kit boosts
+	// the mission launched as the game runs it (from a mission under way: quit to the Book first), its level laid
+	// out by layout; the player's plane (BE2C, or the rear gunner's "bristol") upgraded all but its engine, with the
+	// stronger allies and health kit boosts
 	public static T Launch<T>(int mission, Action layout) where T : MonoBehaviour
 	{
-		FlightScene.Launch(mission, () =>
+		Action level = () =>
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" })
 				foreach (string plane in new[] { "BE2C", "bristol" }) SecurePlayerPrefs.SetInt(plane + stat, 19);
@@ -27,7 +28,14 @@ public static class MissionSceneB
 			foreach (Transform gui in new[] { shootGUI, shootGUI, bombGUI }) FlightScene.Make("Part", gui, typeof(Image)).SetActive(false);
 			Prefabs();
 			layout();
-		});
+		};
+		if (GameObject.Find("GamePlayManager") == null) FlightScene.Launch(mission, level);
+		else
+		{
+			FlightScene.GamePlay.QuitToMenu();
+			FlightScene.Until(() => Application.loadedLevelName == "Book", 1);
+			FlightScene.Play(mission, level);
+		}
 		return GameObject.Find("AppManager").GetComponent<T>();
 	}
 
@@ -184,6 +192,20 @@ public static class MissionSceneB
 		}
 	}
 
+	// staged ground attack (37): guns and tanks, then a station's guns and trucks, then the aces over the aerodrome
+	public static void SectionsLevel(int mission)
+	{
+		string m = "Mission" + mission;
+		FlightScene.Points(mission, new Vector3(0, 30, 0));
+		Path("BubblePos", new Vector3(0, 0, 600), new Vector3(0, 0, 1500), new Vector3(0, 300, 3000));
+		Spawns(m + "AISpawn", 5, new Vector3(-100, 300, 3600), new Vector3(50, 0, 0), 180, 0);
+		Path(m + "Turret", Enumerable.Range(0, 4).Select(i => new Vector3(10 * (i % 2) - 5, 0, i < 3 ? 300 + 30 * i : 1200)).ToArray());
+		Path(m + "FlackGun", Enumerable.Range(0, 9).Select(i => new Vector3(10 * (i % 2) - 5, 0, i < 7 ? 400 + 30 * i : 1250)).ToArray());
+		Path(m + "Tank", Enumerable.Range(0, 15).Select(i => new Vector3(10 * (i % 2) - 5, 0, 650 + 30 * i)).ToArray());
+		Path(m + "Truck", Enumerable.Range(0, 10).Select(i => new Vector3(10 * (i % 2) - 5, 0, 1300 + 30 * i)).ToArray());
+		FlightScene.Make("Station", FlightScene.Make(m + "Wave1Buildings", null).transform).SetActive(false);
+	}
+
 	// escort (7): the allied formation flies its loop with the enemies on its tail, the player far away
 	public static void EscortLevel(int mission)
 	{
@@ -217,7 +239,7 @@ public static class MissionSceneB
 		return targets.OrderBy(t => Vector3.Distance(t.transform.position, Player.transform.position)).First().transform.position;
 	}
 
-	// the pilot's hands: the arrow keys bank and climb toward the aim point (a ground target: braking behind it, and
+	// the pilot's hands: the phone tilted to bank and climb toward the aim point (a ground target: braking behind it, and
 	// once passed, flown on from before turning back), the fire key held while it is in the sights, the health kit
 	// taken when hurt
 	public static void Steer(Vector3 aim)
@@ -228,10 +250,7 @@ public static class MissionSceneB
 		float pitch = Mathf.Atan2(local.y, local.z) * Mathf.Rad2Deg;
 		if (aim.y < 10 && local.magnitude < 150 && (Mathf.Abs(yaw) > 30 || Mathf.Abs(pitch) > 30)) yaw = pitch = 0;
 		if (plane.position.y < -1 && ahead.y < 0.2f) pitch = plane.up.y < 0 ? -90 : 90;
-		Input.SetKey(KeyCode.LeftArrow, yaw < -1);
-		Input.SetKey(KeyCode.RightArrow, yaw > 1);
-		Input.SetKey(KeyCode.DownArrow, pitch > 1);
-		Input.SetKey(KeyCode.UpArrow, pitch < -1);
+		Input.acceleration = Player.setOffset ? Vector3.zero : new Vector3(0, Mathf.Clamp(yaw * 4, -60, 60) / 63, -Mathf.Clamp(pitch * 4, -60, 60) / 63);
 		Input.SetKey(KeyCode.M, Mathf.Abs(local.x) < 4 && Mathf.Abs(local.y) < 2.5f && local.z > 0 && local.z < 600);
 		Input.SetKey(KeyCode.D, Player.health < 8);
 		Input.SetKey(KeyCode.V, aim.y < 10 && local.z > 0 && local.z < 150);

@@ -1,89 +1,172 @@
-using System;
+using System.Linq;
+using CinemaDirector;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
-using Xunit.Abstractions;
 
+// J36: the back-seat gunner, ground enemies, ground allies, u-boat, train and staged ground attack missions, each on
+// its representative flown to its end; slip 13: a continue after each failure it names respawns what failed
 public class MissionTestsB : EngineTest
 {
-	readonly ITestOutputHelper output;
-	public MissionTestsB(ITestOutputHelper output) { this.output = output; }
+	static GamePlayManager Game { get { return FlightScene.GamePlay; } }
+	static PlaneManager Planes { get { return FlightScene.Planes; } }
+	static string Failure { get { return GameObject.Find("MissionFailedScreen/DontGoDown/Text").GetComponent<Text>().text; } }
 
-	void Dump()
+	[Fact]
+	public void J36_TheRearGunnerShootsDownTheEnemiesComingUpBehindThePlaneFlyingItsLoop()
 	{
-		foreach (string e in Engine.Errors) output.WriteLine("ERR " + e);
+		MissionSceneB.Launch<Mission11BackSeatGunner>(11, () => MissionSceneB.BackSeatLevel(11));
+		Engine.Frame();
+		PlaneMovement gunner = MissionSceneB.Player;
+		Assert.True(gunner.isAI && gunner.aiFollowModeLoop && gunner.shootMode == 4 && gunner.transform.Find("BackSeatCamera").gameObject.activeSelf);
+		Assert.Equal(4, GameObject.Find("ShootButton").GetComponent<ShootButton>().playerWepondMode);
+		Assert.Equal(6, Planes.EnemyPlanes.Count);
+		Assert.True(MissionSceneB.Play(5000, () => MissionSceneB.Nearest("planeAI"), true) && Game.pauseForVictory);
+		Assert.Equal(6, gunner.GetMissionEnemyKilledStat());
+		Assert.Same(GameObject.Find("Mission11FlyingWaypoint0").transform, gunner.targetCurrent);
+		Assert.Empty(Engine.Errors);
 	}
 
-	void Run<T>(int mission, Action layout, int frames, Func<Vector3?> aim, bool backSeat = false) where T : MonoBehaviour
-	{
-		var t0 = DateTime.Now;
-		MissionSceneB.Launch<T>(mission, layout);
-		var t1 = DateTime.Now;
-		bool ended = MissionSceneB.Play(frames, aim, backSeat);
-		output.WriteLine(mission + " ended " + ended + " t=" + Time.time + " launch " + (t1 - t0) + " wall " + (DateTime.Now - t1) + " victory " + FlightScene.GamePlay.pauseForVictory + " over " + FlightScene.GamePlay.pauseForGameOver + " money " + FlightScene.GamePlay.moneyEarnedDuringMission + " fail " + FlightScene.GamePlay.failedMessageOnGameOverScreen.text);
-		Dump();
-	}
-
-	static Vector3? UBoatAim()
-	{
-		foreach (Turret t in UnityEngine.Object.FindObjectsOfType<Turret>()) if (t.transform.parent.GetComponent<BoxCollider>().enabled) return t.transform.parent.position;
-		GameObject ship = GameObject.Find("ShipSmall(Clone)") ?? GameObject.Find("ShipLarge(Clone)");
-		return ship == null ? (Vector3?)null : ship.transform.position;
-	}
-
-	[Fact] public void S16() { Run<Mission16GroundEnemy>(16, () => MissionSceneB.GroundEnemyLevel(16, 1500), 4000, () => MissionSceneB.Nearest("planeBuildingEnemy")); }
-	[Fact] public void S16Fail() { Run<Mission16GroundEnemy>(16, () => MissionSceneB.GroundEnemyLevel(16, 600), 4000, () => null); }
-	[Fact] public void S26() { Run<Mission26GroundEnemy>(26, () => MissionSceneB.GroundEnemyLevel(26, 1500), 6000, () => MissionSceneB.Nearest("planeBuildingEnemy")); }
-	[Fact] public void S19() { Run<Mission19GroundAlly>(19, () => MissionSceneB.GroundAllyLevel(19, 500), 4000, () => MissionSceneB.Nearest("planeAI")); }
-	[Fact] public void S19Fail() { Run<Mission19GroundAlly>(19, () => MissionSceneB.GroundAllyLevel(19, 5000), 4000, () => MissionSceneB.Nearest("planeBuildingAlly")); }
-	[Fact] public void S32() { Run<Mission32GroundAlly>(32, () => MissionSceneB.GroundAllyLevel(32, 500), 4000, () => MissionSceneB.Nearest("planeAI")); }
-	[Fact] public void S8() { Run<Mission8UBoat>(8, () => MissionSceneB.UBoatLevel(8, 200), 5000, UBoatAim); }
-	[Fact] public void S8Fail() { Run<Mission8UBoat>(8, () => MissionSceneB.UBoatLevel(8, 20), 5000, () => null); }
-	[Fact] public void S11() { Run<Mission11BackSeatGunner>(11, () => MissionSceneB.BackSeatLevel(11), 10000, () => MissionSceneB.Nearest("planeAI"), true); }
-	[Fact] public void S31() { Run<Mission31BackSeatGunner>(31, () => MissionSceneB.BackSeatLevel(31), 15000, () => MissionSceneB.Nearest("planeAI"), true); }
-	[Fact] public void D16()
+	[Fact]
+	public void J36_GroundEnemiesAreShotUpOnTheirRoadOrGetAwayAtItsEnd()
 	{
 		MissionSceneB.Launch<Mission16GroundEnemy>(16, () => MissionSceneB.GroundEnemyLevel(16, 1500));
-		for (int k = 0; k < 40; k++)
-		{
-			MissionSceneB.Play(50, () => MissionSceneB.Nearest("planeBuildingEnemy"));
-			var p = MissionSceneB.Player;
-			RaycastHit h; bool hit = Physics.Raycast(p.transform.position, p.transform.forward, out h, 1000);
-			output.WriteLine(Time.time + " " + p.transform.position + " fwd " + p.transform.forward + " aim " + MissionSceneB.Nearest("planeBuildingEnemy") + " shots " + p.GetTotalBulletsShot() + " acc " + p.GetMissionAccuracyStat() + " ray " + (hit ? h.collider.name + " " + h.distance : "-") + " M " + Input.GetKey(KeyCode.M) + " pause " + p.pause + " reload " + p.reloadingGun);
-		}
-		Dump();
-	}
-	[Fact] public void S36() { Run<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 3000), 15000, () => { var m = UnityEngine.Object.FindObjectOfType<Mission36Train>(); return MissionSceneB.Nearest("planeAI") ?? MissionSceneB.Nearest("planeBuildingEnemy"); }); output.WriteLine("planes " + GameObject.FindGameObjectsWithTag("planeAI").Length + " player " + MissionSceneB.Player.pause + " gunoff " + MissionSceneB.Player.turnOffGun); }
-	[Fact] public void D36()
-	{
-		MissionSceneB.Launch<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 3000));
-		for (int k = 0; k < 60; k++)
-		{
-			MissionSceneB.Play(50, () => MissionSceneB.Nearest("planeAI"));
-			var p = MissionSceneB.Player; if (p == null) break;
-			var a = MissionSceneB.Nearest("planeAI"); if (a == null) break;
-			Vector3 local = Quaternion.Inverse(p.transform.rotation) * (a.Value - p.transform.position);
-			output.WriteLine(Time.time + " p " + p.transform.position + " hp " + p.health + " local " + local + " n " + GameObject.FindGameObjectsWithTag("planeAI").Length + " shots " + p.GetTotalBulletsShot() + " acc " + p.GetMissionAccuracyStat());
-		}
-	}
-	[Fact] public void D36b()
-	{
-		var t0 = DateTime.Now;
-		Mission36Train m = MissionSceneB.Launch<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 3000));
-		var cut = GameObject.Find("Mission36_Intro_Train").GetComponent<CinemaDirector.Cutscene>();
 		Engine.Frame();
-		foreach (GameObject plane in FlightScene.Planes.EnemyPlanes.ToArray()) plane.GetComponent<PlaneMovement>().Hit(MissionSceneB.Player.gameObject, 1000, "regular");
-		FlightScene.Until(() => cut.isPlaying, 5);
-		output.WriteLine(Time.time + " planes done " + (DateTime.Now - t0) + " player paused " + MissionSceneB.Player.pause);
-		FlightScene.Until(() => !cut.isPlaying, 5);
-		MissionSceneB.Player.SendMessage("isPaused", false);
-		for (int k = 0; k < 40; k++) {
-		MissionSceneB.Play(50, () => MissionSceneB.First("BigTrain(Clone)/GroundEnemy6", "BigTrain(Clone)/GroundEnemy9", "BigTrain(Clone)/GroundEnemy3", "BigTrain(Clone)/GroundEnemyLead"));
-		var p = MissionSceneB.Player; var a = MissionSceneB.First("BigTrain(Clone)/GroundEnemy6", "BigTrain(Clone)/GroundEnemy9", "BigTrain(Clone)/GroundEnemy3", "BigTrain(Clone)/GroundEnemyLead");
-		if (a == null || FlightScene.GamePlay.pauseForVictory || FlightScene.GamePlay.pauseForGameOver) break;
-		output.WriteLine(Time.time + " p " + p.transform.position + " fwd " + p.transform.forward + " hp " + p.health + " aim " + a + " local " + (Quaternion.Inverse(p.transform.rotation) * (a.Value - p.transform.position)) + " shots " + p.GetTotalBulletsShot() + " pause " + p.pause + " specials " + FlightScene.Planes.SpecialPlanes.Count);
-		}
-		output.WriteLine(Time.time + " end " + (DateTime.Now - t0) + " victory " + FlightScene.GamePlay.pauseForVictory + " over " + FlightScene.GamePlay.failedMessageOnGameOverScreen.text + " money " + FlightScene.GamePlay.moneyEarnedDuringMission);
-		Dump();
+		GameObject[] column = Planes.SpecialPlanes.ToArray();
+		Assert.True(column.Length == 6 && column.All(unit => unit.CompareTag("planeBuildingEnemy") && Planes.FollowPlanes.Contains(unit)));
+		Assert.True(MissionSceneB.Play(3000, () => MissionSceneB.Nearest(Planes.SpecialPlanes)) && Game.pauseForVictory);
+		Assert.Equal(60, Game.moneyEarnedDuringMission);
+		Assert.True(column.All(wreck => wreck.CompareTag("Untagged")));
+
+		MissionSceneB.Launch<Mission16GroundEnemy>(16, () => MissionSceneB.GroundEnemyLevel(16, 600));
+		Assert.True(MissionSceneB.Play(2000, () => null) && Game.pauseForGameOver && Game.failedBecaseEnemyGotAway);
+		Assert.Equal("Enemy Got Away", Failure);
+		Assert.Empty(Engine.Errors);
 	}
-	[Fact] public void S28() { Run<Mission28Aerodrome>(28, () => MissionSceneB.AerodromeLevel(28), 10000, () => { var m = UnityEngine.Object.FindObjectOfType<Mission28Aerodrome>(); return MissionSceneB.Nearest(FlightScene.Planes.SpecialPlanes); }); output.WriteLine("stage " + UnityEngine.Object.FindObjectOfType<Mission28Aerodrome>().stageOfAerodrome); }
+
+	[Fact]
+	public void J36_GroundAlliesReachTheirRoadsEndOrAreLost()
+	{
+		MissionSceneB.Launch<Mission19GroundAlly>(19, () => MissionSceneB.GroundAllyLevel(19, 500));
+		Engine.Frame();
+		EnemyBuilding[] column = Planes.FollowPlanes.Select(unit => unit.GetComponent<EnemyBuilding>()).ToArray();
+		Assert.True(column.Length == 4 && column.All(unit => unit.CompareTag("planeBuildingAlly") && !unit.isEnemy && unit.health == 35));
+		Assert.True(MissionSceneB.Play(2000, () => MissionSceneB.Nearest("planeAI")) && Game.pauseForVictory);
+		Assert.True(column.All(unit => Planes.AllyPlanes.Contains(unit.gameObject)));
+
+		// on a long road the player's fire goes into the column
+		MissionSceneB.Launch<Mission19GroundAlly>(19, () => MissionSceneB.GroundAllyLevel(19, 5000));
+		Assert.True(MissionSceneB.Play(3000, () => MissionSceneB.Nearest("planeBuildingAlly")) && Game.pauseForGameOver && Game.failedBecaseOfAlly);
+		Assert.Equal("Allies Destroyed", Failure);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void J36_TheUBoatLosesItsTurretThenSinksOrGetsAwayPastTheLimit()
+	{
+		MissionSceneB.Launch<Mission8UBoat>(8, () => MissionSceneB.UBoatLevel(8, 200));
+		Engine.Frame();
+		EnemyBuilding boat = GameObject.Find("ShipSmall(Clone)").GetComponent<EnemyBuilding>();
+		GameObject turret = boat.GetComponentInChildren<Turret>().transform.parent.gameObject;
+		Assert.True(boat.isInvincible && !boat.Icon.activeSelf && Planes.SpecialPlanes.Single() == boat.gameObject);
+		MissionSceneB.Play(2000, () => turret.transform.position, false, () => turret == null);
+		Engine.Frame();
+		Assert.True(turret == null && !boat.isInvincible && boat.Icon.activeSelf);
+		Assert.Equal("Destroy the U-Boat Before It Escapes!", GameObject.Find("MissionText").GetComponent<MissionText>().GetMissionText());
+		Assert.True(MissionSceneB.Play(2000, () => boat.transform.position) && Game.pauseForVictory);
+		Assert.Equal(20, Game.moneyEarnedDuringMission);
+
+		MissionSceneB.Launch<Mission8UBoat>(8, () => MissionSceneB.UBoatLevel(8, 20));
+		Assert.True(MissionSceneB.Play(1000, () => null) && Game.pauseForGameOver && Game.failedBecaseEnemyGotAway);
+		Assert.Equal("U-Boat Got Away", Failure);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// the waves of planes are shot down by the player's fire, shortened (air combat is its own kind)
+	static Cutscene ClearTheWaves()
+	{
+		Engine.Frame();
+		foreach (GameObject plane in Planes.EnemyPlanes.ToArray()) plane.GetComponent<PlaneMovement>().Hit(MissionSceneB.Player.gameObject, 1000, "regular");
+		Cutscene intro = GameObject.Find("Mission36_Intro_Train").GetComponent<Cutscene>();
+		FlightScene.Until(() => intro.isPlaying, 1);
+		return intro;
+	}
+
+	[Fact]
+	public void J36_AfterTheWavesTheTrainLosesItsGunAndAmmoCartsAndItsEngineOrGetsAway()
+	{
+		Transform train = MissionSceneB.Launch<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 3000)).allTrainCarts[0].transform.parent;
+		Assert.False(train.gameObject.activeSelf);
+		Cutscene intro = ClearTheWaves();
+		EnemyBuilding engine = train.Find("GroundEnemyLead").GetComponent<EnemyBuilding>();
+		Assert.True(train.gameObject.activeSelf && MissionSceneB.Player.pause && engine.isInvincible);
+		Assert.Equal(new[] { "GroundEnemy3", "GroundEnemy6", "GroundEnemy9" }, Planes.SpecialPlanes.Select(cart => cart.name).OrderBy(n => n));
+		// the intro's end gives the plane back (its timeline is not rebuilt here)
+		FlightScene.Until(() => !intro.isPlaying, 5);
+		MissionSceneB.Player.SendMessage("isPaused", false);
+		string[] carts = { "GroundEnemy6", "GroundEnemy9", "GroundEnemy3", "GroundEnemyLead" };
+		Assert.True(MissionSceneB.Play(4000, () => MissionSceneB.First(carts.Select(cart => "BigTrain(Clone)/" + cart).ToArray())) && Game.pauseForVictory);
+		Assert.True(engine.CompareTag("Untagged") && GameObject.Find("Turret(Clone)") == null);
+
+		MissionSceneB.Launch<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 600));
+		intro = ClearTheWaves();
+		FlightScene.Until(() => !intro.isPlaying, 5);
+		MissionSceneB.Player.SendMessage("isPaused", false);
+		Assert.True(MissionSceneB.Play(2000, () => null) && Game.pauseForGameOver);
+		Assert.Equal("Train Got Away", Failure);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void J36_TheAerodromeFallsInStagesGunsThenEachGroupOfBuildings()
+	{
+		Mission28Aerodrome mission = MissionSceneB.Launch<Mission28Aerodrome>(28, () => MissionSceneB.AerodromeLevel(28));
+		Engine.Frame();
+		EnemyBuilding[] hangars = GameObject.Find("Mission28BossPart1").GetComponentsInChildren<EnemyBuilding>();
+		Assert.True(Planes.SpecialPlanes.Count == 4 && hangars.All(hangar => hangar.isInvincible && !hangar.Icon.activeSelf));
+		MissionSceneB.Play(3000, () => MissionSceneB.Nearest(Planes.SpecialPlanes), false, () => mission.stageOfAerodrome == 2);
+		Assert.True(hangars.All(hangar => !hangar.isInvincible && Planes.SpecialPlanes.Contains(hangar.gameObject)));
+		Assert.True(MissionSceneB.Play(3000, () => MissionSceneB.Nearest(Planes.SpecialPlanes)) && Game.pauseForVictory);
+		Assert.Equal(4, mission.stageOfAerodrome);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void Slip13_ContinueRespawnsTheEscapedUBoatTheLostBombersAndTheShotDownGunnersPlane()
+	{
+		MissionSceneB.Launch<Mission8UBoat>(8, () => MissionSceneB.UBoatLevel(8, 20));
+		GameObject boat = GameObject.Find("ShipSmall(Clone)");
+		Assert.True(MissionSceneB.Play(1000, () => null) && Game.failedBecaseEnemyGotAway);
+		MissionSceneB.Continue();
+		GameObject again = GameObject.Find("ShipSmall(Clone)");
+		Assert.True(boat == null && again != null && Planes.SpecialPlanes.Contains(again) && Planes.EnemyPlanes.Contains(again.GetComponentInChildren<Turret>().transform.parent.gameObject));
+		Assert.False(Game.failedBecaseEnemyGotAway);
+		Assert.True(MissionSceneB.Play(1000, () => null) && Game.failedBecaseEnemyGotAway);
+
+		// the bombers lost to their attackers' fire, shortened
+		MissionSceneB.Launch<Mission7Protect>(7, () => MissionSceneB.EscortLevel(7));
+		Engine.Frame();
+		GameObject[] bombers = GameObject.FindGameObjectsWithTag("planeHelpAI");
+		Assert.Equal(3, bombers.Length);
+		foreach (GameObject bomber in bombers) bomber.GetComponent<PlaneMovement>().Hit(Planes.EnemyPlanes[0], 1000, "regular");
+		Engine.Frame();
+		Assert.True(Game.failedBecaseOfAlly);
+		Assert.Equal("Allies Destroyed", Failure);
+		MissionSceneB.Continue();
+		GameObject[] escort = GameObject.FindGameObjectsWithTag("planeHelpAI");
+		Assert.True(escort.Length == 3 && escort.All(bomber => !bombers.Contains(bomber) && Planes.AllyPlanes.Contains(bomber)));
+		Engine.Frames(100);
+		Assert.False(Game.failedBecaseOfAlly || Game.pauseForGameOver);
+
+		MissionSceneB.Launch<Mission11BackSeatGunner>(11, () => MissionSceneB.BackSeatLevel(11));
+		GameObject gunner = GameObject.Find("Player");
+		Assert.True(MissionSceneB.Play(2000, () => null) && gunner.GetComponent<PlaneMovement>().planeDead);
+		MissionSceneB.Continue();
+		PlaneMovement respawned = MissionSceneB.Player;
+		Assert.True(gunner == null && respawned.isAI && respawned.shootMode == 4 && respawned.transform.Find("BackSeatCamera").gameObject.activeSelf);
+		Assert.Contains(respawned.gameObject, Planes.AllyPlanes);
+		MissionSceneB.Play(1000, () => MissionSceneB.Nearest("planeAI"), true, () => respawned.GetMissionEnemyKilledStat() > 0);
+		Assert.Equal(1, respawned.GetMissionEnemyKilledStat());
+		Assert.Empty(Engine.Errors);
+	}
 }
