@@ -485,7 +485,7 @@ public class PlaneMovement : MonoBehaviour {
 
 	void GoToCutSceneMode() {
 		pause = true;
-		turnOffGun = true;
+		turnOffGun = victoryCutScenePlay;
 		HidePlayer(true);
 	}
 
