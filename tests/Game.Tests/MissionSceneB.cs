@@ -93,19 +93,10 @@ public static class MissionSceneB
 	static void Prefabs()
 	{
 		Engine.RegisterResource("3DGame/GroundEnemy", Vehicle(Engine.Prefab("GroundEnemy")));
-		GameObject turret = (GameObject)Resources.Load("3DGame/Turret");
-		turret.tag = "planeBuildingEnemy";
-		turret.GetComponent<EnemyBuilding>().Icon = FlightScene.Make("Icon", turret.transform, typeof(SpriteRenderer));
-		Engine.RegisterResource("3DGame/Models/GroundEnemies/EnemyBuildingTank", Target(Engine.Prefab("EnemyBuildingTank"), new Vector3(6, 4, 10), "planeBuildingEnemy"));
-		foreach (string name in new[] { "ShipSmall", "ShipLarge" })
-		{
-			GameObject ship = Target(Engine.Prefab(name), new Vector3(8, 4, 40));
-			ship.AddComponent<MoveForward>();
-			if (name == "ShipLarge") ship.AddComponent<EnemySub>();
-			FlightScene.Make("TurretPos1", ship.transform).transform.localPosition = new Vector3(0, 4, 10);
-			FlightScene.Make("TurretPos2", ship.transform).transform.localPosition = new Vector3(0, 4, -10);
-			Engine.RegisterResource("3DGame/" + name, ship);
-		}
+		GameObject ship = Target(Engine.Prefab("ShipSmall"), new Vector3(8, 4, 40));
+		ship.AddComponent<MoveForward>();
+		FlightScene.Make("TurretPos1", ship.transform).transform.localPosition = new Vector3(0, 4, 10);
+		Engine.RegisterResource("3DGame/ShipSmall", ship);
 		GameObject rig = Engine.Prefab("FormationRigV");
 		foreach (string side in new[] { "Left", "Right" })
 			for (int i = 1; i <= 3; i++) FlightScene.Make("Plane" + side + i, rig.transform).transform.localPosition = new Vector3(side == "Left" ? -25 * i : 25 * i, 0, -25 * i);
@@ -116,7 +107,6 @@ public static class MissionSceneB
 		FlightScene.Make("TurretLoc", bigTrain.transform.Find("GroundEnemy6"));
 		FlightScene.Make("TurretLoc2", bigTrain.transform.Find("GroundEnemy9"));
 		Engine.RegisterResource("3DGame/BigTrain", bigTrain);
-		Engine.RegisterResource("3DGame/SmallTrain", Train("SmallTrain", 4));
 	}
 
 	// back-seat gunner (11, 31): the player's plane flies a loop of waypoints, the enemies come up from behind
@@ -149,7 +139,7 @@ public static class MissionSceneB
 		Path(m + "GroundWaypoint", new Vector3(0, 0, roadEnd));
 	}
 
-	// u-boat (8, 14): the boat sails west (-x) ahead of the player toward the distance limit
+	// u-boat (8): the boat sails west (-x) ahead of the player toward the distance limit
 	public static void UBoatLevel(int mission, float limit)
 	{
 		string m = "Mission" + mission;
@@ -157,13 +147,9 @@ public static class MissionSceneB
 		Spot(m + "UBoatSpawn", new Vector3(0, 0, 400), -90);
 		Spot(m + "UBoatDistanceLimit", new Vector3(-limit, 0, 400));
 		Spot(m + "AllySpawn", new Vector3(-3000, 300, -3000), 180).AddComponent<SpawnTypeOfPlane>();
-		Spawns(m + "AllySpawn", 2, new Vector3(-3000, 300, -3000), new Vector3(100, 0, 0), 180);
-		Spawns(m + "AISpawn", 6, new Vector3(3000, 300, 3000), new Vector3(100, 0, 0));
-		Spot(m + "SubDivePos0", new Vector3(0, 0, 600), -90);
-		Spot(m + "SubDivePos1", new Vector3(0, 0, 400), -90);
 	}
 
-	// train (36): the enemy planes come at the player head-on, the train waits at its station for them to go
+	// train (36): the enemy planes in a row ahead of the player, the train waiting at its station for them to go
 	public static void TrainLevel(int mission, float trackEnd)
 	{
 		string m = "Mission" + mission;
@@ -190,20 +176,6 @@ public static class MissionSceneB
 			Transform boss = FlightScene.Make(m + "BossPart" + part, null).transform;
 			for (int i = 0; i < 3; i++) Building("Hangar" + i, boss, new Vector3(0, 0, 600 * part + 300 + 40 * i));
 		}
-	}
-
-	// staged ground attack (37): guns and tanks, then a station's guns and trucks, then the aces over the aerodrome
-	public static void SectionsLevel(int mission)
-	{
-		string m = "Mission" + mission;
-		FlightScene.Points(mission, new Vector3(0, 30, 0));
-		Path("BubblePos", new Vector3(0, 0, 600), new Vector3(0, 0, 1500), new Vector3(0, 300, 3000));
-		Spawns(m + "AISpawn", 5, new Vector3(-100, 300, 3600), new Vector3(50, 0, 0), 180, 0);
-		Path(m + "Turret", Enumerable.Range(0, 4).Select(i => new Vector3(10 * (i % 2) - 5, 0, i < 3 ? 300 + 30 * i : 1200)).ToArray());
-		Path(m + "FlackGun", Enumerable.Range(0, 9).Select(i => new Vector3(10 * (i % 2) - 5, 0, i < 7 ? 400 + 30 * i : 1250)).ToArray());
-		Path(m + "Tank", Enumerable.Range(0, 15).Select(i => new Vector3(10 * (i % 2) - 5, 0, 650 + 30 * i)).ToArray());
-		Path(m + "Truck", Enumerable.Range(0, 10).Select(i => new Vector3(10 * (i % 2) - 5, 0, 1300 + 30 * i)).ToArray());
-		FlightScene.Make("Station", FlightScene.Make(m + "Wave1Buildings", null).transform).SetActive(false);
 	}
 
 	// escort (7): the allied formation flies its loop with the enemies on its tail, the player far away

@@ -103,7 +103,7 @@ public class MissionTestsB : EngineTest
 		Assert.Equal(new[] { "GroundEnemy3", "GroundEnemy6", "GroundEnemy9" }, Planes.SpecialPlanes.Select(cart => cart.name).OrderBy(n => n));
 		// the intro's end gives the plane back (its timeline is not rebuilt here)
 		FlightScene.Until(() => !intro.isPlaying, 5);
-		MissionSceneB.Player.SendMessage("isPaused", false);
+		Game.SendPauseToAllObjects(false);
 		string[] carts = { "GroundEnemy6", "GroundEnemy9", "GroundEnemy3", "GroundEnemyLead" };
 		Assert.True(MissionSceneB.Play(4000, () => MissionSceneB.First(carts.Select(cart => "BigTrain(Clone)/" + cart).ToArray())) && Game.pauseForVictory);
 		Assert.True(engine.CompareTag("Untagged") && GameObject.Find("Turret(Clone)") == null);
@@ -111,7 +111,7 @@ public class MissionTestsB : EngineTest
 		MissionSceneB.Launch<Mission36Train>(36, () => MissionSceneB.TrainLevel(36, 600));
 		intro = ClearTheWaves();
 		FlightScene.Until(() => !intro.isPlaying, 5);
-		MissionSceneB.Player.SendMessage("isPaused", false);
+		Game.SendPauseToAllObjects(false);
 		Assert.True(MissionSceneB.Play(2000, () => null) && Game.pauseForGameOver);
 		Assert.Equal("Train Got Away", Failure);
 		Assert.Empty(Engine.Errors);
