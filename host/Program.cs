@@ -26,6 +26,7 @@ static class Program
 		}
 
 		Engine.Reset(data);
+		UnityEngine.Random.seed = Environment.TickCount; // the player seeds differently at each start, as Unity does
 		Engine.Echo = true;
 		GameScenes.Launch();
 		Engine.Frame();

@@ -94,6 +94,7 @@ public class BlackFlightSproutUserPanel : MonoBehaviour, ISproutLoginHandler
 	
 	public void OnLoginSuccess()
 	{
+		SecurePlayerPrefs.SetInt("sprout_logged_in", 1);
 		userPanel.SetActive(true);
 		loginPanel.SetActive(false);
 	}
@@ -105,6 +106,7 @@ public class BlackFlightSproutUserPanel : MonoBehaviour, ISproutLoginHandler
 	
 	public void OnRegisterSuccess()
 	{
+		SecurePlayerPrefs.SetInt("sprout_logged_in", 1);
 		userPanel.SetActive(true);
 		registerPanel.SetActive(false);
 	}

@@ -1,8 +1,8 @@
 /*
  * Toggles a bomb-aiming mode from a UI button. Each press flips isInBombMode, tints the button,
  * times the view for analytics, and tells the main camera and both crosshairs through SendMessage.
- * It also switches the ShootButton to mode 2 or back again. Start must find the player before it
- * can locate the bomb crosshair under it. Update keeps the button disabled while the plane is
+ * It also switches the ShootButton to mode 2 or back again. Start and each respawn find the player
+ * and the bomb crosshair under it. Update keeps the button disabled while the plane is
  * upside down, whenever bombing is allowed.
  */
 using UnityEngine;
@@ -30,15 +30,13 @@ public class BombViewToggle : MonoBehaviour {
 			gunChrossHair = GameObject.Find("GamePlayManager").GetComponent<GamePlayManager>().mainShootCrossHair.gameObject;
 		}
 
-		// Depends on player being set by RestartAfterPlayerSpawn above; the bomb crosshair starts
-		// faded out.
-		bombChrossHair = player.transform.Find ("CameraLocPBomb/BombSpawnLocation/crosshairBomb").gameObject;
-
+		// The bomb crosshair, found with the player by RestartAfterPlayerSpawn above, starts faded out.
 		bombChrossHair.SendMessage ("setFade", false);
 	}
 
 	void RestartAfterPlayerSpawn() {
 		player = GameObject.Find ("Player");
+		bombChrossHair = player.transform.Find ("CameraLocPBomb/BombSpawnLocation/crosshairBomb").gameObject;
 	}
 
 	void Update () {

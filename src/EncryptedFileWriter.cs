@@ -128,6 +128,9 @@ public class EncryptedFileWriter
 							returnData = sr.ReadToEnd();
 						} catch (System.Exception ex) {
 							Debug.Log ("Error loading backup file: resetting data. " + ex.Message);
+							sr.Close();
+							cs.Close();
+							fs.Close();
 							return string.Empty;
 						}
 						sr.Close();

@@ -265,9 +265,11 @@ public class GamePlayManager : MonoBehaviour {
 		if(failedBecaseEnemyGotAway)
 		{
 						//Find the enemies planes and destroy the ai.
+			PlaneManager m = GameObject.Find ("PlaneManager").GetComponent<PlaneManager>();
 			GameObject[] enemyAI = GameObject.FindGameObjectsWithTag("planeAI");
 			for(int i = 0; i < enemyAI.Length; i++)
 			{
+				m.RemoveFromList(enemyAI[i], true);
 				Destroy(enemyAI[i]);
 			}
 
@@ -275,6 +277,7 @@ public class GamePlayManager : MonoBehaviour {
 			enemyAI = GameObject.FindGameObjectsWithTag("planeBuildingEnemy");
 			for(int i = 0; i < enemyAI.Length; i++)
 			{
+				m.RemoveFromList(enemyAI[i], true);
 				Destroy(enemyAI[i]);
 			}
 

@@ -170,7 +170,7 @@ void SpawnBomber(GameObject partOfRigToFollow)
 		player.GetComponent<PlaneMovement>().canBrake = false;
 		player.GetComponent<PlaneMovement>().healthBonus = 3;
 		
-		player.GetComponent<PlaneMovement>().planeTypeName = "bristol";
+		player.GetComponent<PlaneMovement>().planeTypeName = "Bristol";
 		
 		
 		GameObject oFormation = Instantiate(Resources.Load("3DGame/FormationRigV") as GameObject, player.transform.position,player.transform.rotation)as GameObject;

@@ -145,7 +145,7 @@ public class Mission31BackSeatGunner : MonoBehaviour {
 		
 		player.GetComponent<PlaneMovement> ().canBrake = false;
 		player.GetComponent<PlaneMovement> ().healthBonus = 3;
-		player.GetComponent<PlaneMovement> ().planeTypeName = "bristol";
+		player.GetComponent<PlaneMovement> ().planeTypeName = "Bristol";
 
 		//Spawn Rig for AI to follow
 		GameObject rigObj = Instantiate (Resources.Load ("3DGame/FormationRigV"), 

@@ -176,6 +176,8 @@ public class PlaneMovement : MonoBehaviour {
 			xInvert = SecurePlayerPrefs.GetInt("controlsXInvert") == -1 ? -1 : 1;
 			yInvert = SecurePlayerPrefs.GetInt("controlsYInvert") == -1 ? -1 : 1;
 			bulletDisplay = FindObjectOfType<BulletDisplayGUI>();
+			if (bulletDisplay != null)
+				bulletDisplay.maxClipSize = bulletCountTotalClip;
 			if (GameObject.Find("ShootButton") != null) {
 				shootButton = GameObject.Find("ShootButton").GetComponent<ShootButton>();
 				shootButton.SetShootMode(shootMode);

@@ -165,8 +165,9 @@ namespace SproutStandIn
 		// Records file: one line per device, "<device_id> <save tokens ...>".
 		private string RecoverSave(string device)
 		{
-			if (saveRecordsFile == null || !File.Exists(saveRecordsFile)) return string.Empty;
-			return string.Join(" ", File.ReadLines(saveRecordsFile).Select(l => l.Split(' ', 2)).Where(p => p[0] == device && p.Length > 1).Select(p => p[1]));
+			string save = saveRecordsFile == null || !File.Exists(saveRecordsFile) ? string.Empty
+				: string.Join(" ", File.ReadLines(saveRecordsFile).Select(l => l.Split(' ', 2)).Where(p => p[0] == device && p.Length > 1).Select(p => p[1]));
+			return save.Length > 0 ? save : " "; // a device without a record gets a save with no tokens: the client reads no body as null
 		}
 	}
 }

@@ -40,7 +40,7 @@ namespace UnityEngine
 			pendingScene = null; pendingOperation = null; frameCount = 0;
 			Time.Reset();
 			Input.Reset();
-			Random.rng = new System.Random(1);
+			Random.seed = 1;
 			Platform = RuntimePlatform.WindowsPlayer;
 			Application.Reset(persistentDataPath);
 			PlayerPrefs.Load();

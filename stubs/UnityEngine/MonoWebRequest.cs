@@ -1,8 +1,10 @@
-// Stands in for Mono's HttpWebRequest as Unity 5 runs it: its request stream takes ReadTimeout and WriteTimeout
-// (.NET's throws on them); everything else is .NET's own HttpWebRequest.
+// Stands in for Mono's HttpWebRequest as Unity 5 runs it: GetRequestStream connects to the server and throws there when
+// it cannot (.NET's buffers the body and fails only in EndGetResponse); its request stream takes ReadTimeout and
+// WriteTimeout (.NET's throws on them); everything else is .NET's own HttpWebRequest.
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 
 namespace UnityEngine
@@ -20,7 +22,15 @@ namespace UnityEngine
 		public override string ContentType { get { return inner.ContentType; } set { inner.ContentType = value; } }
 		public override long ContentLength { get { return inner.ContentLength; } set { inner.ContentLength = value; } }
 		public override int Timeout { get { return inner.Timeout; } set { inner.Timeout = value; } }
-		public override Stream GetRequestStream() { return new RequestStream { inner = inner.GetRequestStream() }; }
+		public override Stream GetRequestStream()
+		{
+			using (TcpClient client = new TcpClient())
+			{
+				try { client.Connect(inner.RequestUri.Host, inner.RequestUri.Port); }
+				catch (SocketException e) { throw new WebException(e.Message, e, WebExceptionStatus.ConnectFailure, null); }
+			}
+			return new RequestStream { inner = inner.GetRequestStream() };
+		}
 		public override WebResponse GetResponse() { return inner.GetResponse(); }
 		public override IAsyncResult BeginGetResponse(AsyncCallback callback, object state) { return inner.BeginGetResponse(callback, state); }
 		public override WebResponse EndGetResponse(IAsyncResult asyncResult) { return inner.EndGetResponse(asyncResult); }

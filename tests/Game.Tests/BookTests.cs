@@ -241,6 +241,7 @@ public class BookTests : BookScene
 		Until(() => dialog.audioForDialog.clip == null);
 		Assert.True(Find<Canvas>("CanvasCredits").enabled);
 		Assert.Equal(1, SecurePlayerPrefs.GetInt("Dialog36After"));
+		Assert.Contains(Engine.Log, l => l.Contains("\"voiceover_name\":\"Mission36After\"") && l.EndsWith("\"end_method\":\"finished\"}"));
 
 		// numbered clips
 		new GameObject("DialogText").AddComponent<Text>();

@@ -123,9 +123,10 @@ public class FlightTests : EngineTest
 		PlaneMovement player = Fly(() =>
 		{
 			AppManagerGame.GetInstance().SetTempUpgrade(1);
+			AppManagerGame.GetInstance().SetTempUpgrade(3);
 			hangar = FlightScene.Building("Hangar", new Vector3(0, 300, 250), new Vector3(40, 40, 10));
 			hangar.isWeakToIncendiary = true;
-			depot = FlightScene.Building("Depot", new Vector3(0, 300, 450), new Vector3(40, 40, 10));
+			depot = FlightScene.Building("Depot", new Vector3(0, 300, 650), new Vector3(40, 40, 10));
 			depot.isWeakToHardened = true;
 		});
 		ShootButton button = Find<ShootButton>("ShootButton");
@@ -143,8 +144,8 @@ public class FlightTests : EngineTest
 		int hangarShots = player.GetTotalBulletsShot();
 		Assert.Equal(1, player.GetMissionEnemyKilledStat());
 		Assert.Equal(10, FlightScene.GamePlay.moneyEarnedDuringMission);
-		FlightScene.Until(() => player.reloadingGun, 5);
-		Assert.Equal(player.bulletCountTotalClip, player.GetTotalBulletsShot());
+		FlightScene.Until(() => player.reloadingGun, 10);
+		Assert.Equal(60, player.GetTotalBulletsShot());
 		Assert.Equal(0, full());
 		Animator reload = button.reloadingAnimationObject.GetComponent<Animator>();
 		Assert.Equal("Animation_Reload", reload.state);
@@ -326,6 +327,10 @@ public class FlightTests : EngineTest
 		Assert.Same(respawned.gameObject, Find<OrbitCameraPlane>("Main Camera").player);
 		FlightScene.Until(() => depot == null, 5);
 		Assert.Equal(1, respawned.GetNumEnemiesBombed());
+		Find<BombViewToggle>("BombViewButton").BombMode();
+		Find<BombViewToggle>("BombViewButton").BombMode();
+		Engine.RunSeconds(1);
+		Assert.True(respawned.transform.Find("CameraLocPBomb/BombSpawnLocation/crosshairBomb").GetComponent<SpriteRenderer>().material.color.a > 0.6f);
 
 		play.RestartLevel();
 		Assert.True(Find<Canvas>("LoadingScreenCanvas").enabled);

@@ -11,14 +11,14 @@ public static class MissionSceneB
 	public static PlaneMovement Player { get { GameObject p = GameObject.Find("Player"); return p == null ? null : p.GetComponent<PlaneMovement>(); } }
 
 	// the mission launched as the game runs it (from a mission under way: quit to the Book first), its level laid
-	// out by layout; the player's plane (BE2C, or the rear gunner's "bristol") upgraded all but its engine, with the
+	// out by layout; the player's plane (BE2C, or the rear gunner's "Bristol") upgraded all but its engine, with the
 	// stronger allies and health kit boosts
 	public static T Launch<T>(int mission, Action layout) where T : MonoBehaviour
 	{
 		Action level = () =>
 		{
 			foreach (string stat in new[] { "Durability", "WepondSpeed", "WepondAccuracy", "WepondDamage" })
-				foreach (string plane in new[] { "BE2C", "bristol" }) SecurePlayerPrefs.SetInt(plane + stat, 19);
+				foreach (string plane in new[] { "BE2C", "Bristol" }) SecurePlayerPrefs.SetInt(plane + stat, 19);
 			foreach (int boost in new[] { 5, 6 }) AppManagerGame.GetInstance().SetTempUpgrade(boost);
 			GameObject ground = FlightScene.Make("Terrain", null, typeof(BoxCollider));
 			ground.tag = "terrain";
@@ -228,7 +228,8 @@ public static class MissionSceneB
 		Input.SetKey(KeyCode.V, aim.y < 10 && local.z > 0 && local.z < 150);
 	}
 
-	// the rear gunner's hands: a drag turns the back-seat gun toward the aim point, the fire key held once it is on it
+	// the rear gunner's hands: a drag turns the back-seat gun toward the aim point, the fire key held once it is on it,
+	// the health kit taken when hurt
 	public static void AimBackSeat(Vector3 aim)
 	{
 		Transform gun = Player.transform.Find("BackSeatCamera");
@@ -238,6 +239,7 @@ public static class MissionSceneB
 		Input.SetAxis("Mouse X", Mathf.Clamp(Mathf.DeltaAngle(now.y, want.y) / 2.5f, -4, 4));
 		Input.SetAxis("Mouse Y", Mathf.Clamp(-Mathf.DeltaAngle(now.x, want.x) / 2.5f, -4, 4));
 		Input.SetKey(KeyCode.M, Vector3.Angle(gun.forward, aim - gun.position) < 3);
+		Input.SetKey(KeyCode.D, Player.health < 8);
 	}
 
 	// frames until the mission ends (MissionComplete or MissionFailed) or the frames run out; aim gives the point

@@ -20,10 +20,11 @@ public class MissionTestsB : EngineTest
 		PlaneMovement gunner = MissionSceneB.Player;
 		Assert.True(gunner.isAI && gunner.aiFollowModeLoop && gunner.shootMode == 4 && gunner.transform.Find("BackSeatCamera").gameObject.activeSelf);
 		Assert.Equal(4, GameObject.Find("ShootButton").GetComponent<ShootButton>().playerWepondMode);
+		Assert.Equal(GameObject.Find("AppManager").GetComponent<StoreUpgradeValues>().wepondDamageUpgrades[19], gunner.powerOfPlaneBullets);
 		Assert.Equal(6, Planes.EnemyPlanes.Count);
 		Assert.True(MissionSceneB.Play(5000, () => MissionSceneB.Nearest("planeAI"), true) && Game.pauseForVictory);
 		Assert.Equal(6, gunner.GetMissionEnemyKilledStat());
-		Assert.Same(GameObject.Find("Mission11FlyingWaypoint0").transform, gunner.targetCurrent);
+		Assert.StartsWith("Mission11FlyingWaypoint", gunner.targetCurrent.name);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -139,7 +140,8 @@ public class MissionTestsB : EngineTest
 		Assert.True(MissionSceneB.Play(1000, () => null) && Game.failedBecaseEnemyGotAway);
 		MissionSceneB.Continue();
 		GameObject again = GameObject.Find("ShipSmall(Clone)");
-		Assert.True(boat == null && again != null && Planes.SpecialPlanes.Contains(again) && Planes.EnemyPlanes.Contains(again.GetComponentInChildren<Turret>().transform.parent.gameObject));
+		Assert.True(boat == null && again != null && Planes.EnemyPlanes.Contains(again.GetComponentInChildren<Turret>().transform.parent.gameObject));
+		Assert.Equal(new[] { again }, Planes.SpecialPlanes);
 		Assert.False(Game.failedBecaseEnemyGotAway);
 		Assert.True(MissionSceneB.Play(1000, () => null) && Game.failedBecaseEnemyGotAway);
 

@@ -25,6 +25,14 @@ public class SaveTests : EngineTest
 		File.WriteAllBytes(Path.Combine(DataPath, "playerdata.save"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 9, 11 });
 		ForgetSingletons();
 		Assert.Equal(77, SecurePlayerPrefs.GetInt("Coins"));
+		// both damaged: the data starts empty and the next save still writes
+		File.WriteAllBytes(Path.Combine(DataPath, "playerdata.savebackup"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 9, 11 });
+		File.WriteAllBytes(Path.Combine(DataPath, "playerdata.save"), new byte[] { 1, 2, 3, 4, 5, 6, 7, 9, 11 });
+		ForgetSingletons();
+		Assert.Equal(0, SecurePlayerPrefs.GetInt("Coins"));
+		SecurePlayerPrefs.SetInt("Coins", 5);
+		ForgetSingletons();
+		Assert.Equal(5, SecurePlayerPrefs.GetInt("Coins"));
 	}
 
 	[Fact]

@@ -74,6 +74,13 @@ public class ServerTests : ServerScene
 		Assert.True(sprout.IsLoggedIn());
 		Assert.Equal(1, sprout.GetUserID());
 		Assert.Empty(Engine.Errors);
+
+		Engine.Reset(DataPath);
+		ForgetSingletons();
+		Sprout();
+		panel = Accounts();
+		Assert.True(panel.userPanel.activeSelf);
+		Assert.False(panel.mainPanel.activeSelf);
 	}
 
 	[Fact]
@@ -139,6 +146,23 @@ public class ServerTests : ServerScene
 		Assert.Empty(Server.Threads);
 		Assert.False(feedback.threadDisplayToggle.isStoreOut);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void WithNoServerSendingAndRecoveringShowTheirErrors()
+	{
+		Sprout(DeadUrl);
+		Notices();
+		BlackFlightFeedbackManager feedback = Feedback();
+		SaveRecoveryManager recovery = Make<SaveRecoveryManager>("SaveRecovery");
+		Engine.Frame();
+		feedback.SendMessageToAdmins();
+		Engine.Frame();
+		Assert.Equal("Error sending message", Notice.titleLabel.text);
+		Dismiss();
+		recovery.AttemptSaveRecovery();
+		Engine.Frame();
+		Assert.Equal("Error recovering save", Notice.titleLabel.text);
 	}
 
 	// J27

@@ -131,7 +131,6 @@ public class StoreTests : StoreScene
 	[Fact]
 	public void APaintIsTriedThenBoughtAndApplied()
 	{
-		Engine.RegisterResource("3DGame/Upgrade/Paint/PaintThumbnails/BE2C/BE2C2", new Sprite());
 		Open(coins: 100);
 		DisplaySkinThumbnail thumbnail = Find<DisplaySkinThumbnail>("PaintThumbnail");
 		UpgradeVisualButton paint = Find<UpgradeVisualButton>("PaintBuyButton");
@@ -139,6 +138,7 @@ public class StoreTests : StoreScene
 		thumbnail.TrySkinFromButton();
 		Assert.Equal(2, hangar.currentPaint);
 		Assert.True(thumbnail.previewing.gameObject.activeSelf);
+		Assert.Equal("BE2C2", thumbnail.GetComponent<Image>().sprite.name);
 		Assert.False(hangar.checkIfUserOwnsPaintBeforeLeaving());
 		Assert.Equal(1, App.paintNum);
 		Assert.Equal(100, Coins);
