@@ -273,8 +273,7 @@ namespace UnityEngine
 	public sealed class Random
 	{
 		internal static System.Random rng = new System.Random(1);
-		static int m_Seed = 1;
-		public static int seed { get { return m_Seed; } set { m_Seed = value; rng = new System.Random(value); } }
+		public static int seed { set { rng = new System.Random(value); } }
 		public static float value { get { return (float)rng.NextDouble(); } }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
