@@ -411,7 +411,7 @@ public class AppManagerGame : MonoBehaviour {
 		{
 			dashString = dashString + "health_kit, ";
 		}
-		dashString = dashString.Substring(0, dashString.Length -1);
+		dashString = dashString.TrimEnd(',', ' ');
 		dashString = dashString + "}";
 		return dashString;
 	}

@@ -7,6 +7,6 @@ public class BaseOfTurretNoRotate : MonoBehaviour {
         startRotation = transform.eulerAngles;
 	}
 	void Update () {
-        transform.eulerAngles = new Vector3(startRotation.x, transform.eulerAngles.y, transform.eulerAngles.x);
+        transform.eulerAngles = new Vector3(startRotation.x, transform.eulerAngles.y, startRotation.z);
 	}
 }

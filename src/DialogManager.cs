@@ -56,7 +56,8 @@ public class DialogManager : MonoBehaviour {
 	
 	public void PlayDialog(string DialogToPlay){
 	
-			// Loading starts at the current i, which only CancelDailog resets to 0.
+			i = 0;
+			playBackIndex = 0;
 			while(Resources.Load("Dialog/" + language + "/Audio/" + DialogToPlay + i) != null){
 				list[i] = Resources.Load("Dialog/" + language + "/Audio/" + DialogToPlay + i) as AudioClip;
 				i++;

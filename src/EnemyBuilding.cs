@@ -75,7 +75,7 @@ public class EnemyBuilding : MonoBehaviour
 
 		gamePlayManager = GameObject.Find("GamePlayManager").GetComponent<GamePlayManager>();
 		
-		if(transform.Find("Icon") != null && Icon != null)
+		if(transform.Find("Icon") != null && Icon == null)
 		{
 			Icon = transform.Find("Icon").gameObject;
 		}
@@ -165,7 +165,7 @@ public class EnemyBuilding : MonoBehaviour
 
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.E))
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.E))
 		{
 			health = 1;
 		}

@@ -24,6 +24,7 @@ public class FlackExplosion : MonoBehaviour
 			else
 			{
 				ExplosionDamage(transform.position,50);
+				exploded = true;
 			}
 		}
 	}

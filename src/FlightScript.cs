@@ -45,6 +45,6 @@ public class FlightScript : MonoBehaviour
 		Vector3 forwardVelocity = Vector3.forward;
 		forwardVelocity = GetComponent<Rigidbody>().rotation * forwardVelocity;
 		
-		GetComponent<Rigidbody>().velocity = forwardVelocity * ( Time.fixedDeltaTime * AmbientSpeed);
+		GetComponent<Rigidbody>().velocity = forwardVelocity * AmbientSpeed;
 	}
 }

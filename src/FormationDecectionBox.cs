@@ -83,7 +83,7 @@ public class FormationDecectionBox : MonoBehaviour {
 
     void OnTriggerStay(Collider other)
     {
-        if (other.gameObject.transform.parent.parent != null && other.gameObject.transform.parent.parent.gameObject.tag == "planePlayer")
+        if (other.gameObject.transform.parent != null && other.gameObject.transform.parent.parent != null && other.gameObject.transform.parent.parent.gameObject.tag == "planePlayer")
         {
             isInBox = true;
         }

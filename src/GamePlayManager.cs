@@ -447,13 +447,13 @@ public class GamePlayManager : MonoBehaviour {
 		string[] statNames = {"level_number", "plane_name", "bullets_fired", "accuracy_percentage", "health_percentage", "enemies_remaining", 
 			"allies_remaining", "bombs_dropped", "bomb_accuracy_percentage", "time"};
 		// Get the player and the gameplayManager
-		PlaneMovement planeMovement = GameObject.Find ("Player").GetComponent<PlaneMovement>();
+		PlaneMovement planeMovement = GameObject.Find ("Player") == null ? null : GameObject.Find ("Player").GetComponent<PlaneMovement>();
 		PlaneManager gamePlayManager = FindObjectOfType<PlaneManager>();
 		// Go get all the stats and aggregate them for analytics purposes
 		string[] statValues = {"" + FindObjectOfType<GameManager>().GetMission(), FindObjectOfType<AppManagerGame>().currentPlane,
-			"" + planeMovement.GetTotalBulletsShot(), "" + planeMovement.GetMissionAccuracyStat(), "" + planeMovement.GetMissionHealthStat(), 
+			planeMovement == null ? "0" : "" + planeMovement.GetTotalBulletsShot(), planeMovement == null ? "0" : "" + planeMovement.GetMissionAccuracyStat(), planeMovement == null ? "0" : "" + planeMovement.GetMissionHealthStat(), 
 			"" + (gamePlayManager.EnemyPlanes.Count+gamePlayManager.SpecialPlanes.Count), "" + gamePlayManager.AllyPlanes.Count, 
-			"" + planeMovement.GetNumBombsDropped(), "" + planeMovement.GetBombAccuracy(), "" + FindObjectOfType<TimerForHUD>().timer
+			planeMovement == null ? "0" : "" + planeMovement.GetNumBombsDropped(), planeMovement == null ? "0" : "" + planeMovement.GetBombAccuracy(), "" + FindObjectOfType<TimerForHUD>().timer
 		};
 		
 		// Report the Data
@@ -463,7 +463,7 @@ public class GamePlayManager : MonoBehaviour {
 
 		GameObject.Find ("Main Camera").SendMessage("setScreenBlackAndWhite");
 
-		if(GameObject.Find("Player").GetComponent<PlaneMovement>().arrow != null)
+		if(planeMovement != null && planeMovement.arrow != null)
 		{
 			GameObject.Find("Player").GetComponent<PlaneMovement>().arrow.GetComponent<ArrowDirectToTarget>().TurnOffForCutScene(true);
 		}

@@ -15,8 +15,11 @@ public class MessageToUserText : MonoBehaviour {
 		
 		
 		
-		textToDisplay = www.text;
-		GameObject.Find("MessageToUser").GetComponent<Text>().text = textToDisplay;
+		if(string.IsNullOrEmpty(www.error))
+		{
+			textToDisplay = www.text;
+			GameObject.Find("MessageToUser").GetComponent<Text>().text = textToDisplay;
+		}
 		
 		
 		

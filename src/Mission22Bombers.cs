@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Collections.Generic;
 
 public class Mission22Bombers : MonoBehaviour {
 	PlaneManager planeManager;
@@ -147,7 +148,9 @@ public class Mission22Bombers : MonoBehaviour {
 	{
 		int firstBomber = planeManager.FollowPlanes.Count;
 		SpawnBombFormation(restartingDuringMission, -1);
-		planeManager.EnemyPlanes.AddRange(planeManager.FollowPlanes.GetRange(firstBomber, planeManager.FollowPlanes.Count - firstBomber));
+		List<GameObject> bombers = planeManager.FollowPlanes.GetRange(firstBomber, planeManager.FollowPlanes.Count - firstBomber);
+		planeManager.EnemyPlanes.AddRange(bombers);
+		planeManager.SpecialPlanes.AddRange(bombers);
 		sentFailMessage = flyingEnemyFinishPath = false;
 	}
 

@@ -45,7 +45,7 @@ public class ObjectPooler : MonoBehaviour
 			else
 			{
 				
-				this.transform.position = new Vector3(0.0f, -100.0f, 0.0f); //Change the default position here
+				obj.transform.position = new Vector3(0.0f, -100.0f, 0.0f); //Change the default position here
 				
 			}
 			

@@ -108,7 +108,7 @@ public class OrbitCameraPlane : MonoBehaviour {
 				((CameraFollowPlane)gameObject.GetComponent<CameraFollowPlane>()).enabled = false;
 			}
 
-			if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer)
+			if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.LinuxPlayer)
 			{
 				// First frame of a session: yaw starts at the camera's current heading and pitch
 				// is levelled, so the orbit begins where the camera already looks.
@@ -189,6 +189,7 @@ public class OrbitCameraPlane : MonoBehaviour {
 				}
 			}
 
+			y = ClampAngle(y, yMinLimit, yMaxLimit);
 			Quaternion rotation = Quaternion.Euler(y, x, 0);
 			Vector3 position = rotation * new Vector3(0.0f, 0.0f, -distance) + target.position;
 

@@ -201,7 +201,7 @@ public class PlaneManager : MonoBehaviour {
 
 		//if specailPlanes is empty then set it to all enemies
 		if (SpecialPlanes.Count == 0) {
-			SpecialPlanes=EnemyPlanes;
+			SpecialPlanes=new List<GameObject>(EnemyPlanes);
 		}
 
 
@@ -365,7 +365,7 @@ public class PlaneManager : MonoBehaviour {
 		}
 
 		if (closestPlaneList.Count != 0) {
-			for(int i=0; i < closestPlaneList.Count; i++){
+			for(int i=closestPlaneList.Count-1; i >= 0; i--){
 
 				if(i<closestPlaneList.Count){
 					if(closestPlaneList[i].GetComponent<EnemyBuilding>() != null){

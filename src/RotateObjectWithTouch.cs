@@ -42,7 +42,7 @@ public class RotateObjectWithTouch : MonoBehaviour
 
 
             if (Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsEditor
-                || Application.platform == RuntimePlatform.WindowsPlayer)
+                || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.LinuxPlayer)
             {
 
                 if (!setOffset)
@@ -65,8 +65,11 @@ public class RotateObjectWithTouch : MonoBehaviour
                 {
                     x = transform.eulerAngles.y;
                     y = transform.eulerAngles.x;
-                    offsetX = Input.GetTouch(0).deltaPosition.x;
-                    offsetY = Input.GetTouch(0).deltaPosition.y;
+                    if (Input.touchCount > 0)
+                    {
+                        offsetX = Input.GetTouch(0).deltaPosition.x;
+                        offsetY = Input.GetTouch(0).deltaPosition.y;
+                    }
                     setOffset = true;
                     sentMessageToGunTarget = true;
 

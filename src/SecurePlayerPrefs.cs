@@ -181,7 +181,8 @@ public class SecurePlayerPrefs {
 
     /// <summary>
     /// Writes each entry as tag, key and value, each followed by '|'; an int "lvl" of 3 adds
-    /// "i|lvl|3|". Strings come first, then floats, then ints.
+    /// "i|lvl|3|". Strings come first, then floats, then ints. A text entry whose key or value holds
+    /// a '|' is written escaped under the tag "u".
     /// </summary>
     private void SaveData() {
 
@@ -189,7 +190,10 @@ public class SecurePlayerPrefs {
         
         foreach(KeyValuePair<string, string> pair in stringValues)      
         {
-            toSave += "s" + '|' + pair.Key + '|' + pair.Value + '|';
+            if ((pair.Key + pair.Value).Contains("|"))
+                toSave += "u" + '|' + Uri.EscapeDataString(pair.Key) + '|' + Uri.EscapeDataString(pair.Value) + '|';
+            else
+                toSave += "s" + '|' + pair.Key + '|' + pair.Value + '|';
         }
         
         foreach(KeyValuePair<string, float> pair in floatValues)        
@@ -227,6 +231,11 @@ public class SecurePlayerPrefs {
                 if (parsedString[i] == "s") 
                 {
                     stringValues.Add(parsedString[i + 1], parsedString[i + 2]);
+                    
+                }
+                else if (parsedString[i] == "u") 
+                {
+                    stringValues.Add(Uri.UnescapeDataString(parsedString[i + 1]), Uri.UnescapeDataString(parsedString[i + 2]));
                     
                 }
                 else if (parsedString[i] == "f") 

@@ -36,7 +36,10 @@ public class SproutManager : MonoBehaviour, SproutServerStatusListener
 		DontDestroyOnLoad(gameObject);
 
 		userID = -1;
-		messageHandlers = new List<ISproutMessageHandler>();
+		if(messageHandlers == null)
+		{
+			messageHandlers = new List<ISproutMessageHandler>();
+		}
 		if(loginHandlers == null)
 		{
 			loginHandlers = new List<ISproutLoginHandler>();
@@ -122,7 +125,7 @@ public class SproutManager : MonoBehaviour, SproutServerStatusListener
 	}
 
 	//Register for messages
-	public void AddMessageHandler(ISproutMessageHandler listener) { messageHandlers.Add(listener); }
+	public void AddMessageHandler(ISproutMessageHandler listener) { if(messageHandlers == null) messageHandlers = new List<ISproutMessageHandler>(); messageHandlers.Add(listener); }
 
 	//Dispatch logic
 	private void DispatchMessage(SproutMessage message) { for(int i = 0; i < messageHandlers.Count; i++) messageHandlers[i].OnMessageReceived(message); }
@@ -161,6 +164,7 @@ public class SproutManager : MonoBehaviour, SproutServerStatusListener
 		else
 		{
 			//Couldn't convert to int!
+			userID = -1;
 			ReportLoginFailure();
 		}
 	}

@@ -257,8 +257,16 @@ public class SproutServerManager : MonoBehaviour
             return;
         }
 
-        request.responseStream = (request.webResponse = request.webRequest.EndGetResponse(_ar)).GetResponseStream();
-        IAsyncResult ar = request.responseStream.BeginRead(request.readBuffer, 0, SproutServerRequest.MAX_DATA_SIZE, new AsyncCallback(ReadAsyncResponse), request);
+        try
+        {
+            request.responseStream = (request.webResponse = request.webRequest.EndGetResponse(_ar)).GetResponseStream();
+            IAsyncResult ar = request.responseStream.BeginRead(request.readBuffer, 0, SproutServerRequest.MAX_DATA_SIZE, new AsyncCallback(ReadAsyncResponse), request);
+        }
+        catch (System.Exception e)
+        {
+            request.status = SproutServerRequestStatus.FAILED;
+            request.textResponse = e.Message;
+        }
     }
 
     //Called when response is available
@@ -268,7 +276,17 @@ public class SproutServerManager : MonoBehaviour
         SproutServerRequest request = (SproutServerRequest)_ar.AsyncState;
 
         //Get the number of bytes read
-        int bytesRead = request.responseStream.EndRead(_ar);
+        int bytesRead;
+        try
+        {
+            bytesRead = request.responseStream.EndRead(_ar);
+        }
+        catch (System.Exception e)
+        {
+            request.status = SproutServerRequestStatus.FAILED;
+            request.textResponse = e.Message;
+            return;
+        }
 
         if (bytesRead > 0)
         {

@@ -12,7 +12,7 @@ public class SwipeFlipPlane : MonoBehaviour
 	Vector3 touchPos;
 	Vector3 startPos;
 	
-	bool startRecord;
+	bool startRecord = true;
 	Vector2 detectionDistance;
 	Vector3 swipeData = new Vector3();
 	string swipeDirection;

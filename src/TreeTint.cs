@@ -47,7 +47,10 @@ public class TreeTint : MonoBehaviour {
 			
 			if(childCount >= 1 && gameObject.transform.GetChild(0)!=null)
 			{
-				gameObject.GetComponent<LODGroup>().ForceLOD(1);
+				if(gameObject.GetComponent<LODGroup>()!=null)
+				{
+					gameObject.GetComponent<LODGroup>().ForceLOD(1);
+				}
 
 				if(snowMaterial!=null)
 				{			
@@ -62,7 +65,10 @@ public class TreeTint : MonoBehaviour {
 			
 			if(childCount >= 2 && gameObject.transform.GetChild(1)!=null)
 			{
-				gameObject.GetComponent<LODGroup>().ForceLOD(2);
+				if(gameObject.GetComponent<LODGroup>()!=null)
+				{
+					gameObject.GetComponent<LODGroup>().ForceLOD(2);
+				}
 
 				if(snowMaterial!=null)
 				{

@@ -58,6 +58,7 @@ public class FlightTests : EngineTest
 		SecurePlayerPrefs.SetInt("controlsXInvert", -1);
 		SecurePlayerPrefs.SetFloat("controlsXSensitivity", 0.6f);
 		SecurePlayerPrefs.SetFloat("controlsYSensitivity", 0.6f);
+		Engine.Platform = RuntimePlatform.LinuxPlayer;
 		PlaneMovement player = Fly();
 		Input.SetKey(KeyCode.RightArrow, true);
 		Engine.RunSeconds(1);
@@ -113,6 +114,12 @@ public class FlightTests : EngineTest
 		Engine.RunSeconds(1.5f);
 		Assert.True(Quaternion.Angle(cam.rotation, player.transform.rotation) < 5);
 		Assert.True(crosshair.color.a > 0.9f);
+		// a long drag up stops at the pitch limit
+		Input.SetAxis("Mouse X", 0);
+		Input.SetAxis("Mouse Y", 1);
+		look.LocalButtonDown();
+		Engine.RunSeconds(2);
+		Assert.Equal(-80, Find<OrbitCameraPlane>("Main Camera").y);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -120,8 +127,14 @@ public class FlightTests : EngineTest
 	public void J32_GunsFireAtTheButtonsRateTheClipEmptiesAndReloadsAndHitsAreWeighedByBulletType()
 	{
 		EnemyBuilding hangar = null, depot = null;
+		GameObject icon = null;
 		PlaneMovement player = Fly(() =>
 		{
+			// a building of no mission in this level: its map icon is hidden
+			GameObject bunker = FlightScene.Make("Bunker", null);
+			bunker.tag = "TempBuild";
+			icon = FlightScene.Make("Icon", bunker.transform, typeof(SpriteRenderer));
+			bunker.AddComponent<EnemyBuilding>();
 			AppManagerGame.GetInstance().SetTempUpgrade(1);
 			AppManagerGame.GetInstance().SetTempUpgrade(3);
 			hangar = FlightScene.Building("Hangar", new Vector3(0, 300, 250), new Vector3(40, 40, 10));
@@ -129,6 +142,11 @@ public class FlightTests : EngineTest
 			depot = FlightScene.Building("Depot", new Vector3(0, 300, 650), new Vector3(40, 40, 10));
 			depot.isWeakToHardened = true;
 		});
+		Assert.False(icon.activeSelf);
+		Input.SetKey(KeyCode.E, true);
+		Engine.Frame();
+		Input.SetKey(KeyCode.E, false);
+		Assert.Equal(20, hangar.health);
 		ShootButton button = Find<ShootButton>("ShootButton");
 		BulletDisplayGUI icons = Find<BulletDisplayGUI>("BulletDisplay");
 		Func<int> full = () => icons.bulletImages.Count(b => b.GetComponent<UnityEngine.UI.Image>().sprite == icons.fullBullet);
@@ -236,6 +254,50 @@ public class FlightTests : EngineTest
 		Assert.True(FlightScene.GamePlay.pause);
 		Assert.Equal("Animation_MissionFailed", Find<Animator>("MissionFailedScreen").state);
 		Assert.True(Find<Canvas>("MoneyStoreGUI").enabled);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void J34_AFlakShellBurstsOnceAndATurretsBaseKeepsItsTilt()
+	{
+		Fly();
+		GameObject shell = ((GameObject)Resources.Load("3DGame/FlackGun")).GetComponent<FireFlackAtPlayer>().flackExplosion;
+		UnityEngine.Object.Instantiate(shell, new Vector3(0, 0, -3000), Quaternion.identity);
+		Transform stand = FlightScene.Make("TurretBase", null).transform;
+		stand.eulerAngles = new Vector3(10, 0, 5);
+		stand.gameObject.AddComponent<BaseOfTurretNoRotate>();
+		Engine.RunSeconds(10);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType<Transform>(), t => t.name == "FlackBurst(Clone)");
+		Assert.True(Vector3.Distance(new Vector3(10, 0, 5), stand.eulerAngles) < 0.01f);
+	}
+
+	[Fact]
+	public void J35_EachEnemyCountsOnceAndTheClosestTargetIsNeitherInvincibleNorDead()
+	{
+		PlaneMovement player = Fly();
+		PlaneManager planes = FlightScene.Planes;
+		EnemyBuilding barn = FlightScene.Building("Barn", new Vector3(0, 300, 900), Vector3.one);
+		planes.AddNewEnemy(barn.gameObject);
+		planes.AddNewSpecial(barn.gameObject);
+		Engine.Frame();
+		Assert.Equal("3", Find<UnityEngine.UI.Text>("EnemyUI/Text").text);
+		EnemyBuilding[] sheds = { FlightScene.Building("Shed", new Vector3(0, 300, 100), Vector3.one), FlightScene.Building("Shed", new Vector3(0, 300, 150), Vector3.one) };
+		foreach (EnemyBuilding shed in sheds)
+		{
+			shed.isInvincible = true;
+			planes.AddEnemy(shed.gameObject);
+		}
+		Assert.Same(barn.gameObject, planes.GetClosestPlaneTarget(true, player.gameObject));
+	}
+
+	[Fact]
+	public void J35_AMissionEndingWithThePlayerGoneFailsIt()
+	{
+		UnityEngine.Object.Destroy(Fly().gameObject);
+		Engine.Frame();
+		GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
+		Engine.RunSeconds(5.1f);
+		Assert.Equal("Animation_MissionFailed", Find<Animator>("MissionFailedScreen").state);
 		Assert.Empty(Engine.Errors);
 	}
 

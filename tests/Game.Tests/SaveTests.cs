@@ -9,10 +9,12 @@ public class SaveTests : EngineTest
 	public void ValuesOfEveryKindSurviveARestart()
 	{
 		SecurePlayerPrefs.SetString("currentPlane", "Camel");
+		SecurePlayerPrefs.SetString("stored_sprout_commands", "record_stat -1 exception_name Error a|b 0 T");
 		SecurePlayerPrefs.SetInt("Coins", 450);
 		SecurePlayerPrefs.SetFloat("controlsXSensitivity", 0.75f);
 		ForgetSingletons();
 		Assert.Equal("Camel", SecurePlayerPrefs.GetString("currentPlane"));
+		Assert.Equal("record_stat -1 exception_name Error a|b 0 T", SecurePlayerPrefs.GetString("stored_sprout_commands"));
 		Assert.Equal(450, SecurePlayerPrefs.GetInt("Coins"));
 		Assert.Equal(0.75f, SecurePlayerPrefs.GetFloat("controlsXSensitivity"));
 		Assert.DoesNotContain("Camel", File.ReadAllText(Path.Combine(DataPath, "playerdata.save")));

@@ -27,6 +27,7 @@ public abstract class ServerScene : EngineTest, IDisposable
 	{
 		AppDomain.CurrentDomain.FirstChanceException -= ReadingThreadFault;
 		Server.Stop();
+		if (other != null) other.Stop();
 		base.Dispose();
 	}
 
@@ -37,6 +38,33 @@ public abstract class ServerScene : EngineTest, IDisposable
 	}
 
 	protected string SavesFile { get { return Path.Combine(DataPath, "saves.txt"); } }
+
+	HttpListener other;
+
+	// another server, answering every request with this status and text (a proxy's error page, say)
+	protected string Answering(int status, string text)
+	{
+		string url = "http://127.0.0.1:" + FreePort() + "/";
+		other = new HttpListener();
+		other.Prefixes.Add(url);
+		other.Start();
+		System.Threading.Tasks.Task.Run(() =>
+		{
+			try
+			{
+				for (;;)
+				{
+					HttpListenerResponse response = other.GetContext().Response;
+					byte[] body = System.Text.Encoding.UTF8.GetBytes(text);
+					response.StatusCode = status;
+					response.OutputStream.Write(body, 0, body.Length);
+					response.Close();
+				}
+			}
+			catch (Exception) { }
+		});
+		return url;
+	}
 
 	static int FreePort()
 	{

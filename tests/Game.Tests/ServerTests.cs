@@ -100,6 +100,11 @@ public class ServerTests : ServerScene
 		LogIn(panel, "RedBaron", "albatros");
 		Assert.Equal("Login Failed", Notice.titleLabel.text);
 		Assert.False(Object.FindObjectOfType<SproutManager>().IsLoggedIn());
+		Dismiss();
+		Object.FindObjectOfType<SproutServerManager>().serverProfiles[0].userServerAddress = Answering(200, "Service Unavailable");
+		LogIn(panel, "RedBaron", "fokker1");
+		Assert.Equal("Login Failed", Notice.titleLabel.text);
+		Assert.False(Object.FindObjectOfType<SproutManager>().IsLoggedIn());
 	}
 
 	// J26
@@ -163,6 +168,18 @@ public class ServerTests : ServerScene
 		recovery.AttemptSaveRecovery();
 		Engine.Frame();
 		Assert.Equal("Error recovering save", Notice.titleLabel.text);
+	}
+
+	[Fact]
+	public void AServerErrorFailsTheMessageBeingSent()
+	{
+		Sprout().serverProfiles[0].messageServerAddress = Answering(500, "Internal Server Error");
+		Notices();
+		BlackFlightFeedbackManager feedback = Feedback();
+		Engine.Frame();
+		feedback.SendMessageToAdmins();
+		FramesUntil(() => Notice.titleLabel.text == "Error sending message");
+		Assert.Empty(Engine.Errors);
 	}
 
 	// J27
