@@ -92,7 +92,7 @@ void SpawnBomber(GameObject partOfRigToFollow)
 		
 		b.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
 		
-		b.transform.Translate(-b.transform.forward * 5);
+		b.transform.Translate(-Vector3.forward * 5);
 		
 		b.tag = "planeAI";
 		
@@ -210,7 +210,7 @@ void SpawnBomber(GameObject partOfRigToFollow)
 		}
 	
 		
-		if(Input.GetKeyDown(KeyCode.A))
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.A))
 		{
 			GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
 		}

@@ -84,7 +84,7 @@ public class Mission15Combat : MonoBehaviour {
 	//Update
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.Y))
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.Y))
 		{
 			GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
 		}

@@ -140,7 +140,7 @@ public class Mission16GroundEnemy : MonoBehaviour {
 
 	void Update()
 	{
-		if(Input.GetKeyDown(KeyCode.Y))
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.Y))
 		{
 			groundEnemyFinishPath = true;
 		}

@@ -68,7 +68,7 @@ public class Mission19Bombers : MonoBehaviour
 
 			GameObject wingOne =  Instantiate (Resources.Load ("3DGame/plane"), GameObject.Find ("PlaneLeft2").transform.position, GameObject.Find ("PlaneLeft2").transform.rotation) as GameObject;
 
-			wingOne.transform.Translate (-wingOne.transform.forward * 5);
+			wingOne.transform.Translate (-Vector3.forward * 5);
 
 			wingOne.tag = "planeHelpAI";
 			wingOne.GetComponent<PlaneMovement> ().AIDifficulty = 0;
@@ -85,7 +85,7 @@ public class Mission19Bombers : MonoBehaviour
 
 			GameObject wingOne1 =  Instantiate (Resources.Load ("3DGame/plane"), GameObject.Find ("PlaneLeft1").transform.position, GameObject.Find ("PlaneLeft1").transform.rotation) as GameObject;
 		
-			wingOne1.transform.Translate (-wingOne1.transform.forward * 5);
+			wingOne1.transform.Translate (-Vector3.forward * 5);
 
 			wingOne1.tag = "planeHelpAI";
 			wingOne1.GetComponent<PlaneMovement> ().AIDifficulty = 0;
@@ -102,7 +102,7 @@ public class Mission19Bombers : MonoBehaviour
 
 			GameObject wingTwo =  Instantiate (Resources.Load ("3DGame/plane"), GameObject.Find ("PlaneRight1").transform.position, GameObject.Find ("PlaneRight1").transform.rotation) as GameObject;
 
-			wingTwo.transform.Translate (-wingTwo.transform.forward * 5);
+			wingTwo.transform.Translate (-Vector3.forward * 5);
 
 			wingTwo.tag = "planeHelpAI";
 			wingTwo.GetComponent<PlaneMovement> ().AIDifficulty = 0;

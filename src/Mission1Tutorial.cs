@@ -61,6 +61,8 @@ private bool hasDoneOneRoll = false;
 		lookAroundCameraTimer = 0;
 		lookAroundCameraPressed = false;
 		timerForSkipSection = 15.0f;
+		timerForNextSection = 0;
+		doneSection = false;
 		
 		GameObject.Find("PlanesInSceneAmount").SetActive(false);
 		GameObject.Find("ShootButtonGUI").transform.GetChild(0).gameObject.SetActive(false);
@@ -280,7 +282,7 @@ tutorialCanvas.GetComponent<Canvas>().enabled = true;
 			}
 		}
 		
-		if(Input.GetKeyDown(KeyCode.Y)){
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.Y)){
 					GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
 				}
 		}else{

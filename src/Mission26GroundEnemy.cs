@@ -146,7 +146,7 @@ public class Mission26GroundEnemy : MonoBehaviour {
     void Update()
     {
             //this is here because this code was copied from ally convviy protection mission
-            if (Input.GetKeyDown(KeyCode.Y))
+            if (Application.isEditor && Input.GetKeyDown(KeyCode.Y))
             {
                 groundEnemyFinishPath = true;
             }

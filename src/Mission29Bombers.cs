@@ -244,7 +244,7 @@ public class Mission29Bombers : MonoBehaviour
         player = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"PlayerSpawn").transform.position,
             GameObject.Find("Mission"+missionNum+"PlayerSpawn").transform.rotation) as GameObject;
         
-        player.transform.Translate(-player.transform.forward * 20);
+        player.transform.Translate(-Vector3.forward * 20);
         
         if (GameObject.Find("GamePlayManager").GetComponent<GamePlayManager>().onPathCheckPointNum > 0)
         {      
@@ -264,7 +264,7 @@ public class Mission29Bombers : MonoBehaviour
     void Update()
     {   
         
-        if (Input.GetKeyDown(KeyCode.Y))
+        if (Application.isEditor && Input.GetKeyDown(KeyCode.Y))
         {
             flyingEnemyFinishPath = true;
         }

@@ -19,6 +19,8 @@ public class Mission2TutorialShooting : MonoBehaviour {
 			SpawnPlayer();
 			tutorialSection=-1;
 			loopSection=0;
+			timerForNextSection=0;
+			doneSection=false;
 			cameraBombButton=GameObject.Find("BombGUI").transform.GetChild(0).gameObject;
 			cameraBombButton.SetActive(false);
 			cameraBombButton.GetComponent<BombViewToggle>().orginalPlayerWepondMode=1;
@@ -175,7 +177,7 @@ public class Mission2TutorialShooting : MonoBehaviour {
 				tutorialSection=6;
 			}
 			
-			if(Input.GetKeyDown(KeyCode.Y)){
+			if(Application.isEditor && Input.GetKeyDown(KeyCode.Y)){
 				GameObject.Find("GamePlayManager").SendMessage("MissionComplete");
 			}
 		}else if(tutorialCanvas!=null){

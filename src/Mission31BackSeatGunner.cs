@@ -78,7 +78,7 @@ public class Mission31BackSeatGunner : MonoBehaviour {
 		                                  partOfRigToFollow.transform.rotation) as GameObject;
 		
 		planeAI.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
-		planeAI.transform.Translate(-planeAI.transform.forward * 5);
+		planeAI.transform.Translate(-Vector3.forward * 5);
 		planeAI.tag = "planeAI";
 		planeAI.GetComponent<PlaneMovement>().AIDifficulty = 5;
 		planeAI.GetComponent<PlaneMovement>().aiFollowMode = true;
@@ -169,7 +169,7 @@ public class Mission31BackSeatGunner : MonoBehaviour {
 			
 		}
 
-		if(Input.GetKeyDown(KeyCode.A)){
+		if(Application.isEditor && Input.GetKeyDown(KeyCode.A)){
 			GameObject.Find ("GamePlayManager").SendMessage ("MissionComplete");
 		}
 	}

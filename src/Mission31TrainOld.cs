@@ -125,7 +125,7 @@ public class Mission31TrainOld : MonoBehaviour {
 	void Update () {
 		
 		/***Testing Only***///////////////
-		if (Input.GetKeyDown (KeyCode.Y)) {
+		if (Application.isEditor && Input.GetKeyDown (KeyCode.Y)) {
 			GroundEnemyFinishPath ();
 		}
 		////////////////////////////////

@@ -133,20 +133,20 @@ public class Mission33Combat : MonoBehaviour
 			
 		}
 		
-		if (Input.GetKeyDown(KeyCode.L) ){
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.L) ){
 			
 			planeManager.ActivateWave(1);
 			
 		}
 		
-		if (Input.GetKeyDown(KeyCode.K) ){
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.K) ){
 			
 			planeManager.ActivateWave(2);
 			
 		}
 		
 		
-		if (Input.GetKeyDown(KeyCode.J) ){
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.J) ){
 			
 			planeManager.ActivateWave(2);
 			

@@ -132,7 +132,7 @@ public class Mission35Combat : MonoBehaviour
 			
 		}
 		
-		if (Input.GetKeyDown(KeyCode.L) ){
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.L) ){
 			
 			planeManager.ActivateWave(1);
 			

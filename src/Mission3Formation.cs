@@ -189,7 +189,7 @@ public class Mission3Formation : MonoBehaviour
 
     void Update()
     {
-		if (Input.GetKeyDown(KeyCode.Y))
+		if (Application.isEditor && Input.GetKeyDown(KeyCode.Y))
 		{
 			GameObject.Find ("GamePlayManager").SendMessage ("MissionComplete");
 		}

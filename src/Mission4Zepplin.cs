@@ -113,7 +113,7 @@ public class Mission4Zepplin : MonoBehaviour
 				GameObject.Find ("GamePlayManager").SendMessage ("MissionComplete");
 			}
 			
-			if (Input.GetKeyDown(KeyCode.Y))
+			if (Application.isEditor && Input.GetKeyDown(KeyCode.Y))
 	        {
 	            GameObject.Find ("GamePlayManager").SendMessage ("MissionComplete");
 	        }

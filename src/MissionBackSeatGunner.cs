@@ -35,6 +35,7 @@ public class MissionBackSeatGunner : MonoBehaviour {
 			GameObject.Find("MissionText").SendMessage("SentMissionText", "Defeat the Enemy Aircraft");
 			
 			GetAISpawnLocations();
+			player = Instantiate(Resources.Load("3DGame/plane"), new Vector3(-250, 400, -1500), Quaternion.identity) as GameObject;
 			for (int rIndex = 0; rIndex < 4; rIndex++) {
 				GameObject plane = Instantiate(Resources.Load("3DGame/plane"), CPUSpawnPositions[rIndex], Quaternion.identity) as GameObject;
 				plane.tag = "planeAI";
@@ -47,7 +48,6 @@ public class MissionBackSeatGunner : MonoBehaviour {
 			
 			GameObject.Find("Main Camera").SetActive(false);
 			
-			player = Instantiate(Resources.Load("3DGame/plane"), new Vector3(-250, 400, -1500), Quaternion.identity) as GameObject;
 			player.name = "Player";
 			player.tag = "planePlayer";
 			

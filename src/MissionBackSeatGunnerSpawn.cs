@@ -39,6 +39,7 @@ public class MissionBackSeatGunnerSpawn : MonoBehaviour {
 			GameObject.Find("MissionText").SendMessage("SentMissionText", "Defeat the Enemy Aircraft");
 			
 			GetAISpawnLocations();
+			player = Instantiate(Resources.Load("3DGame/plane"), new Vector3(-250, 400, -1500), Quaternion.identity) as GameObject;
 			for (int rIndex = 0; rIndex < 4; rIndex++) {
 				AI[rIndex] = Instantiate(Resources.Load("3DGame/plane"), CPUSpawnPositions[rIndex], Quaternion.identity) as GameObject;
 				AI[rIndex].tag = "planeAI";
@@ -51,7 +52,6 @@ public class MissionBackSeatGunnerSpawn : MonoBehaviour {
 			
 			GameObject.Find("Main Camera").SetActive(false);
 			
-			player = Instantiate(Resources.Load("3DGame/plane"), new Vector3(-250, 400, -1500), Quaternion.identity) as GameObject;
 			player.name = "Player";
 			player.tag = "planePlayer";
 			
@@ -87,7 +87,7 @@ public class MissionBackSeatGunnerSpawn : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		
-			if(missionReady) {
+			if(missionReady && player != null) {
 				for (int rIndex = 0; rIndex < 4; rIndex++) {
 					
 					if(AI[rIndex] == null) {

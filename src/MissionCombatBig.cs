@@ -41,7 +41,7 @@ public class MissionCombatBig : MonoBehaviour {
 		planeManager = GameObject.Find("PlaneManager").GetComponent<PlaneManager>();
 		GameObject.Find("MissionText").SendMessage("SentMissionText","Defeat the Enemy Aircraft!");
 		GetAISpawnLocations();
-		for(int i=0; i < 19; i++) {
+		for(int i=0; i < 20; i++) {
 			GameObject clone = Instantiate(Resources.Load("3DGame/plane"), CPUSpawnPositions[i], Quaternion.identity) as GameObject;
 			clone.tag = "planeAI";
 			clone.GetComponent<PlaneMovement>().AIDifficulty = 0f;

@@ -122,6 +122,10 @@ public class MissionTests : EngineTest
 		GameObject leader = GameObject.FindWithTag("PlaneLeader"), box = GameObject.Find("FormationDecectionBox(Clone)");
 		Assert.Equal(5, Planes.FollowPlanes.Count - 1);
 		Assert.Equal("Stay Behind the Formation", Text);
+		Input.SetKey(KeyCode.Y, true); // a leftover debug key completes nothing
+		Engine.Frame();
+		Input.SetKey(KeyCode.Y, false);
+		Assert.False(Ended());
 		Assert.Same(leader, Find<ArrowDirectToTarget>("Main Camera/Arrow").target);
 		Collider body = player.transform.Find("Poly/PolyShootCollider").GetComponent<Collider>();
 		MissionScene.Fight(() =>

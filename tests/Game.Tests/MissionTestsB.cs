@@ -28,6 +28,36 @@ public class MissionTestsB : EngineTest
 		Assert.Empty(Engine.Errors);
 	}
 
+	// a leftover debug key (A) wins neither back-seat gunner mission
+	[Theory]
+	[InlineData(11)]
+	[InlineData(31)]
+	public void J36_TheAKeyDoesNotWinABackSeatGunnerMission(int mission)
+	{
+		MissionSceneB.Launch<MonoBehaviour>(mission, () => MissionSceneB.BackSeatLevel(mission));
+		Engine.Frame();
+		Input.SetKey(KeyCode.A, true);
+		Engine.Frames(10);
+		Assert.False(Game.pauseForVictory);
+		Assert.NotEmpty(Planes.EnemyPlanes);
+	}
+
+	// the older back-seat gunner missions: the enemies they spawn come up behind the player's plane
+	[Theory]
+	[InlineData(typeof(MissionBackSeatGunner))]
+	[InlineData(typeof(MissionBackSeatGunnerSpawn))]
+	public void J36_TheOlderBackSeatMissionsEnemiesFollowThePlayersPlane(System.Type mission)
+	{
+		FlightScene.Build(0);
+		FlightScene.Make("Arrow", ((GameObject)Resources.Load("3DGame/plane")).transform.Find("Poly"));
+		FlightScene.Make("Part", FlightScene.Make("BackseatGUI", null).transform);
+		MissionSceneB.Path("SpottingMissionTarget", new Vector3(0, 400, 0), new Vector3(500, 400, 0), new Vector3(500, 400, 500), new Vector3(0, 400, 500), new Vector3(0, 400, -500));
+		new GameObject("Mission").AddComponent(mission).SendMessage("OnLevelWasLoaded");
+		GameObject[] enemies = GameObject.FindGameObjectsWithTag("planeAI");
+		Assert.Equal(4, enemies.Length);
+		Assert.All(enemies, enemy => Assert.Same(GameObject.Find("Player"), enemy.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingPlayer));
+	}
+
 	[Fact]
 	public void J36_GroundEnemiesAreShotUpOnTheirRoadOrGetAwayAtItsEnd()
 	{
