@@ -199,7 +199,7 @@ public class StoreDisplayPlane : MonoBehaviour {
         if (GameObject.Find("CantUsePlaneWarning") != null) {
             GameObject.Find("CantUsePlaneWarning").SendMessage("SetIsThisPlaneAllowed", planeTypeName[planeIndex]);    
         }       
-        if (GameObject.Find("CantUsePlaneWarning").GetComponent<CantUsePlaneWarning>().isPlaneAllowed() && !currentPlaneLocked) {
+        if ((GameObject.Find("CantUsePlaneWarning") == null || GameObject.Find("CantUsePlaneWarning").GetComponent<CantUsePlaneWarning>().isPlaneAllowed()) && !currentPlaneLocked) {
             mainStartButton.interactable = true;
         }
         else {

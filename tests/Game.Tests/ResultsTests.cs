@@ -53,6 +53,17 @@ public class ResultsTests : StoreScene
 		NoErrors();
 	}
 
+	// the free War Bond's chance takes the highest mission done (9 here), not the highest one still to do
+	[Fact]
+	public void AFreeWarBondIsWonByTheMissionsDone()
+	{
+		Fly(10);
+		Wallet(20, 0);
+		Finish();
+		Assert.Equal(1, Premium);
+		Assert.True(Reported("free_war_bond", "\"warbonds_before\":\"0\",\"last_mission_completed\":\"9\""));
+	}
+
 	[Fact]
 	public void ALevelIsSkippedWithTenWarBondsForThreeStars()
 	{

@@ -74,6 +74,17 @@ public class StoreTests : StoreScene
 	}
 
 	[Fact]
+	public void WithoutTheBackSeatWarningAnOwnedPlaneCanStart()
+	{
+		Open();
+		Find<CantUsePlaneWarning>("CantUsePlaneWarning").gameObject.SetActive(false);
+		SecurePlayerPrefs.SetString("Nieuport12BuyableInStore", "Purchased");
+		hangar.ChangePlanes("right");
+		Assert.True(hangar.mainStartButton.interactable);
+		Assert.Equal("Nieuport12", App.currentPlane);
+	}
+
+	[Fact]
 	public void PlanesAreBoughtWithCoinsOrWarBonds()
 	{
 		Open(coins: 1000, premium: 50);
