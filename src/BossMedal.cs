@@ -29,7 +29,7 @@ public class BossMedal : MedalBase {
 	/// before it scans for rewards.
 	/// </summary>
 	public void UnlockLevel(){
-		if(curLevel<3){
+		if(curLevel<missions.Length){
 			curLevel++;
 			Progress();
 			SaveToPrefs();

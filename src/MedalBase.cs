@@ -135,10 +135,12 @@ public abstract class MedalBase : MonoBehaviour, IMedal
 	
 	//Gives the reward for achieving the next rank
 	protected void Progress(){
-		// The caller has already raised curLevel, so index curLevel-1 is the rank just reached; a
-		// jump from 0 to 2 flags only index 1.
-		rewardAvailable[curLevel-1]=true;
-		animationAvailable[curLevel-1]=true;
+		// The caller has already raised curLevel, while prefs still hold the rank saved before it,
+		// so every rank passed is flagged; a jump from 0 to 2 flags indices 0 and 1.
+		for(int i=SecurePlayerPrefs.GetInt(prefsName);i<curLevel;i++){
+			rewardAvailable[i]=true;
+			animationAvailable[i]=true;
+		}
 		SaveToPrefs();
 		string[] parameters={"medal_name","mission_number","rank"};
 		string[] values={displayName,string.Empty+FindObjectOfType<GameManager>().mission, string.Empty+curLevel};

@@ -57,7 +57,8 @@ public class MedalController : MonoBehaviour {
 		// Once past the last medal, the cursor resets and the medal display refreshes.
 		if(lastMedalChecked<medals.Length){
 			CheckForMedalUnlocks();
-		}else{
+		}
+		if(lastMedalChecked>=medals.Length){
 			lastMedalChecked=0;
 			FindObjectOfType<MedalDisplay>().UpdateMedalDisplay();
 		}
@@ -111,6 +112,7 @@ public class MedalController : MonoBehaviour {
 			}
 			lastRankChecked=0;
 		}
+		lastMedalChecked=medals.Length;
 	}
 	
 	public void GoToMedalView(){
