@@ -260,7 +260,7 @@ public class BlackFlightFeedbackManager : MonoBehaviour, SproutServerResponseHan
 				int latestMessageIndex = threads[i].messages.Length - 1;
 
 				bool isLatestRead = threads[i].messages[latestMessageIndex].read ||
-									threads[i].messages[latestMessageIndex].author == loader.getTranslation("me");
+									threads[i].messages[latestMessageIndex].author == "me";
 
 				currentThreadDisplay.GetComponent<BlackFlightInboxDisplay>().SetValues(threads[i].subject,
 				                                                                       loader.getTranslation(threads[i].messages[latestMessageIndex].author),

@@ -328,6 +328,7 @@ public class BookCamera : MonoBehaviour
             GameObject.Find("BookTutorial").GetComponent<IntroToDeskScene>().PlayTutorial();
             bookTutorial = false;
         }
+        arrayOfLocationsIndex = 1;
     }
 
     public void GoToMedalView(bool _setState = true)
@@ -346,12 +347,12 @@ public class BookCamera : MonoBehaviour
         {
 
             currentPos = medalPos;
+            arrayOfLocationsIndex = 5;
         }
         else
         {
             GoToBookView();
         }
-        arrayOfLocationsIndex = 5;
     }
 
     public void GoToCreditsView(bool _setState = true)
@@ -371,13 +372,13 @@ public class BookCamera : MonoBehaviour
         {
 
             currentPos = creditsPos;
+            arrayOfLocationsIndex = 6;
         }
         else
         {
             GoToBookView();
         }
         GameObject.Find("CanvasCredits").GetComponent<Canvas>().enabled = true;
-        arrayOfLocationsIndex = 6;
     }
 
     public void GoToCutSceneView(bool _setState = true)
@@ -395,12 +396,12 @@ public class BookCamera : MonoBehaviour
         {
 
             currentPos = storyPos;
+            arrayOfLocationsIndex = 2;
         }
         else
         {
             GoToBookView();
         }
-        arrayOfLocationsIndex = 2;
     }
 
     public void GoToSocialView(bool _setState = true)
@@ -421,12 +422,12 @@ public class BookCamera : MonoBehaviour
         {
 
             currentPos = socialPos;
+            arrayOfLocationsIndex = 3;
         }
         else
         {
             GoToBookView();
         }
-        arrayOfLocationsIndex = 3;
     }
 
     public void GoToFeedbackView(bool _setState = true)
@@ -447,12 +448,12 @@ public class BookCamera : MonoBehaviour
         if (currentPos != feedbackPos)
         {
             currentPos = feedbackPos;
+            arrayOfLocationsIndex = 4;
         }
         else
         {
             GoToBookView();
         }
-        arrayOfLocationsIndex = 4;
     }
 
     public void GoToDeskView(bool _setState = true)
@@ -479,12 +480,12 @@ public class BookCamera : MonoBehaviour
         if (currentPos != StartPos)
         {
             currentPos = StartPos;
+            arrayOfLocationsIndex = 0;
         }
         else
         {
             GoToBookView();
         }
-        arrayOfLocationsIndex = 0;
     }
     public void SnapToView()
     {
@@ -528,6 +529,7 @@ public class BookCamera : MonoBehaviour
         {
             OnLeaveState();
             BookCameraState state = stateStack.Pop();
+            curState = state;
             if (state == BookCameraState.BOOK)
             {
                 GoToBookView(false);

@@ -90,7 +90,7 @@ public class DialogManagerBook : MonoBehaviour
 
 			string[] textFromFile = load.text.Split(char.Parse("@"));
 
-			textBoxForSubTitles.GetComponent<DialogText>().SetSpeedOfText(float.Parse(textFromFile[0]));
+			textBoxForSubTitles.GetComponent<DialogText>().SetSpeedOfText(float.Parse(textFromFile[0], System.Globalization.CultureInfo.InvariantCulture));
 			textBoxForSubTitles.text = textFromFile[1]; 
 		}
 		fullScreenFader.SetScreenTouchBlocker(true);

@@ -15,7 +15,7 @@ public class Example : MonoBehaviour {
     void OnGUI()
     {
         
-        Rect pos = new Rect(point.x, point.y, 100, 50);
+        Rect pos = new Rect(point.x, Screen.height - point.y, 100, 50);
         if (GUI.Button(pos, "Button"))
         {
 

@@ -70,7 +70,7 @@ public class FlipPages : MonoBehaviour {
 
 	/** Returns true if the curl on the page is up. Done this way because there is no actual function to check if the curl is currently up. */
 	bool IsPageUp() {
-		if(book.GetPage() % 1.0f > 0.99 || book.GetPage() % 1.0f < 0.01) {
+		if(Mathf.Repeat(book.GetPage(), 1.0f) > 0.99 || Mathf.Repeat(book.GetPage(), 1.0f) < 0.01) {
 			return false;
 		}
 		return true;

@@ -145,7 +145,7 @@ public class GameManager : MonoBehaviour {
 			returnValue = 7;
 		}
 		
-		if(mission >=33 && mission <= 36)
+		if(mission >=33 && mission <= 37)
 		{
 			returnValue = 8;
 		}

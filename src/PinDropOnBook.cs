@@ -14,7 +14,7 @@ public class PinDropOnBook : MonoBehaviour {
 		if (dropPin)
 		{
 			transform.localPosition = Vector3.Lerp(transform.localPosition, orgPos, .07f);
-			if (transform.localPosition.z > -.28)
+			if (transform.localPosition.z > -.284)
 			{
 				dropPin = false;
 				SecurePlayerPrefs.SetInt("DropNewPin", 0);
@@ -24,7 +24,7 @@ public class PinDropOnBook : MonoBehaviour {
 
 	public void DropPin()
 	{
-		transform.localPosition = new Vector3(transform.position.x, transform.position.y, transform.position.z - 10);
+		transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, transform.localPosition.z - 10);
 		dropPin = true;
 	}
 }

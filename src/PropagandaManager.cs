@@ -142,7 +142,7 @@ public class PropagandaManager : MonoBehaviour
 
 		_Rottex.SetPixels(_Rottexpixels);
 
-		byte[] _bytes = _tex.EncodeToPNG();
+		byte[] _bytes = _Rottex.EncodeToPNG();
 		// Both temporary textures are created on every call, so both are destroyed here.
 		Destroy(_tex);
 		Destroy(_Rottex);

@@ -30,9 +30,9 @@ public class RenderTextureMainView : MonoBehaviour {
 	/// </summary>
 	public void ChangeGraphicsSettings()
 	{
-		prevRez = getNewRezBasedOnDevicePixelAmount();
+		float newRez = getNewRezBasedOnDevicePixelAmount();
 			
-		SetNewRezForRenderTexture(prevRez);
+		SetNewRezForRenderTexture(newRez);
 	}
 
 	/// <summary>
@@ -64,6 +64,8 @@ public class RenderTextureMainView : MonoBehaviour {
 
 		Vector2 rezOfDevice = new Vector2(Screen.width * tmpDevice, Screen.height * tmpDevice);
 		
+		if (gameView != null)
+			gameView.Release();
 		gameView = new RenderTexture(Mathf.FloorToInt(rezOfDevice.x),Mathf.FloorToInt(rezOfDevice.y),24);
 
 		gameView.name = "CreatedRenderRexture";

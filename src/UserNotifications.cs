@@ -128,7 +128,8 @@ public class UserNotifications : MonoBehaviour
 		else if(isPaused && dialogManager != null && !dialogManager.IsPlaying())
 		{
 			isPaused = false;
-			Show();
+			if(isNotificationShowing)
+				Show();
 			notificationRect.gameObject.SetActive(true);
 		}
 	}
@@ -144,6 +145,17 @@ public class UserNotifications : MonoBehaviour
 	{
 		titleLabel.text = _data.title;
 		bodyLabel.text = _data.body;
+
+		//SET THE ICON TO THE DESIRED SPRITE, OR HIDE IT IF NOTHING WAS FOUND
+		if(_data.icon != null)
+		{
+			iconImage.sprite = _data.icon;
+			iconImage.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
+		}
+		else
+		{
+			iconImage.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
+		}
 		
 		ClearButtons();
 
@@ -244,16 +256,8 @@ public class UserNotifications : MonoBehaviour
 				}
 			}
 
-			//SET THE ICON TO THE DESIRED SPRITE, OR NULL IF NOTHING WAS FOUND
-			if(icon != null)
-			{
-				instance.iconImage.sprite = icon;
-				instance.iconImage.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-			}
-			else
-			{
-				instance.iconImage.color = new Color(1.0f, 1.0f, 1.0f, 0.0f);
-			}
+			//KEEP THE DESIRED SPRITE WITH THE NOTIFICATION, OR NULL IF NOTHING WAS FOUND
+			instance.newData.icon = icon;
 
 			instance.notificationSound.clip = null;
 			
@@ -356,5 +360,6 @@ public class UserNotifications : MonoBehaviour
 		public string body;
 		public List<string> buttonLabels;
 		public List<UnityEngine.Events.UnityAction> buttonActions;
+		public Sprite icon;
 	}
 }

@@ -90,6 +90,7 @@ namespace UnityEngine
 	{
 		public static RenderTexture active;
 		public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+		public void Release() { }
 	}
 	public class Cubemap : Texture { }
 	public class Sprite : Object { public Texture2D texture; }

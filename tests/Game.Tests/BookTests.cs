@@ -142,6 +142,20 @@ public class BookTests : BookScene
 	}
 
 	[Fact]
+	public void J4_ANewMissionsPinDropsOntoTheBook()
+	{
+		SecurePlayerPrefs.SetInt("FinishedBookTutorial", 1);
+		SecurePlayerPrefs.SetInt("DropNewPin", 1);
+		Launch();
+		Engine.Frame();
+		PinDropOnBook pin = Find<PinDropOnBook>("Mission1/Pin");
+		Assert.True(pin.dropPin);
+		Until(() => !pin.dropPin);
+		Assert.InRange(pin.transform.localPosition.z, -0.284f, -0.283f);
+		Assert.Equal(0, SecurePlayerPrefs.GetInt("DropNewPin"));
+	}
+
+	[Fact]
 	public void J5_TheCameraMovesBetweenDeskAndBookViewsAndBack()
 	{
 		SecurePlayerPrefs.SetInt("FinishedBookTutorial", 1);
@@ -187,6 +201,32 @@ public class BookTests : BookScene
 		Click("ClosePageButton");
 		Assert.Same(cam.EndPos, cam.currentPos);
 		Assert.Null(GameObject.Find("Scroll"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void J5_BackRetracesTheViewsAndAViewChosenAgainReturnsToTheBook()
+	{
+		SecurePlayerPrefs.SetInt("FinishedBookTutorial", 1);
+		Launch();
+		Engine.Frame();
+		BookCamera cam = Find<BookCamera>("Main Camera");
+		Click("BookViewButton");
+		Engine.Frame();
+		cam.GoToSocialView();
+		Click("BackButton");
+		cam.GoToMedalView();
+		Click("BackButton");
+		Assert.Same(cam.EndPos, cam.currentPos);
+		Click("BackButton");
+		Assert.Same(cam.StartPos, cam.currentPos);
+		Engine.Frame();
+		Assert.False(cam.backButton.activeSelf);
+
+		cam.GoToMedalView();
+		cam.GoToMedalView();
+		Assert.Same(cam.EndPos, cam.currentPos);
+		Assert.Equal(1, cam.arrayOfLocationsIndex);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 // J29: in-game notices
-public class NoticeTests : EngineTest
+public class NoticeTests : BookScene
 {
 	[Fact]
 	public void QueuedNoticesShowInTurnWithWorkingButtons()
@@ -35,6 +35,25 @@ public class NoticeTests : EngineTest
 		Assert.False(UserNotifications.GetIsNotificationShowing());
 		Assert.Equal(new Vector2(0, 600), box.anchoredPosition);
 		Assert.False(notices.touchBlocker.enabled);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ANoticeAddedDuringAStoryShowsWhenTheStoryEnds()
+	{
+		SecurePlayerPrefs.SetInt("FinishedBookTutorial", 1);
+		Launch();
+		Engine.Frame();
+		UserNotifications notices = Find<UserNotifications>("CanvasNotifications");
+		Assert.True(Find<DialogManagerBook>("DialogManager").CheckAndLoadAudio(0, "Belgium"));
+		Engine.Frame();
+		UserNotifications.AddAndShowNewBasicNotification("Daily Bonus:", "YOU GOT 10 COINS", "", false);
+		Engine.Frame();
+		Assert.False(UserNotifications.GetIsNotificationShowing());
+		Click("SkipButton");
+		Engine.RunSeconds(0.5f);
+		Assert.Equal("YOU GOT 10 COINS", notices.bodyLabel.text);
+		Assert.Equal(new[] { "Ok" }, PosterScene.Buttons(notices));
 		Assert.Empty(Engine.Errors);
 	}
 }

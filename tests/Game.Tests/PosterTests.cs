@@ -42,7 +42,9 @@ public class PosterTests : EngineTest
 		SecurePlayerPrefs.SetString("last_fb_share_date", DateTime.Today.ToString());
 		share(social.ShareThruFacebook, 25, "You have received 25 coins!");
 
-		Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(Path.Combine(DataPath, "tp.png"))[..4]);
+		byte[] png = File.ReadAllBytes(Path.Combine(DataPath, "tp.png"));
+		Assert.Equal(new byte[] { 137, 80, 78, 71 }, png[..4]);
+		Assert.Equal(new byte[] { 0, 0, 0, 8, 0, 0, 0, 6 }, png[16..24]); // the 6 x 8 render saved turned: 8 wide, 6 high
 		foreach (string network in new[] { "Facebook", "Twitter" })
 			Assert.Equal("Enlist now!", File.ReadAllText(Path.Combine(DataPath, "Social", network, "post0.txt")));
 		Assert.Empty(Engine.Errors);
