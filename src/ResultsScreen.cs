@@ -111,9 +111,9 @@ public class ResultsScreen : MonoBehaviour {
             string stringToParse = rowData;
 
             string[] columns = stringToParse.Split(char.Parse(","));
-            goalPercentageAccuracy = float.Parse(columns[1]);
-            goalPercentagehealth = float.Parse(columns[2]);
-            goalTime = float.Parse(columns[3]);
+            goalPercentageAccuracy = float.Parse(columns[1], System.Globalization.CultureInfo.InvariantCulture);
+            goalPercentagehealth = float.Parse(columns[2], System.Globalization.CultureInfo.InvariantCulture);
+            goalTime = float.Parse(columns[3], System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

@@ -53,6 +53,21 @@ public class ResultsTests : StoreScene
 		NoErrors();
 	}
 
+	// the goals read alike on a device whose numbers take a decimal comma
+	[Fact]
+	public void TheGoalsReadAlikeWhereADecimalCommaIsUsed()
+	{
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try
+		{
+			Fly(4, 2, 2, 2);
+			Finish();
+			Assert.Equal("32%", results.goalAccuracyText.text);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = culture; }
+	}
+
 	// the free War Bond's chance takes the highest mission done (9 here), not the highest one still to do
 	[Fact]
 	public void AFreeWarBondIsWonByTheMissionsDone()
