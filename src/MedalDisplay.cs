@@ -67,7 +67,10 @@ public class MedalDisplay : MonoBehaviour {
 			medal = (StarsMedal)FindObjectOfType(typeof(StarsMedal));
 		}
 
-		medal.MarkAnimFinished(medal.GetCurLevel() - 1);
+		for(int i = 0; i < medal.GetCurLevel(); i++)
+		{
+			medal.MarkAnimFinished(i);
+		}
 		UpdateMedalDisplay();
 	}
 

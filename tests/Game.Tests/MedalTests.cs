@@ -58,6 +58,9 @@ public class MedalTests : StoreScene
 		SecurePlayerPrefs.SetInt("MedalKills", 1);
 		SecurePlayerPrefs.SetString("MedalKills_anim", "1 0 0");
 		SecurePlayerPrefs.SetInt("MedalKills_count", 60);
+		// Multikill raised from none to Gold in one mission: every rank passed is flagged
+		SecurePlayerPrefs.SetInt("MedalMultikill", 3);
+		SecurePlayerPrefs.SetString("MedalMultikill_anim", "1 1 1");
 		Desk();
 		MedalDisplay cabinet = Find<MedalDisplay>("MedalCabinet");
 		Renderer kills = cabinet.medalRenderers[(int)MedalType.KILLS];
@@ -65,11 +68,28 @@ public class MedalTests : StoreScene
 		Assert.Same(cabinet.lockedMat, kills.sharedMaterial);
 		Assert.True(unlock.particles.activeSelf);
 
-		Find<BookCamera>("Main Camera").GoToMedalView();
+		BookCamera camera = Find<BookCamera>("Main Camera");
+		camera.GoToMedalView();
 		Until(() => kills.GetComponent<Animator>().state == unlock.stateName);
 		unlock.TriggerNewMat();
 		Assert.Same(cabinet.rankMats[0], kills.sharedMaterial);
 		Assert.Equal("0 0 0", SecurePlayerPrefs.GetString("MedalKills_anim"));
+		Renderer multikill = cabinet.medalRenderers[(int)MedalType.NO_RELOAD];
+		Animator jump = multikill.GetComponent<Animator>();
+		Until(() => jump.state == unlock.stateName);
+		multikill.GetComponent<TriggerNewMaterial>().TriggerNewMat();
+		Assert.Same(cabinet.rankMats[2], multikill.sharedMaterial);
+		Assert.Equal("0 0 0", SecurePlayerPrefs.GetString("MedalMultikill_anim"));
+
+		// the cabinet left and opened again with no new rank plays nothing
+		jump.state = null;
+		camera.GoToBookView();
+		Engine.RunSeconds(3);
+		camera.GoToMedalView();
+		Until(() => (camera.transform.position - camera.medalPos.position).magnitude <= 0.05f);
+		Engine.RunSeconds(2);
+		Assert.Null(jump.state);
+		Assert.Same(cabinet.rankMats[2], multikill.sharedMaterial);
 
 		kills.GetComponent<EventTrigger>().Click();
 		MedalInfoDisplay info = Find<MedalInfoDisplay>("CanvasMedals");
