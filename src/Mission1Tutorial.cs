@@ -47,7 +47,7 @@ private bool hasDoneOneRoll = false;
 		cameraOrbitButton = GameObject.Find("LookAroundCameraButton");
 		cameraOrbitButton.SetActive(false);
 		
-		GameObject.Find("MissionTextFirst").GetComponent<RectTransform>().anchoredPosition = (Vector3)new Vector3(0,77,0);
+		GameObject.Find("MissionTextFirst").GetComponent<RectTransform>().anchoredPosition = new Vector3(0,77,0);
 		GameObject.Find("MissionTextFirst").GetComponent<RectTransform>().anchorMin = new Vector2(0.5f,0.5f);
 		GameObject.Find("MissionTextFirst").GetComponent<RectTransform>().anchorMax = new Vector2(0.5f,0.5f);
 		
@@ -73,7 +73,7 @@ private bool hasDoneOneRoll = false;
 		tutorialPhone = Instantiate (Resources.Load ("3DGame/Tutorial/TutorialPhone"),GameObject.Find("Canvas").transform.position,Quaternion.identity) as GameObject;
 		
 		tutorialPhone.transform.SetParent(GameObject.Find("Canvas").transform);
-		tutorialPhone.GetComponent<RectTransform>().anchoredPosition = (Vector3)new Vector3(0,-80,0);
+		tutorialPhone.GetComponent<RectTransform>().anchoredPosition = new Vector3(0,-80,0);
 		tutorialPhone.GetComponent<TutorialPhone>().SetTutorialPlane("");
 		tutorialPhone.GetComponent<RectTransform>().localScale = new Vector3(1,1,1);
 		

@@ -49,7 +49,7 @@ public class Mission22Bombers : MonoBehaviour {
 			planeSpawned.GetComponent<PlaneMovement> ().spawnPointObjectAI = GameObject.Find ("Mission"+missionNum+"AllySpawn" +i).gameObject;
 			planeSpawned.tag = "planeHelpAI";
 
-			planeSpawned.GetComponent<PlaneMovement> ().AIDifficulty = (float)2;
+			planeSpawned.GetComponent<PlaneMovement> ().AIDifficulty = 2;
 
 		}
 		
