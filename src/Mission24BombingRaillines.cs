@@ -52,7 +52,7 @@ public class Mission24BombingRaillines : MonoBehaviour {
 	    //Create AI 
 	    for(int i=0;i<6;i++)
 	    {		   
-            GameObject planeEnemyAI = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position,
+            GameObject planeEnemyAI = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position,
                 GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.rotation);
             planeEnemyAI.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;            
             planeEnemyAI.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn" + i).gameObject;
@@ -138,7 +138,7 @@ public class Mission24BombingRaillines : MonoBehaviour {
 
 
         //spawn leader
-        GameObject planeObject = (GameObject)Instantiate(this.planeObject, GameObject.Find("Mission" + missionNum + "FormationSpawn"+GroupNumStr).transform.position,
+        GameObject planeObject = Instantiate(this.planeObject, GameObject.Find("Mission" + missionNum + "FormationSpawn"+GroupNumStr).transform.position,
             GameObject.Find("Mission" + missionNum + "FormationSpawn" + GroupNumStr).transform.rotation);
         planeObject.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
         planeObject.tag = "PlaneLeader";
@@ -184,7 +184,7 @@ public class Mission24BombingRaillines : MonoBehaviour {
     private GameObject SpawnBomber(GameObject partOfRigToFollow, bool needABackSeatGunner)
     {
          //spawn plane
-        GameObject planeObject = (GameObject)Instantiate(this.planeObject, partOfRigToFollow.transform.position,partOfRigToFollow.transform.rotation);
+        GameObject planeObject = Instantiate(this.planeObject, partOfRigToFollow.transform.position,partOfRigToFollow.transform.rotation);
         planeObject.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
         planeObject.transform.Translate((-Vector3.forward) * 5.0f);
         planeObject.tag = "planeHelpAI";

@@ -38,7 +38,7 @@ public class Mission25Combat : MonoBehaviour {
 		//Create AI 
 		for(int i=0;i<8;i++)
 		{		   
-            GameObject planeEnemyAI = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position,
+            GameObject planeEnemyAI = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position,
                 GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.rotation);
             planeEnemyAI.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;            
             planeEnemyAI.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn" + i).gameObject;
@@ -51,7 +51,7 @@ public class Mission25Combat : MonoBehaviour {
 		for(int i=0;i<5;i++)
 		{
            
-            GameObject planeAllyAI = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position,
+            GameObject planeAllyAI = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position,
                 GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.rotation);
             planeAllyAI.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
             planeAllyAI.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
@@ -72,7 +72,7 @@ public class Mission25Combat : MonoBehaviour {
     public void SpawnPlayer()
     {
         GameObject.Find("MissionText").SendMessage("SentMissionText", "Defeat the Enemy Aircraft");
-        player = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position,
+        player = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position,
             GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation);
         player.tag = "planePlayer";
         player.name = "Player";

@@ -59,7 +59,7 @@ public class Mission26GroundEnemy : MonoBehaviour {
 		//Create AI 
 		for(int i=0;i<6;i++)
 		{		   
-            GameObject planeEnemyAI = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position,
+            GameObject planeEnemyAI = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position,
                 GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.rotation);
             planeEnemyAI.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
             planeEnemyAI.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn" + i).gameObject;
@@ -72,7 +72,7 @@ public class Mission26GroundEnemy : MonoBehaviour {
 		for(int i=0;i<3;i++)
 		{
            
-            GameObject planeAllyAI = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position,
+            GameObject planeAllyAI = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position,
                 GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.rotation);
             planeAllyAI.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
             planeAllyAI.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
@@ -130,7 +130,7 @@ public class Mission26GroundEnemy : MonoBehaviour {
     public void SpawnPlayer()
     {
         GameObject.Find("MissionText").SendMessage("SentMissionText", "Destroy the Ground Enemies Before they Escape");
-        player = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position,
+        player = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position,
             GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation);      
 
         if (GameObject.Find("GamePlayManager").GetComponent<GamePlayManager>().onPathCheckPointNum > 0)

@@ -173,7 +173,7 @@ public class Mission3Formation : MonoBehaviour
 	{
 			GameObject.Find("MissionText").SendMessage("SentMissionText", "Stay Behind the Formation");
 
-			player = (GameObject)Instantiate(planeObject, GameObject.Find("FormationRigV(Clone)").transform.position, GameObject.Find("FormationRigV(Clone)").transform.rotation);
+			player = Instantiate(planeObject, GameObject.Find("FormationRigV(Clone)").transform.position, GameObject.Find("FormationRigV(Clone)").transform.rotation);
 			player.transform.Translate(-Vector3.forward * 50);
 			formationDecectionBox.transform.Translate(-Vector3.forward * 35);
 			formationDecectionBox.GetComponent<FormationDecectionBox>().planeToChangeColor = player;

@@ -88,7 +88,7 @@ public class Mission4Zepplin : MonoBehaviour
     public void SpawnPlayer()
     {
         GameObject.Find("MissionText").SendMessage("SentMissionText", "Take Down the Zeppelin’s Guns");
-		player = (GameObject)Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation);
+		player = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.position, GameObject.Find("Mission" + missionNum + "PlayerSpawn").transform.rotation);
         player.tag = "planePlayer";
         player.name = "Player";
         player.GetComponent<PlaneMovement>().shootMode = 1;
