@@ -152,7 +152,7 @@ public class Mission10Combat : MonoBehaviour {
 		planeMove.targetCurrent = GameObject.Find ("Mission" + missionNum + "FlyingWaypoint0" + groupString).transform; 
 		planeMove.aiTargetPositionFollow = GameObject.Find ("Mission" + missionNum + "FlyingWaypoint0" + groupString).transform.position;
 		
-		GameObject oFormation = Instantiate(Resources.Load("3DGame/FormationRigVBombers") as GameObject, go.transform.position,go.transform.rotation)as GameObject;
+		GameObject oFormation = Instantiate(Resources.Load("3DGame/FormationRigVBombers"), go.transform.position,go.transform.rotation)as GameObject;
 				//do 6 for full formation
 		
 		oFormation.transform.parent = go.transform;

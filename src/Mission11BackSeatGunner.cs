@@ -173,7 +173,7 @@ void SpawnBomber(GameObject partOfRigToFollow)
 		player.GetComponent<PlaneMovement>().planeTypeName = "Bristol";
 		
 		
-		GameObject oFormation = Instantiate(Resources.Load("3DGame/FormationRigV") as GameObject, player.transform.position,player.transform.rotation)as GameObject;
+		GameObject oFormation = Instantiate(Resources.Load("3DGame/FormationRigV"), player.transform.position,player.transform.rotation)as GameObject;
 		oFormation.transform.parent = player.transform;
 		
 		

@@ -62,12 +62,12 @@ public class Mission12CombatOld : MonoBehaviour {
 		GameObject.Find ("BombGUI").transform.GetChild(0).gameObject.SetActive(true);
 		GameObject.Find("BombViewButton").GetComponent<BombViewToggle>().orginalPlayerWepondMode = 1;
 		
-		GameObject turret = Instantiate(Resources.Load("3DGame/turret") as GameObject, GameObject.Find("Mission" + missionNum + "Turret0").transform.position, Quaternion.identity) as GameObject;
+		GameObject turret = Instantiate(Resources.Load("3DGame/turret"), GameObject.Find("Mission" + missionNum + "Turret0").transform.position, Quaternion.identity) as GameObject;
 		turret.transform.Find("Turret").gameObject.GetComponent<Turret>().turretTurnSpeed = 0.025f;
 		turret.transform.Find("Turret").gameObject.GetComponent<Turret>().keepBaseGun = true;
 		turret.transform.Find("Turret").gameObject.GetComponent<Turret>().targetObject = player;
 		
-		GameObject flak1 = Instantiate(Resources.Load("3DGame/FlackGun") as GameObject, GameObject.Find("Mission" + missionNum + "FlackGun0").transform.position, Quaternion.identity) as GameObject;
+		GameObject flak1 = Instantiate(Resources.Load("3DGame/FlackGun"), GameObject.Find("Mission" + missionNum + "FlackGun0").transform.position, Quaternion.identity) as GameObject;
 		
 		GameObject.Find("Mission" + missionNum + "_Intro").SendMessage("Play");
 
