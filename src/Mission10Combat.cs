@@ -55,16 +55,16 @@ public class Mission10Combat : MonoBehaviour {
 		for(int i = 0; i < 1; i++)
 
 		{
-			GameObject p = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position, 
+			GameObject allyPlane = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position, 
 				                           GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.rotation) as GameObject;
 			
-			p.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
+			allyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
 			
-			p.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
+			allyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
 			
-			p.tag = "planeHelpAI"; 
+			allyPlane.tag = "planeHelpAI"; 
 			
-			p.GetComponent<PlaneMovement>().AIDifficulty = 2;
+			allyPlane.GetComponent<PlaneMovement>().AIDifficulty = 2;
 			
 		}
 		
@@ -125,15 +125,15 @@ public class Mission10Combat : MonoBehaviour {
 		GameObject spawnObject = GameObject.Find("Mission" + missionNum + "FormationSpawn" + groupString);
 		
 
-		GameObject go = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "FormationSpawn" + groupString).transform.position, GameObject.Find("Mission" + missionNum + "FormationSpawn" + groupString).transform.rotation) as GameObject;
+		GameObject formationLeader = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "FormationSpawn" + groupString).transform.position, GameObject.Find("Mission" + missionNum + "FormationSpawn" + groupString).transform.rotation) as GameObject;
 		
-		go.GetComponent<PlaneMovement>().spawnPointObjectAI = spawnObject;
+		formationLeader.GetComponent<PlaneMovement>().spawnPointObjectAI = spawnObject;
 		
-		PlaneMovement planeMove = go.GetComponent<PlaneMovement>();
+		PlaneMovement planeMove = formationLeader.GetComponent<PlaneMovement>();
 		
 		planeMove.planeTypeName = "BE2C";
 		
-		go.tag = "PlaneLeader";
+		formationLeader.tag = "PlaneLeader";
 		planeMove.AIDifficulty = 0;
 		
 		
@@ -152,17 +152,17 @@ public class Mission10Combat : MonoBehaviour {
 		planeMove.targetCurrent = GameObject.Find ("Mission" + missionNum + "FlyingWaypoint0" + groupString).transform; 
 		planeMove.aiTargetPositionFollow = GameObject.Find ("Mission" + missionNum + "FlyingWaypoint0" + groupString).transform.position;
 		
-		GameObject oFormation = Instantiate(Resources.Load("3DGame/FormationRigVBombers"), go.transform.position,go.transform.rotation)as GameObject;
+		GameObject formationRig = Instantiate(Resources.Load("3DGame/FormationRigVBombers"), formationLeader.transform.position,formationLeader.transform.rotation)as GameObject;
 				//do 6 for full formation
 		
-		oFormation.transform.parent = go.transform;
+		formationRig.transform.parent = formationLeader.transform;
 		
-		go.GetComponent<PlaneMovement>().speedOfPlane = 10;
+		formationLeader.GetComponent<PlaneMovement>().speedOfPlane = 10;
 		
-		go.GetComponent<PlaneMovement>().isInvisableFormationLeader = true;
-		go.GetComponent<PlaneMovement>().aiFollowModeLoop = true;
+		formationLeader.GetComponent<PlaneMovement>().isInvisableFormationLeader = true;
+		formationLeader.GetComponent<PlaneMovement>().aiFollowModeLoop = true;
 		
-		go.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber (oFormation, true, spawnObject));
+		formationLeader.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber (formationRig, true, spawnObject));
 		
 		
 		int numberOfPlanes = spawnObject.GetComponent<SpawnTypeOfPlane>().howManyPlanesForFormation;
@@ -171,38 +171,38 @@ public class Mission10Combat : MonoBehaviour {
 		
 		if(numberOfPlanes >= 1)
 		{
-			go.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( oFormation.transform.Find ("PlaneLeft1").gameObject, true, spawnObject));
+			formationLeader.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( formationRig.transform.Find ("PlaneLeft1").gameObject, true, spawnObject));
 		}
 		
 		
 		if(numberOfPlanes >= 2)
 		{
-			go.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( oFormation.transform.Find ("PlaneRight1").gameObject, true, spawnObject)); 
+			formationLeader.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( formationRig.transform.Find ("PlaneRight1").gameObject, true, spawnObject)); 
 		}
 
 		
 
 		if(numberOfPlanes >= 3)
 		{
-			go.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( oFormation.transform.Find ("PlaneLeft2").gameObject, true, spawnObject));
+			formationLeader.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( formationRig.transform.Find ("PlaneLeft2").gameObject, true, spawnObject));
 		}
 
 		if(numberOfPlanes >= 4)
 		{
-			go.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( oFormation.transform.Find ("PlaneRight2").gameObject, true, spawnObject));
+			formationLeader.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( formationRig.transform.Find ("PlaneRight2").gameObject, true, spawnObject));
 		}
 
 		
 
 		if(numberOfPlanes >= 5)
 		{
-			go.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( oFormation.transform.Find ("PlaneLeft3").gameObject, true, spawnObject));
+			formationLeader.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( formationRig.transform.Find ("PlaneLeft3").gameObject, true, spawnObject));
 		}
 
 
 		if(numberOfPlanes >= 6)
 		{
-			go.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( oFormation.transform.Find ("PlaneRight3").gameObject, true, spawnObject));
+			formationLeader.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber ( formationRig.transform.Find ("PlaneRight3").gameObject, true, spawnObject));
 		}
 	}
 	
@@ -211,20 +211,20 @@ public class Mission10Combat : MonoBehaviour {
 	GameObject SpawnBomber(GameObject partOfRigToFollow, bool needABackSeatGunner,  GameObject spawnObject)
 	{
 
-		GameObject b = Instantiate(planeObject, partOfRigToFollow.transform.position, partOfRigToFollow.transform.rotation) as GameObject;
+		GameObject bomber = Instantiate(planeObject, partOfRigToFollow.transform.position, partOfRigToFollow.transform.rotation) as GameObject;
 		
-		b.transform.Translate(-Vector3.forward * 5);
+		bomber.transform.Translate(-Vector3.forward * 5);
 		
-		PlaneMovement planeMove = b.GetComponent<PlaneMovement>();
+		PlaneMovement planeMove = bomber.GetComponent<PlaneMovement>();
 		if(spawnObject.GetComponent<SpawnTypeOfPlane>().isEnemyFormation)
 		{
 			
-			b.tag = "planeAI";
+			bomber.tag = "planeAI";
 		
 		}
 		else
 		{
-			b.tag = "planeHelpAI";
+			bomber.tag = "planeHelpAI";
 		}
 
 		planeMove.spawnPointObjectAI = spawnObject;
@@ -246,10 +246,10 @@ public class Mission10Combat : MonoBehaviour {
 			
 		}
 		
-		planeManager.AddNewFollow(b);
+		planeManager.AddNewFollow(bomber);
 
 		
-		return b;
+		return bomber;
 
 	}
 	
