@@ -53,20 +53,20 @@ public class Mission11BackSeatGunner : MonoBehaviour {
 		for(int i = 0; i < 6; i++)
 			
 		{
-			GameObject p = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position, 
+			GameObject enemyPlane = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position, 
 				                           GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.rotation) as GameObject;
 
-			p.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
+			enemyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
 			
-			p.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn" + i).gameObject;
+			enemyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn" + i).gameObject;
 			
-			p.tag = "planeAI"; 
+			enemyPlane.tag = "planeAI"; 
 			
-			p.GetComponent<PlaneMovement>().AIDifficulty = 5;
+			enemyPlane.GetComponent<PlaneMovement>().AIDifficulty = 5;
 			
-			p.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingBackSeatBoost  = true;
+			enemyPlane.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingBackSeatBoost  = true;
 			
-			p.GetComponent<PlaneMovement>().backSeatGunnerTarget = player;
+			enemyPlane.GetComponent<PlaneMovement>().backSeatGunnerTarget = player;
 			
 		}
 		
@@ -88,25 +88,25 @@ public class Mission11BackSeatGunner : MonoBehaviour {
 	
 void SpawnBomber(GameObject partOfRigToFollow)
 	{
-		GameObject b = Instantiate(planeObject, partOfRigToFollow.transform.position, partOfRigToFollow.transform.rotation) as GameObject;
+		GameObject bomber = Instantiate(planeObject, partOfRigToFollow.transform.position, partOfRigToFollow.transform.rotation) as GameObject;
 		
-		b.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
+		bomber.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
 		
-		b.transform.Translate(-Vector3.forward * 5);
+		bomber.transform.Translate(-Vector3.forward * 5);
 		
-		b.tag = "planeAI";
+		bomber.tag = "planeAI";
 		
-		b.GetComponent<PlaneMovement>().AIDifficulty = 5;
+		bomber.GetComponent<PlaneMovement>().AIDifficulty = 5;
 	
-		b.GetComponent<PlaneMovement>().aiFollowMode = true;
-		b.GetComponent<PlaneMovement>().followTargetsList[0] = partOfRigToFollow.transform;
-		b.GetComponent<PlaneMovement>().targetCurrent = partOfRigToFollow.transform; 
-		b.GetComponent<PlaneMovement>().aiTargetPositionFollow = partOfRigToFollow.transform.position;
+		bomber.GetComponent<PlaneMovement>().aiFollowMode = true;
+		bomber.GetComponent<PlaneMovement>().followTargetsList[0] = partOfRigToFollow.transform;
+		bomber.GetComponent<PlaneMovement>().targetCurrent = partOfRigToFollow.transform; 
+		bomber.GetComponent<PlaneMovement>().aiTargetPositionFollow = partOfRigToFollow.transform.position;
 		
-		b.GetComponent<PlaneMovement>().aiFormation = true;
-		b.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingPlayer = partOfRigToFollow;
+		bomber.GetComponent<PlaneMovement>().aiFormation = true;
+		bomber.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingPlayer = partOfRigToFollow;
 		
-		GameObject.Find("PlaneManager").SendMessage("AddNewFollow", b);
+		GameObject.Find("PlaneManager").SendMessage("AddNewFollow", bomber);
 
 	}
 	
@@ -127,9 +127,9 @@ void SpawnBomber(GameObject partOfRigToFollow)
         waveCount++;
 		planeManager.ActivateWave(waveCount);
 
-        GameObject go = planeManager.EnemyPlanes[planeManager.EnemyPlanes.Count - 1];
-        go.transform.position = startPos;
-        go.transform.rotation = player.transform.rotation;
+        GameObject enemyPlane = planeManager.EnemyPlanes[planeManager.EnemyPlanes.Count - 1];
+        enemyPlane.transform.position = startPos;
+        enemyPlane.transform.rotation = player.transform.rotation;
 		
 	}
 	
@@ -173,8 +173,8 @@ void SpawnBomber(GameObject partOfRigToFollow)
 		player.GetComponent<PlaneMovement>().planeTypeName = "Bristol";
 		
 		
-		GameObject oFormation = Instantiate(Resources.Load("3DGame/FormationRigV"), player.transform.position,player.transform.rotation)as GameObject;
-		oFormation.transform.parent = player.transform;
+		GameObject formationRig = Instantiate(Resources.Load("3DGame/FormationRigV"), player.transform.position,player.transform.rotation)as GameObject;
+		formationRig.transform.parent = player.transform;
 		
 		
 		
