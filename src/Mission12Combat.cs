@@ -30,32 +30,32 @@ public class Mission12Combat : MonoBehaviour {
 		for(int i = 0; i < 6; i++)
 			
 		{
-			GameObject p = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position, 
+			GameObject enemyPlane = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.position, 
 				                           GameObject.Find("Mission" + missionNum + "AISpawn" + i).transform.rotation) as GameObject;
 			
-			p.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
+			enemyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AISpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
 			
-			p.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn" + i).gameObject;
+			enemyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AISpawn" + i).gameObject;
 			
-			p.tag = "planeAI"; 
+			enemyPlane.tag = "planeAI"; 
 			
-			p.GetComponent<PlaneMovement>().AIDifficulty = 4;
+			enemyPlane.GetComponent<PlaneMovement>().AIDifficulty = 4;
 			
 		}
 		
 		for(int i = 0; i < 2; i++)
 			
 		{
-			GameObject p = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position, 
+			GameObject allyPlane = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position, 
 				                           GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.rotation) as GameObject;
 			
-			p.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
+			allyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
 			
-			p.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
+			allyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
 			
-			p.tag = "planeHelpAI"; 
+			allyPlane.tag = "planeHelpAI"; 
 			
-			p.GetComponent<PlaneMovement>().AIDifficulty = 2;
+			allyPlane.GetComponent<PlaneMovement>().AIDifficulty = 2;
 			
 		}
 		

@@ -45,16 +45,16 @@ public class Mission12CombatOld : MonoBehaviour {
 		for(int i = 0; i < 2; i++)
 			
 		{
-			GameObject p = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position, 
+			GameObject allyPlane = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.position, 
 				                           GameObject.Find("Mission" + missionNum + "AllySpawn" + i).transform.rotation) as GameObject;
 			
-			p.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
+			allyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).GetComponent<SpawnTypeOfPlane>().planeName;
 			
-			p.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
+			allyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission" + missionNum + "AllySpawn" + i).gameObject;
 			
-			p.tag = "planeHelpAI"; 
+			allyPlane.tag = "planeHelpAI"; 
 			
-			p.GetComponent<PlaneMovement>().AIDifficulty = 2;
+			allyPlane.GetComponent<PlaneMovement>().AIDifficulty = 2;
 			
 		}
 		
