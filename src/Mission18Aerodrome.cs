@@ -89,12 +89,12 @@ public class Mission18Aerodrome : MonoBehaviour
 			loaction = "";		
 		}
 
-		GameObject partToFormation = GameObject.Find ("Mission" + missionNum + "FormationSpawn" + loaction);
+		GameObject formationSpawn = GameObject.Find ("Mission" + missionNum + "FormationSpawn" + loaction);
 
 
 		GameObject FormationLeader = Instantiate (planeObject, GameObject.Find ("Mission" + missionNum + "FormationSpawn" + loaction).transform.position, GameObject.Find ("Mission" + missionNum + "FormationSpawn" + loaction).transform.rotation) as GameObject;
 
-		FormationLeader.GetComponent<PlaneMovement > ().spawnPointObjectAI = partToFormation;
+		FormationLeader.GetComponent<PlaneMovement > ().spawnPointObjectAI = formationSpawn;
 
 
 		FormationLeader.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
@@ -125,30 +125,30 @@ public class Mission18Aerodrome : MonoBehaviour
 
 		FormationLeader.GetComponent<PlaneMovement> ().aiFollowModeLoop = true;
 
-		FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig, true, partToFormation));
+		FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig, true, formationSpawn));
 
-		int numOfPlanes = partToFormation.GetComponent<SpawnTypeOfPlane> ().howManyPlanesForFormation;
+		int numOfPlanes = formationSpawn.GetComponent<SpawnTypeOfPlane> ().howManyPlanesForFormation;
 
 		if (numOfPlanes >= 1) {
-			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneLeft1").gameObject, true, partToFormation));
+			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneLeft1").gameObject, true, formationSpawn));
 		}
 
 		if (numOfPlanes >= 2) {
-			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneRight1").gameObject, true, partToFormation));
+			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneRight1").gameObject, true, formationSpawn));
 		}
 		if (numOfPlanes >= 3) {
-			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneLeft2").gameObject, true, partToFormation));
+			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneLeft2").gameObject, true, formationSpawn));
 		}
 		
 		if (numOfPlanes >= 4) {
-			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneRight2").gameObject, true, partToFormation));
+			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneRight2").gameObject, true, formationSpawn));
 		}
 
 		if (numOfPlanes >= 5) {
-			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneLeft3").gameObject, true, partToFormation));
+			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneLeft3").gameObject, true, formationSpawn));
 		}
 		if (numOfPlanes >= 6) {
-			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneRight3").gameObject, true, partToFormation));
+			FormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add ( SpawnBomber( rig.transform.Find("PlaneRight3").gameObject, true, formationSpawn));
 		}
 	}
 
