@@ -120,24 +120,24 @@ public class Mission22Bombers : MonoBehaviour {
 		bombFormationLeader.GetComponent<PlaneMovement>().targetCurrent =	GameObject.Find ("Mission"+missionNum+"FlyingWaypoint0"+numberExtra).transform;
 		bombFormationLeader.GetComponent<PlaneMovement>().aiTargetPositionFollow = GameObject.Find ("Mission"+missionNum+"FlyingWaypoint0"+numberExtra).transform.position;
 		
-		GameObject formationSpawn = Instantiate(Resources.Load("3DGame/FormationRigVBombers"), bombFormationLeader.transform.position, bombFormationLeader.transform.rotation) as GameObject;
+		GameObject formationRig = Instantiate(Resources.Load("3DGame/FormationRigVBombers"), bombFormationLeader.transform.position, bombFormationLeader.transform.rotation) as GameObject;
 		
-		formationSpawn.transform.parent = bombFormationLeader.transform;
+		formationRig.transform.parent = bombFormationLeader.transform;
 
 		bombFormationLeader.GetComponent<PlaneMovement> ().speedOfPlane = 10;
 		bombFormationLeader.GetComponent<PlaneMovement> ().isInvisableFormationLeader = true;
 		bombFormationLeader.GetComponent<PlaneMovement> ().aiFollowModeLoop = true;
 
-		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationSpawn,true,SpawnObject));
-		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationSpawn.transform.Find("PlaneLeft1").gameObject,true,SpawnObject));
-		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add(SpawnBomber(formationSpawn.transform.Find("PlaneRight1").gameObject,true,SpawnObject));
+		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationRig,true,SpawnObject));
+		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationRig.transform.Find("PlaneLeft1").gameObject,true,SpawnObject));
+		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add(SpawnBomber(formationRig.transform.Find("PlaneRight1").gameObject,true,SpawnObject));
 
 		
-		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationSpawn.transform.Find("PlaneLeft2").gameObject,false,SpawnObject));
-		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add(SpawnBomber(formationSpawn.transform.Find("PlaneRight2").gameObject,false,SpawnObject));
+		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationRig.transform.Find("PlaneLeft2").gameObject,false,SpawnObject));
+		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add(SpawnBomber(formationRig.transform.Find("PlaneRight2").gameObject,false,SpawnObject));
 		
-		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationSpawn.transform.Find("PlaneLeft3").gameObject,true,SpawnObject));
-		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationSpawn.transform.Find("PlaneRight3").gameObject,true,SpawnObject));
+		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationRig.transform.Find("PlaneLeft3").gameObject,true,SpawnObject));
+		bombFormationLeader.GetComponent<PlaneMovement> ().invisableFollowerPlanes.Add (SpawnBomber(formationRig.transform.Find("PlaneRight3").gameObject,true,SpawnObject));
 
 
 
