@@ -138,37 +138,37 @@ public class Mission24BombingRaillines : MonoBehaviour {
 
 
         //spawn leader
-        GameObject planeObject = Instantiate(this.planeObject, GameObject.Find("Mission" + missionNum + "FormationSpawn"+GroupNumStr).transform.position,
+        GameObject leaderPlane = Instantiate(planeObject, GameObject.Find("Mission" + missionNum + "FormationSpawn"+GroupNumStr).transform.position,
             GameObject.Find("Mission" + missionNum + "FormationSpawn" + GroupNumStr).transform.rotation);
-        planeObject.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
-        planeObject.tag = "PlaneLeader";
-        planeObject.GetComponent<PlaneMovement>().AIDifficulty = 0f;
-        planeObject.GetComponent<PlaneMovement>().aiFollowMode = true;
-        planeObject.GetComponent<PlaneMovement>().shootMode = 3;
+        leaderPlane.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
+        leaderPlane.tag = "PlaneLeader";
+        leaderPlane.GetComponent<PlaneMovement>().AIDifficulty = 0f;
+        leaderPlane.GetComponent<PlaneMovement>().aiFollowMode = true;
+        leaderPlane.GetComponent<PlaneMovement>().shootMode = 3;
         for (int i = 0; GameObject.Find("Mission" + missionNum + "FlyingWaypoint" + i + GroupNumStr) != null; i++)
         {
-            planeObject.GetComponent<PlaneMovement>().followTargetsList[i] = GameObject.Find("Mission" + missionNum + "FlyingWaypoint" + i + GroupNumStr).transform;
+            leaderPlane.GetComponent<PlaneMovement>().followTargetsList[i] = GameObject.Find("Mission" + missionNum + "FlyingWaypoint" + i + GroupNumStr).transform;
         }
-        planeObject.GetComponent<PlaneMovement>().targetCurrent = GameObject.Find("Mission" + missionNum + "FlyingWaypoint0" + GroupNumStr).transform;
-        planeObject.GetComponent<PlaneMovement>().aiTargetPositionFollow = GameObject.Find("Mission" + missionNum + "FlyingWaypoint0" + GroupNumStr).transform.position ;
+        leaderPlane.GetComponent<PlaneMovement>().targetCurrent = GameObject.Find("Mission" + missionNum + "FlyingWaypoint0" + GroupNumStr).transform;
+        leaderPlane.GetComponent<PlaneMovement>().aiTargetPositionFollow = GameObject.Find("Mission" + missionNum + "FlyingWaypoint0" + GroupNumStr).transform.position ;
 
         //spawn rig
-        GameObject formationRigV = (GameObject)Instantiate(Resources.Load("3DGame/FormationRigV"), planeObject.transform.position, planeObject.transform.rotation);
-        formationRigV.transform.parent = planeObject.transform;
-        planeObject.GetComponent<PlaneMovement>().speedOfPlane = 10f;      
-        GameObject.Find("PlaneManager").SendMessage("AddNewFollow", planeObject);//adds objectt that can be followed by ai player
-        planeObject.GetComponent<PlaneMovement>().isInvisableFormationLeader = true;
+        GameObject formationRigV = (GameObject)Instantiate(Resources.Load("3DGame/FormationRigV"), leaderPlane.transform.position, leaderPlane.transform.rotation);
+        formationRigV.transform.parent = leaderPlane.transform;
+        leaderPlane.GetComponent<PlaneMovement>().speedOfPlane = 10f;      
+        GameObject.Find("PlaneManager").SendMessage("AddNewFollow", leaderPlane);//adds objectt that can be followed by ai player
+        leaderPlane.GetComponent<PlaneMovement>().isInvisableFormationLeader = true;
         //spawn real planes to follow
 
 
 
 
-        planeObject.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber(formationRigV, false));
-        planeObject.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber(formationRigV.transform.Find("PlaneLeft1").gameObject, false));
+        leaderPlane.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber(formationRigV, false));
+        leaderPlane.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(SpawnBomber(formationRigV.transform.Find("PlaneLeft1").gameObject, false));
 
         //ghost plane
         ghostPlane = SpawnBomber(formationRigV.transform.Find("PlaneRight1").gameObject, false);
-        planeObject.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(ghostPlane);
+        leaderPlane.GetComponent<PlaneMovement>().invisableFollowerPlanes.Add(ghostPlane);
         ConvertToGhostPlane(ghostPlane, isGhostPlane);    
 
 
@@ -176,7 +176,7 @@ public class Mission24BombingRaillines : MonoBehaviour {
 
         if (!isGhostPlane)
         {
-            planeObject.GetComponent<PlaneMovement>().invisableFormationLeaderHowLongToFlyInFormationFromIntro = timeToBeInFormation;
+            leaderPlane.GetComponent<PlaneMovement>().invisableFormationLeaderHowLongToFlyInFormationFromIntro = timeToBeInFormation;
         }
     }
 
@@ -184,29 +184,29 @@ public class Mission24BombingRaillines : MonoBehaviour {
     private GameObject SpawnBomber(GameObject partOfRigToFollow, bool needABackSeatGunner)
     {
          //spawn plane
-        GameObject planeObject = Instantiate(this.planeObject, partOfRigToFollow.transform.position,partOfRigToFollow.transform.rotation);
-        planeObject.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
-        planeObject.transform.Translate((-Vector3.forward) * 5.0f);
-        planeObject.tag = "planeHelpAI";
-        planeObject.GetComponent<PlaneMovement>().AIDifficulty = 0f;
-        planeObject.GetComponent<PlaneMovement>().aiFollowMode = true;
-        planeObject.GetComponent<PlaneMovement>().shootMode = 3;
-        planeObject.GetComponent<PlaneMovement>().followTargetsList[0] = partOfRigToFollow.transform;
-        planeObject.GetComponent<PlaneMovement>().targetCurrent = partOfRigToFollow.transform;
-        planeObject.GetComponent<PlaneMovement>().aiTargetPositionFollow = partOfRigToFollow.transform.position;
+        GameObject bomber = Instantiate(planeObject, partOfRigToFollow.transform.position,partOfRigToFollow.transform.rotation);
+        bomber.GetComponent<PlaneMovement>().planeTypeName = "BE2C";
+        bomber.transform.Translate((-Vector3.forward) * 5.0f);
+        bomber.tag = "planeHelpAI";
+        bomber.GetComponent<PlaneMovement>().AIDifficulty = 0f;
+        bomber.GetComponent<PlaneMovement>().aiFollowMode = true;
+        bomber.GetComponent<PlaneMovement>().shootMode = 3;
+        bomber.GetComponent<PlaneMovement>().followTargetsList[0] = partOfRigToFollow.transform;
+        bomber.GetComponent<PlaneMovement>().targetCurrent = partOfRigToFollow.transform;
+        bomber.GetComponent<PlaneMovement>().aiTargetPositionFollow = partOfRigToFollow.transform.position;
 
 
-        planeObject.GetComponent<PlaneMovement>().aiFormation = true;
-        planeObject.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingPlayer = partOfRigToFollow;
+        bomber.GetComponent<PlaneMovement>().aiFormation = true;
+        bomber.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingPlayer = partOfRigToFollow;
 
         //if need a back seat turret
         if (needABackSeatGunner)
         {
-            planeObject.GetComponent<PlaneMovement>().addBackSetAITurret = true;
+            bomber.GetComponent<PlaneMovement>().addBackSetAITurret = true;
         }
-        GameObject.Find("PlaneManager").SendMessage("AddNewFollow", planeObject);//adds objectt that can be followed by ai player  
+        GameObject.Find("PlaneManager").SendMessage("AddNewFollow", bomber);//adds objectt that can be followed by ai player  
 
-        return planeObject;
+        return bomber;
     }
 
     //changes collider to trigger
