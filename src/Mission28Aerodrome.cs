@@ -64,25 +64,25 @@ public class Mission28Aerodrome : MonoBehaviour
             //Turret
             for (int i = 0; i < 2; i ++)
             {
-                GameObject m_g = Instantiate(Resources.Load("3DGame/turret"),
+                GameObject turret = Instantiate(Resources.Load("3DGame/turret"),
                 GameObject.Find("Mission"+missionNum+"Turret" + i).transform.position,
                 Quaternion.identity) as GameObject;
                 
          
-                m_g.transform.Find("Turret").gameObject.GetComponent<Turret>().turretTurnSpeed = 0.025f;
-                m_g.transform.Find("Turret").gameObject.GetComponent<Turret>().keepBaseGun = true;
-                m_g.transform.Find("Turret").gameObject.GetComponent<Turret>().targetObject = player;
-                planeManager.AddNewSpecial(m_g);
+                turret.transform.Find("Turret").gameObject.GetComponent<Turret>().turretTurnSpeed = 0.025f;
+                turret.transform.Find("Turret").gameObject.GetComponent<Turret>().keepBaseGun = true;
+                turret.transform.Find("Turret").gameObject.GetComponent<Turret>().targetObject = player;
+                planeManager.AddNewSpecial(turret);
             }
             
             //Flack Gun
             for (int i = 0; i < 2; i ++)
             {
-                GameObject m_g= Instantiate(Resources.Load("3DGame/FlackGun"),
+                GameObject flakGun= Instantiate(Resources.Load("3DGame/FlackGun"),
                 GameObject.Find("Mission"+missionNum+"FlackGun" + i).transform.position,
                 Quaternion.identity) as GameObject;
                 
-                planeManager.AddNewSpecial(m_g);
+                planeManager.AddNewSpecial(flakGun);
 
             }
             
