@@ -98,23 +98,23 @@ public class Mission29Bombers : MonoBehaviour
 
     public void SpawnBombFormation(bool restartingDuringMission, int GroupNumber)
     {
-        string num;
+        string groupSuffix;
         
         if (GroupNumber >= 0)
         {
-            num = "_" + GroupNumber;
+            groupSuffix = "_" + GroupNumber;
         }
         else
         {
-            num = string.Empty;
+            groupSuffix = string.Empty;
         }
       
         GameObject spawnObect = 
-            GameObject.Find("Mission" + missionNum + "FormationSpawn" + num);
+            GameObject.Find("Mission" + missionNum + "FormationSpawn" + groupSuffix);
         
         GameObject leadPlane = Instantiate(planeObject, 
-            GameObject.Find("Mission"+missionNum+"FormationSpawn" + num).transform.position,
-            GameObject.Find("Mission"+missionNum+"FormationSpawn" + num).transform.rotation) as GameObject;
+            GameObject.Find("Mission"+missionNum+"FormationSpawn" + groupSuffix).transform.position,
+            GameObject.Find("Mission"+missionNum+"FormationSpawn" + groupSuffix).transform.rotation) as GameObject;
         
         
         leadPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = spawnObect;
@@ -130,19 +130,19 @@ public class Mission29Bombers : MonoBehaviour
         leadPlane.GetComponent<PlaneMovement>().shootMode = 3;
 
       
-        for (int i = 0; GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+num) != null; i ++) 
+        for (int i = 0; GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+groupSuffix) != null; i ++) 
         {
 
             leadPlane.GetComponent<PlaneMovement>().followTargetsList[i] = 
-                GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+num).transform;
+                GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+groupSuffix).transform;
         }
 
 
         leadPlane.GetComponent<PlaneMovement>().targetCurrent = 
-            GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+0+num).transform;
+            GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+0+groupSuffix).transform;
 
         leadPlane.GetComponent<PlaneMovement>().aiTargetPositionFollow = 
-            GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+0+num).transform.position;
+            GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+0+groupSuffix).transform.position;
      
         //Rig
         GameObject RIG_v_bombers = Instantiate(Resources.Load("3DGame/FormationRigVBombers"),
