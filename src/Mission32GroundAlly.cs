@@ -109,21 +109,21 @@ public class Mission32GroundAlly : MonoBehaviour {
 
 		for (int i = 0; i < initialSpawn; i++) {
 
-			GameObject spawnIt = Instantiate (Resources.Load ("3DGame/GroundEnemy"), 
+			GameObject groundAlly = Instantiate (Resources.Load ("3DGame/GroundEnemy"), 
 			                                  GameObject.Find ("Mission" + missionNum + "GroundAlly" + i).transform.position, 
 			                                  GameObject.Find ("Mission" + missionNum + "GroundAlly" + i).transform.rotation) as GameObject;
-			spawnIt.SendMessage ("SetMissionNum", missionNum);
-			spawnIt.tag = "planeBuildingAlly";
-			spawnIt.GetComponent<EnemyBuilding>().health = 20;
-			spawnIt.GetComponent<BoxCollider>().size = new Vector3(1.4f, 1.1f, 1.4f);
-			spawnIt.GetComponent<EnemyBuilding>().isEnemy = false;
+			groundAlly.SendMessage ("SetMissionNum", missionNum);
+			groundAlly.tag = "planeBuildingAlly";
+			groundAlly.GetComponent<EnemyBuilding>().health = 20;
+			groundAlly.GetComponent<BoxCollider>().size = new Vector3(1.4f, 1.1f, 1.4f);
+			groundAlly.GetComponent<EnemyBuilding>().isEnemy = false;
 
-			GameObject.Find ("PlaneManager").SendMessage ("AddNewFollow", spawnIt);
+			GameObject.Find ("PlaneManager").SendMessage ("AddNewFollow", groundAlly);
 
 			if (restartingDuringMission) {
-				GameObject.Find ("PlaneManager").SendMessage ("AddAlly", spawnIt);
-				spawnIt.SendMessage ("SetCurrentWayPoint", GameObject.Find ("GamePlayManager").GetComponent<GamePlayManager> ().onPathCheckPointNum);
-				spawnIt.SendMessage ("isPaused", false);
+				GameObject.Find ("PlaneManager").SendMessage ("AddAlly", groundAlly);
+				groundAlly.SendMessage ("SetCurrentWayPoint", GameObject.Find ("GamePlayManager").GetComponent<GamePlayManager> ().onPathCheckPointNum);
+				groundAlly.SendMessage ("isPaused", false);
 				sentFailMessage = false;
 			}
 		}
