@@ -60,21 +60,21 @@ public class Mission33Combat : MonoBehaviour
 		
 		for(int i = 0; i < 11; i ++)
 		{
-			GameObject PlanePart = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.rotation) as GameObject;
-			PlanePart.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AISpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
-			PlanePart.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AISpawn"+i).gameObject;	
-			PlanePart.tag = "planeAI"; 	
-			PlanePart.GetComponent<PlaneMovement>().AIDifficulty = 6f;
+			GameObject enemyPlane = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.rotation) as GameObject;
+			enemyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AISpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
+			enemyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AISpawn"+i).gameObject;	
+			enemyPlane.tag = "planeAI"; 	
+			enemyPlane.GetComponent<PlaneMovement>().AIDifficulty = 6f;
 		}	
 		
 		
 		for(int i = 0; i < 4; i++)
 		{
-			GameObject PlanePart = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.rotation) as GameObject;
-			PlanePart.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
-			PlanePart.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).gameObject;
-			PlanePart.tag = "planeHelpAI"; 
-			PlanePart.GetComponent<PlaneMovement>().AIDifficulty = 5f;
+			GameObject allyPlane = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.rotation) as GameObject;
+			allyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
+			allyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).gameObject;
+			allyPlane.tag = "planeHelpAI"; 
+			allyPlane.GetComponent<PlaneMovement>().AIDifficulty = 5f;
 		}
 		
 		//spawn player

@@ -62,21 +62,21 @@ public class Mission34Combat : MonoBehaviour
 		
 		for(int i = 0; i < 6; i ++)
 		{
-			GameObject PlanePart = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.rotation) as GameObject;
-			PlanePart.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AISpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
-			PlanePart.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AISpawn"+i).gameObject;	
-			PlanePart.tag = "planeAI"; 	
-			PlanePart.GetComponent<PlaneMovement>().AIDifficulty = 6f;
+			GameObject enemyPlane = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AISpawn"+i).transform.rotation) as GameObject;
+			enemyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AISpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
+			enemyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AISpawn"+i).gameObject;	
+			enemyPlane.tag = "planeAI"; 	
+			enemyPlane.GetComponent<PlaneMovement>().AIDifficulty = 6f;
 		}	
 		
 		
 		for(int i = 0; i < 3; i++)
 		{
-			GameObject PlanePart = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.rotation) as GameObject;
-			PlanePart.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
-			PlanePart.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).gameObject;
-			PlanePart.tag = "planeHelpAI"; 
-			PlanePart.GetComponent<PlaneMovement>().AIDifficulty = 5f;
+			GameObject allyPlane = Instantiate(planeObject,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.position ,GameObject.Find("Mission"+missionNum+"AllySpawn"+i).transform.rotation) as GameObject;
+			allyPlane.GetComponent<PlaneMovement>().planeTypeName = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).GetComponent<SpawnTypeOfPlane>().planeName;
+			allyPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = GameObject.Find("Mission"+missionNum+"AllySpawn"+i).gameObject;
+			allyPlane.tag = "planeHelpAI"; 
+			allyPlane.GetComponent<PlaneMovement>().AIDifficulty = 5f;
 		}
 		
 		//spawn player
@@ -109,19 +109,19 @@ public class Mission34Combat : MonoBehaviour
 	public void SpawnBombFormation(bool restartingDuringMission, int GroupNumber)
 	{
 
-		string GroupSpist;
+		string groupSuffix;
 		
 		if(GroupNumber >= 0)
 		{
-			GroupSpist = "_"+GroupNumber;
+			groupSuffix = "_"+GroupNumber;
 		}
 		else
 		{
-			GroupSpist = string.Empty;
+			groupSuffix = string.Empty;
 		}
 			
-		GameObject spawnPointObject = GameObject.Find("Mission"+missionNum+"FormationSpawn"+GroupSpist);
-		GameObject leadPlane = Instantiate(planeObject, GameObject.Find("Mission"+missionNum+"FormationSpawn"+GroupSpist).transform.position, GameObject.Find("Mission"+missionNum+"FormationSpawn"+GroupSpist).transform.rotation) as GameObject;
+		GameObject spawnPointObject = GameObject.Find("Mission"+missionNum+"FormationSpawn"+groupSuffix);
+		GameObject leadPlane = Instantiate(planeObject, GameObject.Find("Mission"+missionNum+"FormationSpawn"+groupSuffix).transform.position, GameObject.Find("Mission"+missionNum+"FormationSpawn"+groupSuffix).transform.rotation) as GameObject;
 		leadPlane.GetComponent<PlaneMovement>().spawnPointObjectAI = spawnPointObject;
 		
 		
@@ -132,14 +132,14 @@ public class Mission34Combat : MonoBehaviour
 		leadPlane.GetComponent<PlaneMovement>().shootMode = 3;
 		
 		//add targets to lead plane
-		for(int i = 0; GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+GroupSpist) != null; i++)
+		for(int i = 0; GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+groupSuffix) != null; i++)
 		{
-			leadPlane.GetComponent<PlaneMovement>().followTargetsList[i] = GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+GroupSpist).transform;
+			leadPlane.GetComponent<PlaneMovement>().followTargetsList[i] = GameObject.Find("Mission"+missionNum+"FlyingWaypoint"+i+groupSuffix).transform;
 		}
 		
 		//give lead plane first target
-		leadPlane.GetComponent<PlaneMovement>().targetCurrent = GameObject.Find("Mission"+missionNum+"FlyingWaypoint0"+GroupSpist).transform;
-		leadPlane.GetComponent<PlaneMovement>().aiTargetPositionFollow = GameObject.Find("Mission"+missionNum+"FlyingWaypoint0"+GroupSpist).transform.position;
+		leadPlane.GetComponent<PlaneMovement>().targetCurrent = GameObject.Find("Mission"+missionNum+"FlyingWaypoint0"+groupSuffix).transform;
+		leadPlane.GetComponent<PlaneMovement>().aiTargetPositionFollow = GameObject.Find("Mission"+missionNum+"FlyingWaypoint0"+groupSuffix).transform.position;
 		
 		
 		GameObject FormationRig = Instantiate(Resources.Load("3DGame/FormationRigVBombers"), leadPlane.transform.position, leadPlane.transform.rotation) as GameObject;
@@ -188,45 +188,45 @@ public class Mission34Combat : MonoBehaviour
 	
 	GameObject SpawnBomber(GameObject partOfRigToFollow, bool needABackSeatGunner, GameObject spawnObject)
 	{
-		GameObject planePart = Instantiate(planeObject, partOfRigToFollow.transform.position, partOfRigToFollow.transform.rotation) as GameObject;
+		GameObject bomber = Instantiate(planeObject, partOfRigToFollow.transform.position, partOfRigToFollow.transform.rotation) as GameObject;
 		
 		
 		
-		planePart.transform.Translate(-Vector3.forward * 5);
+		bomber.transform.Translate(-Vector3.forward * 5);
 		if(spawnObject.GetComponent<SpawnTypeOfPlane>().isEnemyFormation == true){
-			planePart.tag = "planeAI";
+			bomber.tag = "planeAI";
 		}
 		else
 		{
-			planePart.tag = "planeHelpAI";
+			bomber.tag = "planeHelpAI";
 		}
-		planePart.GetComponent<PlaneMovement>().spawnPointObjectAI = spawnObject;
-		planePart.GetComponent<PlaneMovement>().aiFollowMode = true;
-		planePart.GetComponent<PlaneMovement>().shootMode = 3;
+		bomber.GetComponent<PlaneMovement>().spawnPointObjectAI = spawnObject;
+		bomber.GetComponent<PlaneMovement>().aiFollowMode = true;
+		bomber.GetComponent<PlaneMovement>().shootMode = 3;
 		
-		planePart.GetComponent<PlaneMovement>().followTargetsList[0] = partOfRigToFollow.transform;
+		bomber.GetComponent<PlaneMovement>().followTargetsList[0] = partOfRigToFollow.transform;
 		
-		planePart.GetComponent<PlaneMovement>().targetCurrent = partOfRigToFollow.transform;
-		planePart.GetComponent<PlaneMovement>().aiTargetPositionFollow = partOfRigToFollow.transform.position;
-		planePart.GetComponent<PlaneMovement>().aiFormation = true;
-		planePart.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingPlayer = partOfRigToFollow;
-		planePart.GetComponent<PlaneMovement>().aiFollowModeLoop = true;
+		bomber.GetComponent<PlaneMovement>().targetCurrent = partOfRigToFollow.transform;
+		bomber.GetComponent<PlaneMovement>().aiTargetPositionFollow = partOfRigToFollow.transform.position;
+		bomber.GetComponent<PlaneMovement>().aiFormation = true;
+		bomber.GetComponent<PlaneMovement>().followBehindTargetFormationFlyingPlayer = partOfRigToFollow;
+		bomber.GetComponent<PlaneMovement>().aiFollowModeLoop = true;
 		
 		
 		
-		planeManager.AddNewSpecial(planePart);
+		planeManager.AddNewSpecial(bomber);
 		
 		
 		if(needABackSeatGunner == true)
 		{
-			planePart.GetComponent<PlaneMovement>().addBackSetAITurret = true;
+			bomber.GetComponent<PlaneMovement>().addBackSetAITurret = true;
 		}
 		
 		
 		
-		planeManager.AddNewFollow(planePart);
+		planeManager.AddNewFollow(bomber);
 		
-		return planePart;
+		return bomber;
 	}
 	
 	
