@@ -24,14 +24,14 @@ public class MissionCombat14 : MonoBehaviour {
 			clone.GetComponent<PlaneMovement>().AIDifficulty = 0f;
 		}
 		
-		GameObject obloon = Instantiate(Resources.Load("3DGame/ObBalloon"), new Vector3(-200f, 300f, -1500f), Quaternion.identity) as GameObject;
-		obloon.tag = "planeBuildingEnemy";
-		GameObject shootposi = obloon.transform.Find("ShootPosition").gameObject;
-		GameObject emptytur= Instantiate(Resources.Load("3DGame/turret"), shootposi.transform.position, Quaternion.identity) as GameObject;
-		emptytur.transform.parent = obloon.transform;
-        emptytur.transform.Find("Turret").gameObject.GetComponent<Turret>().clampTurretMinX = -50f;
-		emptytur.transform.Find("Turret").gameObject.GetComponent<Turret>().clampTurretMaxX = 30f;
-		emptytur.transform.Find("Turret").gameObject.GetComponent<Turret>().targetObject = player;
+		GameObject balloon = Instantiate(Resources.Load("3DGame/ObBalloon"), new Vector3(-200f, 300f, -1500f), Quaternion.identity) as GameObject;
+		balloon.tag = "planeBuildingEnemy";
+		GameObject shootPosition = balloon.transform.Find("ShootPosition").gameObject;
+		GameObject balloonTurret= Instantiate(Resources.Load("3DGame/turret"), shootPosition.transform.position, Quaternion.identity) as GameObject;
+		balloonTurret.transform.parent = balloon.transform;
+        balloonTurret.transform.Find("Turret").gameObject.GetComponent<Turret>().clampTurretMinX = -50f;
+		balloonTurret.transform.Find("Turret").gameObject.GetComponent<Turret>().clampTurretMaxX = 30f;
+		balloonTurret.transform.Find("Turret").gameObject.GetComponent<Turret>().targetObject = player;
 		
 		player = Instantiate(Resources.Load("3DGame/plane"), new Vector3 (0f, 400f, -1600), Quaternion.identity) as GameObject;
 		player.tag = "planePlayer";
