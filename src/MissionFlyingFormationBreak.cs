@@ -36,8 +36,8 @@ public class MissionFlyingFormationBreak : MonoBehaviour
 		
 		GetAISpawnLocations();
 			
-		for(int i5 = 0; i5 < 6; i5++){
-			GameObject plane_clone = (GameObject)Instantiate(Resources.Load("3DGame/plane"), CPUSpawnPositions[i5], Quaternion.identity);
+		for(int i = 0; i < 6; i++){
+			GameObject plane_clone = (GameObject)Instantiate(Resources.Load("3DGame/plane"), CPUSpawnPositions[i], Quaternion.identity);
 			plane_clone.tag = "planeAI";
 			plane_clone.GetComponent<PlaneMovement>().AIDifficulty = 0;
 		}
@@ -48,8 +48,8 @@ public class MissionFlyingFormationBreak : MonoBehaviour
 		planeAI.GetComponent<PlaneMovement>().AIDifficulty = 0;
 		planeAI.GetComponent<PlaneMovement>().aiFollowMode = true;
 		planeAI.GetComponent<PlaneMovement>().shootMode = 3;
-		for(int i6 = 0; i6 < 5; i6++){
-			planeAI.GetComponent<PlaneMovement>().followTargetsList[i6] = GameObject.Find ("SpottingMissionTarget" + i6).transform;
+		for(int i = 0; i < 5; i++){
+			planeAI.GetComponent<PlaneMovement>().followTargetsList[i] = GameObject.Find ("SpottingMissionTarget" + i).transform;
 		}
 		
 		planeAI.GetComponent<PlaneMovement>().targetCurrent = GameObject.Find("SpottingMissionTarget0").transform;

@@ -43,14 +43,14 @@ public class MissionGroundAlly : MonoBehaviour
 			
 			GetAISpawnLocations ();
 			
-			for (int i5 = 0; i5 < 6; i5++) {
-				GameObject plane_clone = (GameObject)Instantiate (Resources.Load ("3DGame/plane"), CPUSpawnPositions [i5], Quaternion.identity);
+			for (int i = 0; i < 6; i++) {
+				GameObject plane_clone = (GameObject)Instantiate (Resources.Load ("3DGame/plane"), CPUSpawnPositions [i], Quaternion.identity);
 				plane_clone.tag = "planeAI";
 				plane_clone.GetComponent<PlaneMovement> ().AIDifficulty = 8;
 			}
 			
-			for (int i8 = 0; i8 < 4; i8++) {
-				GameObject groundModel = (GameObject)Instantiate (Resources.Load ("3DGame/GroundEnemy"), groundSpawnPositions [i8], Quaternion.identity);
+			for (int i = 0; i < 4; i++) {
+				GameObject groundModel = (GameObject)Instantiate (Resources.Load ("3DGame/GroundEnemy"), groundSpawnPositions [i], Quaternion.identity);
 				
 				groundModel.tag = "planeBuildingAlly";
 				groundModel.GetComponent<EnemyBuilding> ().health = 10;

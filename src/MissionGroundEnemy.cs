@@ -36,8 +36,8 @@ public class MissionGroundEnemy : MonoBehaviour
 		
 		GetAISpawnLocations();
 			
-		for(int i8 = 0; i8 < 6; i8++){
-			GameObject groundModel = (GameObject)Instantiate(Resources.Load("3DGame/GroundEnemy"), groundSpawnPositions[i8], Quaternion.identity);
+		for(int i = 0; i < 6; i++){
+			GameObject groundModel = (GameObject)Instantiate(Resources.Load("3DGame/GroundEnemy"), groundSpawnPositions[i], Quaternion.identity);
 			
 			groundModel.tag = "planeBuildingEnemy";
 		}
