@@ -24,8 +24,8 @@ public class MissionBombing : MonoBehaviour {
 			
 			GameObject.Find("MissionText").SendMessage("SentMissionText", "Blow Up the House!");
 			
-			GameObject balloon = Instantiate(Resources.Load("3DGame/EnemyBuilding"), new Vector3(1255f, 36f, -487f), Quaternion.identity) as GameObject;
-			balloon.GetComponent<EnemyBuilding>().health = 3; // Give us a little extra time for AI spawn
+			GameObject house = Instantiate(Resources.Load("3DGame/EnemyBuilding"), new Vector3(1255f, 36f, -487f), Quaternion.identity) as GameObject;
+			house.GetComponent<EnemyBuilding>().health = 3; // Give us a little extra time for AI spawn
 	  
 			player = Instantiate(Resources.Load("3DGame/plane"), new Vector3(1255, 200, -800), Quaternion.identity) as GameObject;
 			player.tag = "planePlayer";
