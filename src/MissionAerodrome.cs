@@ -36,8 +36,8 @@ public class MissionAerodrome : MonoBehaviour {
 			planeManager = GameObject.Find("PlaneManager").GetComponent<PlaneManager>();
 
 			GameObject[] turrets = GameObject.FindGameObjectsWithTag("planeBuildingEnemy");
-			foreach (GameObject plane in turrets) {
-              Destroy(plane.gameObject);
+			foreach (GameObject turret in turrets) {
+              Destroy(turret.gameObject);
 			}
 
 			GameObject ally = Instantiate(Resources.Load("3DGame/plane"), new Vector3(-100, 400, -1500), Quaternion.identity) as GameObject;

@@ -26,9 +26,9 @@ public class MissionBalloonAttack : MonoBehaviour {
 
 	void OnLevelWasLoaded () {
 
-		GameObject[] planesPlayer = GameObject.FindGameObjectsWithTag("planeBuildingEnemy");
-			foreach (GameObject plane in planesPlayer) {
-              Destroy(plane.gameObject);
+		GameObject[] enemyBuildings = GameObject.FindGameObjectsWithTag("planeBuildingEnemy");
+			foreach (GameObject building in enemyBuildings) {
+              Destroy(building.gameObject);
 			}
 		
 		GetAISpawnLocations();
