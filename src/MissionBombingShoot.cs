@@ -24,7 +24,7 @@ public class MissionBombingShoot : MonoBehaviour {
 			
 			GameObject.Find("MissionText").SendMessage("SentMissionText", "Shoot or Bomb the House!");
 			
-			GameObject balloon = Instantiate(Resources.Load("3DGame/EnemyBuilding"), new Vector3(1255f, 36f, -487f), Quaternion.identity) as GameObject;
+			Instantiate(Resources.Load("3DGame/EnemyBuilding"), new Vector3(1255f, 36f, -487f), Quaternion.identity);
 	  
 	  		GameObject.Find("terrain").GetComponent<MeshCollider>().convex = true;
 	  		

@@ -31,7 +31,7 @@ public class MissionCombatHighUp : MonoBehaviour
 		GameObject.Find ("MissionText").SendMessage ("SentMissionText", "Defeat the Enemy Aircraft!");
 
 		GetAISpawnLocations ();
-		GameObject HelpAI1 = Instantiate (Resources.Load ("3DGame/HighFlyingBarrior"), new Vector3 (1650, 1614, 3800), Quaternion.Euler (new Vector3 (-90, -90, 0))) as GameObject;
+		Instantiate (Resources.Load ("3DGame/HighFlyingBarrior"), new Vector3 (1650, 1614, 3800), Quaternion.Euler (new Vector3 (-90, -90, 0)));
 
 		for (int n = 0; n < 6; n++) {
 			GameObject enemyAI1 = Instantiate (Resources.Load ("3DGame/plane"), CPUSpawnPositions [n], Quaternion.identity) as GameObject;
