@@ -8,7 +8,7 @@ public class BlackFlightThreadDisplay : MonoBehaviour
 	public RectTransform messageDisplayParent;
 	public float messageOffset;
 
-	private int threadIndex;
+	private int threadID;
 	private BlackFlightFeedbackManager mgr;
 
 	// Use this for initialization
@@ -31,7 +31,7 @@ public class BlackFlightThreadDisplay : MonoBehaviour
 
 		subjectDisplay.text = _thread.subject;
 
-		threadIndex = _thread.threadID;
+		threadID = _thread.threadID;
 
 		LanguageUITextLoader loader = FindObjectOfType<LanguageUITextLoader>();
 
@@ -55,11 +55,11 @@ public class BlackFlightThreadDisplay : MonoBehaviour
 	
 	public void SendReply()
 	{
-		mgr.SendReply(threadIndex);
+		mgr.SendReply(threadID);
 	}
 
 	public void DeleteThread()
 	{
-		mgr.DeleteThread(threadIndex);
+		mgr.DeleteThread(threadID);
 	}
 }
