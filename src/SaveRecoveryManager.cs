@@ -186,26 +186,26 @@ public class SaveRecoveryManager : MonoBehaviour, SproutServerResponseHandler
 			}
 		}
 
-		for (int i2 = 1; i2 <= highestMissionFound; i2++)
+		for (int mission = 1; mission <= highestMissionFound; mission++)
 		{
-			SecurePlayerPrefs.SetInt("MissionComplete" + i2, 1);
+			SecurePlayerPrefs.SetInt("MissionComplete" + mission, 1);
 
-			if (starManager.GetStarsForLevel(i2) == 0)
+			if (starManager.GetStarsForLevel(mission) == 0)
 			{
-				starManager.SetStarsForLevel(i2, 3);
+				starManager.SetStarsForLevel(mission, 3);
 			}
 
-			if (i2 == 4)
+			if (mission == 4)
 			{
 				starManager.SetChapterUnlockPlayed(1);
 			}
 
-			if (i2 == 14)
+			if (mission == 14)
 			{
 				starManager.SetChapterUnlockPlayed(2);
 			}
 			
-			if (i2 == 28)
+			if (mission == 28)
 			{
 				starManager.SetChapterUnlockPlayed(3);
 			}
