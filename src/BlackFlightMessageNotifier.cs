@@ -35,15 +35,15 @@ public class BlackFlightMessageNotifier : MonoBehaviour
 		{
 			bookCam = GameObject.FindObjectOfType<BookCamera>();
 
-			string otherTitle = "New Message";
-			string otherText = "You have an unread message! Head to the Feedback section to read it.";
+			string title = "New Message";
+			string body = "You have an unread message! Head to the Feedback section to read it.";
 			if (numMsgs > 1)
 			{
-				otherTitle = "New Messages";
-				otherText = "You have unread messages! Head to the Feedback section to read them.";
+				title = "New Messages";
+				body = "You have unread messages! Head to the Feedback section to read them.";
 			}
 			
-			UserNotifications.AddNewNotification(otherTitle, otherText, "InfoButton", true);
+			UserNotifications.AddNewNotification(title, body, "InfoButton", true);
 			UserNotifications.AddButton("Take Me There", GoToFeedbackView, true);
 			UserNotifications.AddDismissButton("Ok", true);
 			UserNotifications.ShowNotification();
