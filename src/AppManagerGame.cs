@@ -386,34 +386,34 @@ public class AppManagerGame : MonoBehaviour {
 	/// </summary>
 	public string GetBoostsAsString()
 	{
-		string dashString = "{";
+		string boostList = "{";
 		if(GetTempUpgrade(1))
 		{
-			dashString = dashString + "incendiary_bullets, ";
+			boostList = boostList + "incendiary_bullets, ";
 		}
 		if(GetTempUpgrade(2))
 		{
-			dashString = dashString + "hard_bullets, ";
+			boostList = boostList + "hard_bullets, ";
 		}
 		if(GetTempUpgrade(3))
 		{
-			dashString = dashString + "double_clip, ";
+			boostList = boostList + "double_clip, ";
 		}
 		if(GetTempUpgrade(4))
 		{
-			dashString = dashString + "big_bombs, ";
+			boostList = boostList + "big_bombs, ";
 		}
 		if(GetTempUpgrade(5))
 		{
-			dashString = dashString + "strong_allies, ";
+			boostList = boostList + "strong_allies, ";
 		}
 		if(GetTempUpgrade(6))
 		{
-			dashString = dashString + "health_kit, ";
+			boostList = boostList + "health_kit, ";
 		}
-		dashString = dashString.TrimEnd(',', ' ');
-		dashString = dashString + "}";
-		return dashString;
+		boostList = boostList.TrimEnd(',', ' ');
+		boostList = boostList + "}";
+		return boostList;
 	}
 	
 	// Update is called once per frame
