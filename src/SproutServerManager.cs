@@ -221,7 +221,7 @@ public class SproutServerManager : MonoBehaviour
             _request.readBuffer = new byte[SproutServerRequest.MAX_DATA_SIZE];
             _request.status = SproutServerRequestStatus.SENT;
 
-            IAsyncResult ar = _request.webRequest.BeginGetResponse(new AsyncCallback(SproutServerManager.AsyncRequestResponseHandler), _request);
+            _request.webRequest.BeginGetResponse(new AsyncCallback(SproutServerManager.AsyncRequestResponseHandler), _request);
         }
         catch (UriFormatException ufe)
         {
@@ -260,7 +260,7 @@ public class SproutServerManager : MonoBehaviour
         try
         {
             request.responseStream = (request.webResponse = request.webRequest.EndGetResponse(_ar)).GetResponseStream();
-            IAsyncResult ar = request.responseStream.BeginRead(request.readBuffer, 0, SproutServerRequest.MAX_DATA_SIZE, new AsyncCallback(ReadAsyncResponse), request);
+            request.responseStream.BeginRead(request.readBuffer, 0, SproutServerRequest.MAX_DATA_SIZE, new AsyncCallback(ReadAsyncResponse), request);
         }
         catch (System.Exception e)
         {
@@ -296,7 +296,7 @@ public class SproutServerManager : MonoBehaviour
             request.textResponse += response;
 
             //call out our thing again, again and again until we're finished.
-            IAsyncResult ar = request.responseStream.BeginRead(request.readBuffer, 0, SproutServerRequest.MAX_DATA_SIZE, new AsyncCallback(ReadAsyncResponse), request);
+            request.responseStream.BeginRead(request.readBuffer, 0, SproutServerRequest.MAX_DATA_SIZE, new AsyncCallback(ReadAsyncResponse), request);
         }
         else
         {
