@@ -166,7 +166,7 @@ public class DialogManagerBook : MonoBehaviour
 		{
 			if(SecurePlayerPrefs.GetInt("Dialog"+ Mission +WhenToPlayDuringMission) == 0)
 			{
-				audioForDialog.clip = load as AudioClip;
+				audioForDialog.clip = load;
 				wasDialogStarted = true;
 				playClip();
 				return true;
