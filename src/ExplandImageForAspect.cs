@@ -11,7 +11,7 @@ public class ExplandImageForAspect : MonoBehaviour {
 	void Awake () {
 		float tempLerpVal = (16.0f/9.0f - Camera.main.aspect)/0.44f;
 
-		this.GetComponent<RectTransform>().anchoredPosition = (Vector2) Vector3.Lerp(wideScreenPos, fourByThreePos, tempLerpVal);
+		this.GetComponent<RectTransform>().anchoredPosition = Vector3.Lerp(wideScreenPos, fourByThreePos, tempLerpVal);
 		this.GetComponent<RectTransform>().sizeDelta = Vector2.Lerp(wideScreenSize, fourByThreeSize, tempLerpVal);
 	}
 
