@@ -95,8 +95,8 @@ public class GameManager : MonoBehaviour {
 		}
 		
 		float pageFloat = GameObject.Find("SwipePageTurn").GetComponent<FlipPages>().pageNumber;
-		float pageNumberSubString = pageFloat - (Mathf.FloorToInt(pageFloat)*1);
-		if(pageNumberSubString >= 0.1f && pageNumberSubString <= 0.9f) // Make sure the user is not turning pages.
+		float pageFraction = pageFloat - (Mathf.FloorToInt(pageFloat)*1);
+		if(pageFraction >= 0.1f && pageFraction <= 0.9f) // Make sure the user is not turning pages.
 		{
 			return;
 		}
