@@ -19,9 +19,8 @@ public class TempAngle : MonoBehaviour {
 		Vector3 v = transform.forward;
 		Vector3 n = Vector3.Cross (Vector3.up, v);
 		 Vector3 center = transform.position - tempAngle.transform.position;
-		Vector3 v1 = center;
-		float angle = Vector3.Angle(v1, v);
-		float sign = Mathf.Sign(Vector3.Dot(v1, n));
+		float angle = Vector3.Angle(center, v);
+		float sign = Mathf.Sign(Vector3.Dot(center, n));
 		float final = sign * angle;
 		final += 180;
 		print (final);
