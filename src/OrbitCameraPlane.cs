@@ -104,8 +104,8 @@ public class OrbitCameraPlane : MonoBehaviour {
 
 			// Prevent clash between camera with follow cam enabled while in deadcam
 			if(deadCam){
-				((CameraSmoothLookAtPlane)gameObject.GetComponent<CameraSmoothLookAtPlane>()).enabled = false;
-				((CameraFollowPlane)gameObject.GetComponent<CameraFollowPlane>()).enabled = false;
+				gameObject.GetComponent<CameraSmoothLookAtPlane>().enabled = false;
+				gameObject.GetComponent<CameraFollowPlane>().enabled = false;
 			}
 
 			if(Application.platform == RuntimePlatform.WindowsEditor || Application.platform == RuntimePlatform.OSXEditor || Application.platform == RuntimePlatform.WindowsPlayer || Application.platform == RuntimePlatform.OSXPlayer || Application.platform == RuntimePlatform.LinuxPlayer)
