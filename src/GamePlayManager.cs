@@ -446,13 +446,13 @@ public class GamePlayManager : MonoBehaviour {
 		// Game Over Event with game over stats
 		string[] statNames = {"level_number", "plane_name", "bullets_fired", "accuracy_percentage", "health_percentage", "enemies_remaining", 
 			"allies_remaining", "bombs_dropped", "bomb_accuracy_percentage", "time"};
-		// Get the player and the gameplayManager
+		// Get the player and the plane manager
 		PlaneMovement planeMovement = GameObject.Find ("Player") == null ? null : GameObject.Find ("Player").GetComponent<PlaneMovement>();
-		PlaneManager gamePlayManager = FindObjectOfType<PlaneManager>();
+		PlaneManager planeManager = FindObjectOfType<PlaneManager>();
 		// Go get all the stats and aggregate them for analytics purposes
 		string[] statValues = {"" + FindObjectOfType<GameManager>().GetMission(), FindObjectOfType<AppManagerGame>().currentPlane,
 			planeMovement == null ? "0" : "" + planeMovement.GetTotalBulletsShot(), planeMovement == null ? "0" : "" + planeMovement.GetMissionAccuracyStat(), planeMovement == null ? "0" : "" + planeMovement.GetMissionHealthStat(), 
-			"" + (gamePlayManager.EnemyPlanes.Count+gamePlayManager.SpecialPlanes.Count), "" + gamePlayManager.AllyPlanes.Count, 
+			"" + (planeManager.EnemyPlanes.Count+planeManager.SpecialPlanes.Count), "" + planeManager.AllyPlanes.Count, 
 			planeMovement == null ? "0" : "" + planeMovement.GetNumBombsDropped(), planeMovement == null ? "0" : "" + planeMovement.GetBombAccuracy(), "" + FindObjectOfType<TimerForHUD>().timer
 		};
 		
