@@ -377,13 +377,11 @@ public class GamePlayManager : MonoBehaviour {
 	public void RestartLevel()
 	{
 		PlaneManager m = GameObject.Find ("PlaneManager").GetComponent<PlaneManager>();
-		float health = 0;
 		PlaneMovement player = null;
 		GameObject playerObj = GameObject.Find("Player");
 		if(playerObj != null)
 		{
 			player = playerObj.GetComponent<PlaneMovement>();
-			health = player.health;
 		}
 
 		string[] statNames = {"plane_name", "mission_number", "health_remaining", "allies_remaining", "enemies_remaining", "boosts_active", "avg_fps", "plane_stats",
