@@ -187,8 +187,6 @@ public class EnemyBuilding : MonoBehaviour
 
 	public void Hit(GameObject objectThatShot, float powerOfBullet, string TypeOfBullet)
 	{
-		bool isObjectThatShotTrue = true;
-
 		if(isWeakToIncendiary && TypeOfBullet == "incendiary")
 		{
 			powerOfBullet = powerOfBullet * 2;
@@ -237,9 +235,9 @@ public class EnemyBuilding : MonoBehaviour
 
 				}
 
-				bool isObjectThatHitTrue = objectThatShot.name.Contains("Bomb") == isObjectThatShotTrue;
+				bool hitByBomb = objectThatShot.name.Contains("Bomb");
 
-				if(objectThatShot.name == "Player" || isObjectThatHitTrue)
+				if(objectThatShot.name == "Player" || hitByBomb)
 				{
 				
 					if(this.gameObject.tag == "planeBuildingEnemy")
@@ -251,7 +249,7 @@ public class EnemyBuilding : MonoBehaviour
 
 						planeManager.SetLastEnemyPlaneKilled(this.gameObject);
 
-						if(!isObjectThatHitTrue)
+						if(!hitByBomb)
 						{
 							objectThatShot.GetComponent<PlaneMovement>().IncreaseAmountOfEnemiesKilled();
 						}
