@@ -231,7 +231,7 @@ public class EnemyBuilding : MonoBehaviour
 						Smoke.transform.parent = this.gameObject.transform;
 					}
 
-					GameObject Exp = Instantiate(explosionParticles, this.transform.position, Quaternion.identity) as GameObject;
+					Instantiate(explosionParticles, this.transform.position, Quaternion.identity);
 
 				}
 

@@ -32,7 +32,7 @@ public class RandomSingleExplosion : MonoBehaviour {
 		
 		if(randomTime <= 0)
 		{
-			GameObject particleTMP = Instantiate(particleExplosion, transform.position, transform.rotation) as GameObject;
+			Instantiate(particleExplosion, transform.position, transform.rotation);
 			setRandomTime();
 		}
 	}
