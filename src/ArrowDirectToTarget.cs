@@ -70,9 +70,9 @@ public class ArrowDirectToTarget : MonoBehaviour
     {
         if (target != null)
         {
-            Vector3 a = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);
-            Quaternion b = Quaternion.LookRotation(a - transform.position);
-            transform.rotation = Quaternion.Slerp(transform.rotation, b, Time.deltaTime * damping);
+            Vector3 targetPosition = new Vector3(target.transform.position.x, target.transform.position.y, target.transform.position.z);
+            Quaternion targetRotation = Quaternion.LookRotation(targetPosition - transform.position);
+            transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * damping);
             if (player != null)
             {
                 if (doNotFadeOutArrow == false)
@@ -95,7 +95,7 @@ public class ArrowDirectToTarget : MonoBehaviour
             {
                 alpha = Mathf.Lerp(alpha, 0, 0.05f);
             }
-            distance = Vector3.Distance(a, transform.position);
+            distance = Vector3.Distance(targetPosition, transform.position);
 
             childModel.GetComponent<Renderer>().material.color = new Color(1, 1, 1, alpha);
             childModel.transform.localScale = new Vector3(1, 1, 1);
@@ -103,9 +103,9 @@ public class ArrowDirectToTarget : MonoBehaviour
     }
     public void PointToCenter()
     {
-        Vector3 a = planeManager.orgOfMission;
-        Quaternion b = Quaternion.LookRotation(a - transform.position);
-        transform.rotation = Quaternion.Slerp(transform.rotation, b, Time.deltaTime * damping);       
+        Vector3 center = planeManager.orgOfMission;
+        Quaternion targetRotation = Quaternion.LookRotation(center - transform.position);
+        transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * damping);       
 
         alpha = Mathf.Lerp(alpha, 1f, 0.05f);
         childModel.GetComponent<Renderer>().material.color = new Color(1, 0, 0, alpha);
