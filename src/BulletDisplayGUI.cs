@@ -28,18 +28,18 @@ public class BulletDisplayGUI : MonoBehaviour {
 
     public void BulletShot(float CurrentBulletCount) {
 
-        float numberShot = CurrentBulletCount / maxClipSize; // Fraction of the clip still loaded
+        float loadedFraction = CurrentBulletCount / maxClipSize; // Fraction of the clip still loaded
 
         // Rounds the loaded fraction to a whole number of icons, e.g. 17 of 30 bullets with 5
         // icons gives 0.567 × 5 = 2.83, so 3 icons show full.
-        int turnIntoIntNumberSHotedByIncriment = Mathf.RoundToInt(numberShot * bulletImages.Count); //this should make it such that it will round to the number in relation to the number of bulletImages avalible
+        int fullIcons = Mathf.RoundToInt(loadedFraction * bulletImages.Count); //this should make it such that it will round to the number in relation to the number of bulletImages avalible
 
         for (int i = 0; i < bulletImages.Count; i++) //Resetting every turn to make sure bullet renewal is possible!!!!
         {
             bulletImages[i].GetComponent<Image>().sprite = emplyBullet;
         }
 
-        for (int i = 0; i < turnIntoIntNumberSHotedByIncriment; i++) //seting remaining bullets to full state
+        for (int i = 0; i < fullIcons; i++) //seting remaining bullets to full state
         {
             bulletImages[i].GetComponent<Image>().sprite = fullBullet;
         }
