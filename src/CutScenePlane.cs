@@ -149,18 +149,18 @@ public class CutScenePlane : MonoBehaviour {
 
 		bulletCount += 1;
 		//put smoke out
-		Vector3 spreadRank = new Vector3(Random.Range(-noiseAmount, noiseAmount),Random.Range(-noiseAmount, noiseAmount),Random.Range(-noiseAmount, noiseAmount));
+		Vector3 spread = new Vector3(Random.Range(-noiseAmount, noiseAmount),Random.Range(-noiseAmount, noiseAmount),Random.Range(-noiseAmount, noiseAmount));
 
 		if(bulletCount%4 == 0) {
 			GameObject Smoke2 = smokeTracerPooler.GetPooledObject();
 			Smoke2.transform.position = this.gameObject.transform.position;
-			Smoke2.transform.rotation = this.transform.rotation * Quaternion.Euler(spreadRank);
+			Smoke2.transform.rotation = this.transform.rotation * Quaternion.Euler(spread);
 			Smoke2.SetActive(true);
 		}
 
 		GameObject Smoke = smokePlayerPooler.GetPooledObject();
 		Smoke.transform.position = this.gameObject.transform.position;
-		Smoke.transform.rotation = this.transform.rotation * Quaternion.Euler(spreadRank);
+		Smoke.transform.rotation = this.transform.rotation * Quaternion.Euler(spread);
 		Smoke.SetActive(true);
 
 		shootTimer = 0f;
