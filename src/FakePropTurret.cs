@@ -68,10 +68,10 @@ public class FakePropTurret : MonoBehaviour {
 	private void ShootGun()
 	{
 		Vector3 offset = new Vector3(Random.Range(-noiseAmount,noiseAmount),Random.Range(-noiseAmount,noiseAmount),Random.Range(-noiseAmount,noiseAmount));
-		GameObject sptemp = smokeTracerPooler.GetPooledObject();
-		sptemp.transform.position = gameObject.transform.position;
-		sptemp.transform.rotation = transform.rotation * Quaternion.Euler(offset);
-		sptemp.SetActive(true);//add to activation table
+		GameObject tracer = smokeTracerPooler.GetPooledObject();
+		tracer.transform.position = gameObject.transform.position;
+		tracer.transform.rotation = transform.rotation * Quaternion.Euler(offset);
+		tracer.SetActive(true);//add to activation table
 		shootTimer = 0;
 	}
 
