@@ -16,7 +16,7 @@ public class MedalInfoDisplayTrigger : MonoBehaviour {
 	void Start () {
 		EventTrigger.Entry entry = new EventTrigger.Entry();
 		entry.eventID = EventTriggerType.PointerClick;
-		entry.callback.AddListener((eventData) => TriggerDisplay((BaseEventData)eventData));
+		entry.callback.AddListener((eventData) => TriggerDisplay(eventData));
 		GetComponent<EventTrigger>().delegates.Add(entry);
 
 		display = FindObjectOfType<MedalInfoDisplay>();
