@@ -32,7 +32,7 @@ public class CantUsePlaneWarning : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        GetComponent<RectTransform>().anchoredPosition = (Vector2)Vector3.Lerp((Vector3)GetComponent<RectTransform>().anchoredPosition, (Vector3)new Vector2(posXStoreCurrent, GetComponent<RectTransform>().anchoredPosition.y), 0.05f);
+        GetComponent<RectTransform>().anchoredPosition = Vector3.Lerp(GetComponent<RectTransform>().anchoredPosition, new Vector2(posXStoreCurrent, GetComponent<RectTransform>().anchoredPosition.y), 0.05f);
     }
     public bool isPlaneAllowed()
     {
