@@ -185,8 +185,8 @@ public class ResultsScreen : MonoBehaviour {
             planeMovement = GameObject.Find("Player").GetComponent<PlaneMovement>();
             // Both the stat and the goal are rounded to whole percents before comparing. Example:
             // an accuracy of 0.796 becomes 80, which meets a 0.8 goal (80).
-            int bulletShotStat = (int)Mathf.RoundToInt(planeMovement.GetMissionAccuracyStat() * 100);
-            int goalAccuracyTextInt = (int)Mathf.RoundToInt(goalPercentageAccuracy * 100);
+            int bulletShotStat = Mathf.RoundToInt(planeMovement.GetMissionAccuracyStat() * 100);
+            int goalAccuracyTextInt = Mathf.RoundToInt(goalPercentageAccuracy * 100);
             bulletAccuracyText.text = bulletShotStat + "%";
             goalAccuracyText.text = goalAccuracyTextInt + "%";
             if (bulletShotStat >= goalAccuracyTextInt)
@@ -199,8 +199,8 @@ public class ResultsScreen : MonoBehaviour {
                 bulletAccuracyText.color = failColorText;
             }
 
-            int missionHealth = (int)Mathf.RoundToInt(planeMovement.GetMissionHealthStat() * 100);
-            int goalHealthTextInt = (int)Mathf.RoundToInt(goalPercentagehealth * 100);
+            int missionHealth = Mathf.RoundToInt(planeMovement.GetMissionHealthStat() * 100);
+            int goalHealthTextInt = Mathf.RoundToInt(goalPercentagehealth * 100);
             healthText.text = missionHealth + "%";
             goalHealthText.text = goalHealthTextInt + "%";
             if (missionHealth >= goalHealthTextInt)
