@@ -108,9 +108,8 @@ public class ResultsScreen : MonoBehaviour {
         string[] rows = starGoalStats.text.Split(char.Parse("\n"));
         {
             string rowData = rows[row];
-            string stringToParse = rowData;
 
-            string[] columns = stringToParse.Split(char.Parse(","));
+            string[] columns = rowData.Split(char.Parse(","));
             goalPercentageAccuracy = float.Parse(columns[1], System.Globalization.CultureInfo.InvariantCulture);
             goalPercentagehealth = float.Parse(columns[2], System.Globalization.CultureInfo.InvariantCulture);
             goalTime = float.Parse(columns[3], System.Globalization.CultureInfo.InvariantCulture);
