@@ -517,8 +517,8 @@ public class ResultsScreen : MonoBehaviour {
         }
 
 
-        float percentOfWarBondConverted = (1 - ((float)lastMissionCompleted) / 36.0f);
-        float warBondAmountPercent = (1 - ((float)amountOfWarBonds) / 5.0f);
+        float percentOfWarBondConverted = (1 - lastMissionCompleted / 36.0f);
+        float warBondAmountPercent = (1 - amountOfWarBonds / 5.0f);
         // Example: index 18 and 2 bonds give (0.5 + 0.6) / 2 = 0.55, then × 0.38 ≈ 0.209. Five or
         // more bonds make the second term zero or negative.
         float percentChanceToWin = (percentOfWarBondConverted + warBondAmountPercent) / 2.0f;
