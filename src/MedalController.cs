@@ -73,32 +73,32 @@ public class MedalController : MonoBehaviour {
 				if(medals[i].IsRewardAvailable(j)){
 					medals[i].ClaimReward(j);
 					
-					string neededLevel;
+					string rankName;
 					switch(j){
 					case 0:
-						neededLevel="Bronze";
+						rankName="Bronze";
 						break;
 					case 1:
-						neededLevel="Silver";
+						rankName="Silver";
 						break;
 					case 2:
-						neededLevel="Gold";
+						rankName="Gold";
 						break;
 					default:
-						neededLevel="Platinum";
+						rankName="Platinum";
 						break;
 					}
 					string title=languageLoader.getTranslation("Medal Unlocked");
-					string medalNeeded=languageLoader.getTranslation(medals[i].displayName);
+					string medalName=languageLoader.getTranslation(medals[i].displayName);
 					string medalLanguage=languageLoader.getTranslation("medal");
 					string desc;
-					string needed1=languageLoader.getTranslation("You have unlocked the");
-					string needed2=languageLoader.getTranslation("You have been awarded");
+					string unlockedText=languageLoader.getTranslation("You have unlocked the");
+					string awardedText=languageLoader.getTranslation("You have been awarded");
 					// Only English adds the translated word for medal after the medal name.
 					if(languageLoader.appManagerGame.language =="EN"){
-						desc=needed1+" "+languageLoader.getTranslation(neededLevel)+" "+medalNeeded+" "+medalLanguage+"! "+needed2+" "+medals[i].rankRewards[j]+" "+languageLoader.getTranslation("Coins")+"!";
+						desc=unlockedText+" "+languageLoader.getTranslation(rankName)+" "+medalName+" "+medalLanguage+"! "+awardedText+" "+medals[i].rankRewards[j]+" "+languageLoader.getTranslation("Coins")+"!";
 					}else{
-						desc=needed1+" "+languageLoader.getTranslation(neededLevel)+" "+medalNeeded+"! "+needed2+" "+medals[i].rankRewards[j]+" "+languageLoader.getTranslation("Coins")+"!";
+						desc=unlockedText+" "+languageLoader.getTranslation(rankName)+" "+medalName+"! "+awardedText+" "+medals[i].rankRewards[j]+" "+languageLoader.getTranslation("Coins")+"!";
 					}
 					
 					UserNotifications.AddNewNotification(title,desc,notificationIconNames[j],false);
