@@ -69,20 +69,20 @@ public class AccuracyMedal: MedalBase {
 		if(languageLoader==null){
 			languageLoader=FindObjectOfType<LanguageUITextLoader>();
 		}
-		string neededLevel;
+		string rankName;
 		switch(curLevel){
 		case 1:
-			neededLevel="Bronze";
+			rankName="Bronze";
 			break;
 		case 2:
-			neededLevel="Silver";
+			rankName="Silver";
 			break;
 		default:
-			neededLevel="Gold";
+			rankName="Gold";
 			break;
 		}
 		if(didProgress){
-			return languageLoader.getTranslation(neededLevel)+" "+languageLoader.getTranslation("unlocked")+"!";
+			return languageLoader.getTranslation(rankName)+" "+languageLoader.getTranslation("unlocked")+"!";
 		}
 		return languageLoader.getTranslation(shortDescription)+": "+numMissions+"/"+goals[curLevel]+" "+languageLoader.getTranslation(units);
 	}

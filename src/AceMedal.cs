@@ -67,22 +67,22 @@ public class AceMedal : MedalBase {
 		if(languageLoader==null){
 			languageLoader=FindObjectOfType<LanguageUITextLoader>();
 		}
-		string neededLevel;
+		string rankName;
 		switch(curLevel){
 		case 1:
-			neededLevel="Bronze";
+			rankName="Bronze";
 			break;
 		case 2:
-			neededLevel="Silver";
+			rankName="Silver";
 			break;
 		default:
-			neededLevel="Gold";
+			rankName="Gold";
 			break;
 		}
 		// didProgress was cleared at the start of CheckProgress, so this text appears only right
 		// after a rank-up.
 		if(didProgress){
-			return languageLoader.getTranslation(neededLevel)+" "+languageLoader.getTranslation("unlocked")+"!";
+			return languageLoader.getTranslation(rankName)+" "+languageLoader.getTranslation("unlocked")+"!";
 		}
 		return numKills+"/"+goals[curLevel]+" "+languageLoader.getTranslation(units);
 	}

@@ -66,21 +66,21 @@ public class BombingMedal : MedalBase {
 		if(languageLoader==null){
 			languageLoader=FindObjectOfType<LanguageUITextLoader>();
 		}
-		string neededLevel;
+		string rankName;
 		switch(curLevel){
 		case 1:
-			neededLevel="Bronze";
+			rankName="Bronze";
 			break;
 		case 2:
-			neededLevel="Silver";
+			rankName="Silver";
 			break;
 		default:
-			neededLevel="Gold";
+			rankName="Gold";
 			break;
 		}
 		// Shows the unlock message in place of the tally, for the check that just ranked up.
 		if(didProgress){
-			return languageLoader.getTranslation(neededLevel)+" "+languageLoader.getTranslation("unlocked")+"!";
+			return languageLoader.getTranslation(rankName)+" "+languageLoader.getTranslation("unlocked")+"!";
 		}
 		return numKills+"/"+goals[curLevel]+" "+languageLoader.getTranslation(units);
 	}

@@ -41,23 +41,23 @@ public class BossMedal : MedalBase {
 		if(languageLoader==null){
 			languageLoader=FindObjectOfType<LanguageUITextLoader>();
 		}
-		string neededLevel;
+		string rankName;
 		switch(curLevel){
 		case 1:
-			neededLevel="Bronze";
+			rankName="Bronze";
 			break;
 		case 2:
-			neededLevel="Silver";
+			rankName="Silver";
 			break;
 		case 3:
-			neededLevel="Gold";
+			rankName="Gold";
 			break;
 		default:
-			neededLevel="Platinum";
+			rankName="Platinum";
 			break;
 		}
 		if(didProgress){
-			return languageLoader.getTranslation(neededLevel)+" "+languageLoader.getTranslation("unlocked")+"!";
+			return languageLoader.getTranslation(rankName)+" "+languageLoader.getTranslation("unlocked")+"!";
 		}
 		return curLevel+"/"+missions.Length+" "+languageLoader.getTranslation(units);
 	}

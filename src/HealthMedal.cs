@@ -66,20 +66,20 @@ public class HealthMedal: MedalBase {
 		if(languageLoader==null){
 			languageLoader=FindObjectOfType<LanguageUITextLoader>();
 		}
-		string neededLevel;
+		string rankName;
 		switch(curLevel){
 		case 1:
-			neededLevel="Bronze";
+			rankName="Bronze";
 			break;
 		case 2:
-			neededLevel="Silver";
+			rankName="Silver";
 			break;
 		default:
-			neededLevel="Gold";
+			rankName="Gold";
 			break;
 		}
 		if(didProgress){
-			return languageLoader.getTranslation(neededLevel)+" "+languageLoader.getTranslation("unlocked")+"!";
+			return languageLoader.getTranslation(rankName)+" "+languageLoader.getTranslation("unlocked")+"!";
 		}
 		// Builds the translated short description, the count over the next goal, then the
 		// translated units, as in "desc: 3/5 units".
