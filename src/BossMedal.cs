@@ -64,13 +64,13 @@ public class BossMedal : MedalBase {
 
 	public override void FillInfoDisplay (MedalInfoDisplay _display)
 	{
-		string needed1=languageLoader.getTranslation("Ch.");
+		string chapterText=languageLoader.getTranslation("Ch.");
 		
 		string box1,box2,box3,box4;
-		box1=needed1+" 1";
-		box2=needed1+" 2";
-		box3=needed1+" 3";
-		box4=needed1+" 4";
+		box1=chapterText+" 1";
+		box2=chapterText+" 2";
+		box3=chapterText+" 3";
+		box4=chapterText+" 4";
 		
 		_display.SetInfo(displayName,fullDescription,box1,box2,box3,icon,curLevel,box4);
 	}
