@@ -108,9 +108,8 @@ public class ResultsScreen : MonoBehaviour {
         string[] rows = starGoalStats.text.Split(char.Parse("\n"));
         {
             string rowData = rows[row];
-            string stringToParse = rowData;
 
-            string[] columns = stringToParse.Split(char.Parse(","));
+            string[] columns = rowData.Split(char.Parse(","));
             goalPercentageAccuracy = float.Parse(columns[1], System.Globalization.CultureInfo.InvariantCulture);
             goalPercentagehealth = float.Parse(columns[2], System.Globalization.CultureInfo.InvariantCulture);
             goalTime = float.Parse(columns[3], System.Globalization.CultureInfo.InvariantCulture);
@@ -185,8 +184,8 @@ public class ResultsScreen : MonoBehaviour {
             planeMovement = GameObject.Find("Player").GetComponent<PlaneMovement>();
             // Both the stat and the goal are rounded to whole percents before comparing. Example:
             // an accuracy of 0.796 becomes 80, which meets a 0.8 goal (80).
-            int bulletShotStat = (int)Mathf.RoundToInt(planeMovement.GetMissionAccuracyStat() * 100);
-            int goalAccuracyTextInt = (int)Mathf.RoundToInt(goalPercentageAccuracy * 100);
+            int bulletShotStat = Mathf.RoundToInt(planeMovement.GetMissionAccuracyStat() * 100);
+            int goalAccuracyTextInt = Mathf.RoundToInt(goalPercentageAccuracy * 100);
             bulletAccuracyText.text = bulletShotStat + "%";
             goalAccuracyText.text = goalAccuracyTextInt + "%";
             if (bulletShotStat >= goalAccuracyTextInt)
@@ -199,8 +198,8 @@ public class ResultsScreen : MonoBehaviour {
                 bulletAccuracyText.color = failColorText;
             }
 
-            int missionHealth = (int)Mathf.RoundToInt(planeMovement.GetMissionHealthStat() * 100);
-            int goalHealthTextInt = (int)Mathf.RoundToInt(goalPercentagehealth * 100);
+            int missionHealth = Mathf.RoundToInt(planeMovement.GetMissionHealthStat() * 100);
+            int goalHealthTextInt = Mathf.RoundToInt(goalPercentagehealth * 100);
             healthText.text = missionHealth + "%";
             goalHealthText.text = goalHealthTextInt + "%";
             if (missionHealth >= goalHealthTextInt)
@@ -518,8 +517,8 @@ public class ResultsScreen : MonoBehaviour {
         }
 
 
-        float percentOfWarBondConverted = (1 - ((float)lastMissionCompleted) / 36.0f);
-        float warBondAmountPercent = (1 - ((float)amountOfWarBonds) / 5.0f);
+        float percentOfWarBondConverted = (1 - lastMissionCompleted / 36.0f);
+        float warBondAmountPercent = (1 - amountOfWarBonds / 5.0f);
         // Example: index 18 and 2 bonds give (0.5 + 0.6) / 2 = 0.55, then × 0.38 ≈ 0.209. Five or
         // more bonds make the second term zero or negative.
         float percentChanceToWin = (percentOfWarBondConverted + warBondAmountPercent) / 2.0f;
